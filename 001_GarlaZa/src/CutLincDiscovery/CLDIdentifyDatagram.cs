@@ -37,7 +37,7 @@ namespace CutLincDiscovery
             var tmp = new List<byte>();
 
 
-            tmp.Add((byte)ENUM_ILK.CLD_IDENTIFICATION);
+            tmp.Add((byte)ENUM_ILK.CLD_NODE_LED_DATAGRAM);
             tmp.Add((byte)Object);
             // The version is written in host byte order, unlike the big-endian version in the
             // activate and configure datagrams. On a little-endian host, 0x0102 goes out as 0x02
@@ -60,7 +60,7 @@ namespace CutLincDiscovery
         /// </summary>
         public bool Compile(byte[] datagram)
         {
-            if (datagram != null && datagram.Length >= 11 && datagram[0] == (int)ENUM_ILK.CLD_IDENTIFICATION)
+            if (datagram != null && datagram.Length >= 11 && datagram[0] == (int)ENUM_ILK.CLD_NODE_LED_DATAGRAM)
             {
                 Object = (PALOBJECTS)datagram[1];
                 ObjectVersion = BitConverter.ToUInt16(datagram, 2);

@@ -43,21 +43,21 @@ namespace CutLincDiscovery
             // Port sharing must be allowed before Bind so that other sockets on this host can bind
             // the same discovery port.
             client.ExclusiveAddressUse = false;
-            LocalEndPoint = new IPEndPoint(LocalAdapter, MultiCastPort);
+            LocalEndPoint = new IPEndPoint(IPAddress.Any, MultiCastPort);
 
             client.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.IpTimeToLive, true);
 
 
             client.ExclusiveAddressUse = false;
-            // Binds to the adapter address and the group port. The group is joined only after
-            // binding.
+            // Binds to any address on the group port (a socket bound to a unicast address gets no
+            // multicast on Linux). The group is joined on the adapter only after binding.
             client.Client.Bind(LocalEndPoint);
 
             var remoteAddress = IPAddress.Parse(MultiCastStringIP);
 
             RemoteEndPoint = new IPEndPoint(remoteAddress, MultiCastPort);
 
-            client.JoinMulticastGroup(remoteAddress);
+            client.JoinMulticastGroup(remoteAddress, LocalAdapter);
             // With loopback on, datagrams sent from this host also arrive in the input queue, so
             // readers see their own packets.
             client.MulticastLoopback = true;

@@ -1,4 +1,4 @@
-namespace CutPrivitixDiscovery
+namespace CutLincDiscovery
 {
     /// <summary>
     /// Compile takes a complete datagram as a byte array and returns a bool for the outcome.

@@ -76,8 +76,8 @@ namespace GarlaZa
         /// </summary>
         public String[] GetFirmwareFiles()
         {
-            IxriVoIdentification cli = new IxriVoIdentification();
-            String firmwaredirhome = cli.RootPath + Path.DirectorySeparatorChar.ToString() + "IxriVo" + Path.DirectorySeparatorChar.ToString() + "Firmware";
+            CutLincIdentification cli = new CutLincIdentification();
+            String firmwaredirhome = cli.RootPath + Path.DirectorySeparatorChar.ToString() + "CutLinc" + Path.DirectorySeparatorChar.ToString() + "Firmware";
             if (Directory.Exists(firmwaredirhome) == false)
             {
                 Directory.CreateDirectory(firmwaredirhome);

@@ -1,4 +1,3 @@
-using ForceLogicCAL;
 using System;
 using NordaRel;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using NordaRel;
 using ZalteNex;
-using IxriVoCommon;
 
 
 namespace TelbeRix

@@ -12,16 +12,16 @@ namespace GarlaZa
     /// It also serves as the entry/exit points to the CutLinc Application. 
     /// </summary>
         public class CutLincConnection :
-            CutLincConnectionInterface<byte>, 
-            CutLincConnectionInterface<sbyte>,
-            CutLincConnectionInterface<UInt16>, 
-            CutLincConnectionInterface<Int16>,
-            CutLincConnectionInterface<UInt32>, 
-            CutLincConnectionInterface<Int32>,
-            CutLincConnectionInterface<UInt64>, 
-            CutLincConnectionInterface<Int64>,
-            CutLincConnectionInterface<float>, 
-            CutLincConnectionInterface<double>
+            CutPrivitixConnectionInterface<byte>, 
+            CutPrivitixConnectionInterface<sbyte>,
+            CutPrivitixConnectionInterface<UInt16>, 
+            CutPrivitixConnectionInterface<Int16>,
+            CutPrivitixConnectionInterface<UInt32>, 
+            CutPrivitixConnectionInterface<Int32>,
+            CutPrivitixConnectionInterface<UInt64>, 
+            CutPrivitixConnectionInterface<Int64>,
+            CutPrivitixConnectionInterface<float>, 
+            CutPrivitixConnectionInterface<double>
     {
         #region Delegates
             /// <summary>

@@ -6,7 +6,7 @@ using System.Linq;
 using GarlaZa;
 using NordaRel;
 using TelbeRix;
-using IxriVoDiscovery;
+using CutLincDiscovery;
 using ZalteNex;
 using CLNrt;
 using CLSystemNetworkDefinition;
@@ -17,7 +17,7 @@ namespace TeldaLin
 {
     public class NRTServer__A
     {
-        public IxriVoServerInterface Server { get; set; }
+        public CutLincServerInterface Server { get; set; }
         public UDPLogClient udpLogClient = null;
         /// <summary>
         /// busMode, preBusMode and subBusMode are static, so every instance of this class shares
@@ -29,7 +29,7 @@ namespace TeldaLin
         public CLDiscoveryListener DiscoveryListener = null;
         private Thread BusModeThread = null;
         private ZalteNex.EnumBusModes InitialBusMode;
-        public string AdapterName { get; set; } = "IxriVo";
+        public string AdapterName { get; set; } = "CutLinc";
         public Action FoundListUpdated = null;
         public Action<string, ZalteNex.VerL> LogActionHandler { get; set; } = null;
         /// <summary>
@@ -136,7 +136,7 @@ namespace TeldaLin
         /// </summary>
         private string ObjLookUp(byte node)
         {
-            IxriVoConnection connection = Server.Connections.Find(X => X.Node == node);
+            CutLincConnection connection = Server.Connections.Find(X => X.Node == node);
             if (connection != null)
             {
                 return ((PALOBJECTS)connection.PAL.Object).ToString();
@@ -150,7 +150,7 @@ namespace TeldaLin
         /// </summary>
         private string FieldLookup(byte node, ushort address)
         {
-            IxriVoConnection connection = Server.Connections.Find(X => X.Node == node);
+            CutLincConnection connection = Server.Connections.Find(X => X.Node == node);
             if ((connection != null) && (address < connection.PAL.EnumNames.Count))
             {
                 return connection.PAL.EnumNames[address];
@@ -461,13 +461,13 @@ namespace TeldaLin
         {
             // Every connection whose Node matches receives the update. A default AccessType means
             // the field is not routed, and only a log line is written.
-            foreach (IxriVoConnection c in this.Server.Connections)
+            foreach (CutLincConnection c in this.Server.Connections)
             {
                 //	If we found the node
                 if (c.Node == data.node)
                 {
                     //	If the field has an access flag set (configured by xml file)
-                    if (c.PAL.Access[data.address] != default(NordaRel.AccessType))
+                    if (c.PAL.Access[data.address] != default(ZalteNex.FieldAccess))
                     {
                         //	Update to the right PAL client.
                         c.PAL.UpdateField(data.address, data.data);
@@ -483,11 +483,11 @@ namespace TeldaLin
 
         private void routeS8Action(AbstractPalData<sbyte> data)
         {
-            foreach (IxriVoConnection c in this.Server.Connections)
+            foreach (CutLincConnection c in this.Server.Connections)
             {
                 if (c.Node == data.node)
                 {
-                    if (c.PAL.Access[data.address] != default(NordaRel.AccessType))
+                    if (c.PAL.Access[data.address] != default(ZalteNex.FieldAccess))
                     {
                         c.PAL.UpdateField(data.address, data.data);
                         LogHandler(string.Format(">   {0,-13} {1,8} -> {2,-8} {3,8} -> {4,-8} {5,5}:{6,-25} ={7,-12}", TimeStamp(), "", data.node, "", ObjLookUp(c.Node), data.address, FieldLookup(data.node, data.address), data.data));
@@ -502,11 +502,11 @@ namespace TeldaLin
 
         private void routeU16Action(AbstractPalData<ushort> data)
         {
-            foreach (IxriVoConnection c in this.Server.Connections)
+            foreach (CutLincConnection c in this.Server.Connections)
             {
                 if (c.Node == data.node)
                 {
-                    if (c.PAL.Access[data.address] != default(NordaRel.AccessType))
+                    if (c.PAL.Access[data.address] != default(ZalteNex.FieldAccess))
                     {
                         c.PAL.UpdateField(data.address, data.data);
                         LogHandler(string.Format(">   {0,-13} {1,8} -> {2,-8} {3,8} -> {4,-8} {5,5}:{6,-25} ={7,-12}", TimeStamp(), "", data.node, "     ", ObjLookUp(c.Node), data.address, FieldLookup(data.node, data.address), data.data));
@@ -521,11 +521,11 @@ namespace TeldaLin
 
         private void routeS16Action(AbstractPalData<short> data)
         {
-            foreach (IxriVoConnection c in this.Server.Connections)
+            foreach (CutLincConnection c in this.Server.Connections)
             {
                 if (c.Node == data.node)
                 {
-                    if (c.PAL.Access[data.address] != default(NordaRel.AccessType))
+                    if (c.PAL.Access[data.address] != default(ZalteNex.FieldAccess))
                     {
                         c.PAL.UpdateField(data.address, data.data);
                         LogHandler(string.Format(">   {0,-13} {1,8} -> {2,-8} {3,8} -> {4,-8} {5,5}:{6,-25} ={7,-12}", TimeStamp(), "", data.node, "     ", ObjLookUp(c.Node), data.address, FieldLookup(data.node, data.address), data.data));
@@ -540,11 +540,11 @@ namespace TeldaLin
 
         private void routeU32Action(AbstractPalData<uint> data)
         {
-            foreach (IxriVoConnection c in this.Server.Connections)
+            foreach (CutLincConnection c in this.Server.Connections)
             {
                 if (c.Node == data.node)
                 {
-                    if (c.PAL.Access[data.address] != default(NordaRel.AccessType))
+                    if (c.PAL.Access[data.address] != default(ZalteNex.FieldAccess))
                     {
                         c.PAL.UpdateField(data.address, data.data);
                         LogHandler(string.Format(">   {0,-13} {1,8} -> {2,-8} {3,8} -> {4,-8} {5,5}:{6,-25} ={7,-12}", TimeStamp(), "", data.node, "     ", ObjLookUp(c.Node), data.address, FieldLookup(data.node, data.address), data.data));
@@ -558,11 +558,11 @@ namespace TeldaLin
         }
         private void routeS32Action(AbstractPalData<int> data)
         {
-            foreach (IxriVoConnection c in this.Server.Connections)
+            foreach (CutLincConnection c in this.Server.Connections)
             {
                 if (c.Node == data.node)
                 {
-                    if (c.PAL.Access[data.address] != default(NordaRel.AccessType))
+                    if (c.PAL.Access[data.address] != default(ZalteNex.FieldAccess))
                     {
                         c.PAL.UpdateField(data.address, data.data);
                         LogHandler(string.Format(">   {0,-13} {1,8} -> {2,-8} {3,8} -> {4,-8} {5,5}:{6,-25} ={7,-12}", TimeStamp(), "", data.node, "     ", ObjLookUp(c.Node), data.address, FieldLookup(data.node, data.address), data.data));
@@ -577,11 +577,11 @@ namespace TeldaLin
 
         private void routeU64Action(AbstractPalData<ulong> data)
         {
-            foreach (IxriVoConnection c in this.Server.Connections)
+            foreach (CutLincConnection c in this.Server.Connections)
             {
                 if (c.Node == data.node)
                 {
-                    if (c.PAL.Access[data.address] != default(NordaRel.AccessType))
+                    if (c.PAL.Access[data.address] != default(ZalteNex.FieldAccess))
                     {
                         c.PAL.UpdateField(data.address, data.data);
                         LogHandler(string.Format(">   {0,-13} {1,8} -> {2,-8} {3,8} -> {4,-8} {5,5}:{6,-25} ={7,-12}", TimeStamp(), "", data.node, "     ", ObjLookUp(c.Node), data.address, FieldLookup(data.node, data.address), data.data));
@@ -596,11 +596,11 @@ namespace TeldaLin
 
         private void routeS64Action(AbstractPalData<long> data)
         {
-            foreach (IxriVoConnection c in this.Server.Connections)
+            foreach (CutLincConnection c in this.Server.Connections)
             {
                 if (c.Node == data.node)
                 {
-                    if (c.PAL.Access[data.address] != default(NordaRel.AccessType))
+                    if (c.PAL.Access[data.address] != default(ZalteNex.FieldAccess))
                     {
                         c.PAL.UpdateField(data.address, data.data);
                         LogHandler(string.Format(">   {0,-13} {1,8} -> {2,-8} {3,8} -> {4,-8} {5,5}:{6,-25} ={7,-12}", TimeStamp(), "", data.node, "     ", ObjLookUp(c.Node), data.address, FieldLookup(data.node, data.address), data.data));
@@ -614,11 +614,11 @@ namespace TeldaLin
         }
         private void routeF32Action(AbstractPalData<float> data)
         {
-            foreach (IxriVoConnection c in this.Server.Connections)
+            foreach (CutLincConnection c in this.Server.Connections)
             {
                 if (c.Node == data.node)
                 {
-                    if (c.PAL.Access[data.address] != default(NordaRel.AccessType))
+                    if (c.PAL.Access[data.address] != default(ZalteNex.FieldAccess))
                     {
                         c.PAL.UpdateField(data.address, data.data);
                         LogHandler(string.Format(">   {0,-13} {1,8} -> {2,-8} {3,8} -> {4,-8} {5,5}:{6,-25} ={7,-12}", TimeStamp(), "", data.node, "     ", ObjLookUp(c.Node), data.address, FieldLookup(data.node, data.address), data.data));
@@ -632,11 +632,11 @@ namespace TeldaLin
         }
         private void routeF64Action(AbstractPalData<double> data)
         {
-            foreach (IxriVoConnection c in this.Server.Connections)
+            foreach (CutLincConnection c in this.Server.Connections)
             {
                 if (c.Node == data.node)
                 {
-                    if (c.PAL.Access[data.address] != default(NordaRel.AccessType))
+                    if (c.PAL.Access[data.address] != default(ZalteNex.FieldAccess))
                     {
                         c.PAL.UpdateField(data.address, data.data);
                         LogHandler(string.Format(">   {0,-13} {1,8} -> {2,-8} {3,8} -> {4,-8} {5,5}:{6,-25} ={7,-12}", TimeStamp(), "", data.node, "     ", ObjLookUp(c.Node), data.address, FieldLookup(data.node, data.address), data.data));
@@ -653,7 +653,7 @@ namespace TeldaLin
         /// This pushes every field GetField yields as a byte field to HMI and bus master. The other
         /// SendAll methods do the same for their own type.
         /// </summary>
-        private void SendAllBytes(IxriVoConnection Connection)
+        private void SendAllBytes(CutLincConnection Connection)
         {
             AbstractPalData<byte> temp = new AbstractPalData<byte>();
             ushort index = 0;
@@ -666,7 +666,7 @@ namespace TeldaLin
             }
         }
 
-        private void SendAllSBytes(IxriVoConnection Connection)
+        private void SendAllSBytes(CutLincConnection Connection)
         {
             AbstractPalData<sbyte> temp = new AbstractPalData<sbyte>();
             ushort index = 0;
@@ -679,7 +679,7 @@ namespace TeldaLin
             }
         }
 
-        private void SendAllUShorts(IxriVoConnection Connection)
+        private void SendAllUShorts(CutLincConnection Connection)
         {
             AbstractPalData<ushort> temp = new AbstractPalData<ushort>();
             ushort index = 0;
@@ -692,7 +692,7 @@ namespace TeldaLin
             }
         }
 
-        private void SendAllShorts(IxriVoConnection Connection)
+        private void SendAllShorts(CutLincConnection Connection)
         {
             AbstractPalData<short> temp = new AbstractPalData<short>();
             ushort index = 0;
@@ -705,7 +705,7 @@ namespace TeldaLin
             }
         }
 
-        private void SendAllUInts(IxriVoConnection Connection)
+        private void SendAllUInts(CutLincConnection Connection)
         {
             AbstractPalData<uint> temp = new AbstractPalData<uint>();
             ushort index = 0;
@@ -718,7 +718,7 @@ namespace TeldaLin
             }
         }
 
-        private void SendAllInts(IxriVoConnection Connection)
+        private void SendAllInts(CutLincConnection Connection)
         {
             AbstractPalData<int> temp = new AbstractPalData<int>();
             ushort index = 0;
@@ -731,7 +731,7 @@ namespace TeldaLin
             }
         }
 
-        private void SendAllULongs(IxriVoConnection Connection)
+        private void SendAllULongs(CutLincConnection Connection)
         {
             AbstractPalData<ulong> temp = new AbstractPalData<ulong>();
             ushort index = 0;
@@ -743,7 +743,7 @@ namespace TeldaLin
                 }
             }
         }
-        private void SendAllLongs(IxriVoConnection Connection)
+        private void SendAllLongs(CutLincConnection Connection)
         {
             AbstractPalData<long> temp = new AbstractPalData<long>();
             ushort index = 0;
@@ -755,7 +755,7 @@ namespace TeldaLin
                 }
             }
         }
-        private void SendAllFloats(IxriVoConnection Connection)
+        private void SendAllFloats(CutLincConnection Connection)
         {
             AbstractPalData<float> temp = new AbstractPalData<float>();
             ushort index = 0;
@@ -768,7 +768,7 @@ namespace TeldaLin
             }
         }
 
-        private void SendAllDoubles(IxriVoConnection Connection)
+        private void SendAllDoubles(CutLincConnection Connection)
         {
             AbstractPalData<double> temp = new AbstractPalData<double>();
             ushort index = 0;
@@ -783,7 +783,7 @@ namespace TeldaLin
         /// <summary>
         /// Both GHMI and POWERUP count as HMI.
         /// </summary>
-        private bool isHMI(IxriVoConnection cc)
+        private bool isHMI(CutLincConnection cc)
         {
             byte pd = (byte)cc.PAL.Object;
             if ((pd == (byte)PALOBJECTS.GHMI) || (pd == (byte)PALOBJECTS.POWERUP))
@@ -806,7 +806,7 @@ namespace TeldaLin
 
         private void BusModeWorker ( object e)
         {
-            List<IxriVoConnection> Connections = (List<IxriVoConnection>)e;
+            List<CutLincConnection> Connections = (List<CutLincConnection>)e;
             // The starting mode comes from the constructor. preBusMode is set to OP, so a non-OP
             // start is logged on the first pass.
             busMode = InitialBusMode;
@@ -904,10 +904,10 @@ namespace TeldaLin
                                         // if none has it the list stays empty and the bus moves on
                                         // at once.
                                         commandFields.Clear();
-                                        foreach (IxriVoConnection p in Server.Connections)
+                                        foreach (CutLincConnection p in Server.Connections)
                                         {
                                             AbstractPalData<sbyte> adB = new AbstractPalData<sbyte>();
-                                            int index = p.PAL.GetIndex((ushort)TelbeRix.BusMasterEnums.e27_COMMAND);
+                                            int index = p.PAL.GetIndex((ushort)PalHeaderFieldEnums.PALHF_BusMode_S8);
                                             if ((index != -1) && p.PAL.GetField((ushort)index, out adB))
                                             {
                                                 commandFields.Add(adB);
@@ -945,14 +945,14 @@ namespace TeldaLin
                             // two flags make OP run its one-time firmware and torch-map updates.
                             if (Server.ListOfClientDefinitions.Count == Server.Connections.Count)
                             {
-                                foreach (IxriVoConnection p in Server.Connections)
+                                foreach (CutLincConnection p in Server.Connections)
                                 {
-                                    p.PAL.UpdateField((ushort)TelbeRix.BusMasterEnums.e27_COMMAND, (sbyte)3);
+                                    p.PAL.UpdateField((ushort)PalHeaderFieldEnums.PALHF_BusMode_S8, (sbyte)3);
                                     AbstractPalData<sbyte> adB = new AbstractPalData<sbyte>();
-                                    int index = p.PAL.GetIndex((ushort)TelbeRix.BusMasterEnums.e27_COMMAND);
+                                    int index = p.PAL.GetIndex((ushort)PalHeaderFieldEnums.PALHF_BusMode_S8);
                                     if (p.PAL.GetField((ushort)index, out adB))
                                     {
-                                        adB.address = (ushort)TelbeRix.BusMasterEnums.e27_COMMAND;
+                                        adB.address = (ushort)PalHeaderFieldEnums.PALHF_BusMode_S8;
                                         Server.ForwardToHmiBm(adB);
                                     }
                                 }
@@ -967,13 +967,13 @@ namespace TeldaLin
                                 // Otherwise the current command values are only echoed and the bus
                                 // drops back to NONOP. subBusMode was reset to 0 on the exit from
                                 // sub-step 2, so activation restarts from the top.
-                                foreach (IxriVoConnection p in Server.Connections)
+                                foreach (CutLincConnection p in Server.Connections)
                                 {
                                     AbstractPalData<sbyte> adB = new AbstractPalData<sbyte>() ;
-                                    int index = p.PAL.GetIndex((ushort)TelbeRix.BusMasterEnums.e27_COMMAND);
+                                    int index = p.PAL.GetIndex((ushort)PalHeaderFieldEnums.PALHF_BusMode_S8);
                                     if (p.PAL.GetField((ushort)index, out adB))
                                     {
-                                        adB.address = (ushort)TelbeRix.BusMasterEnums.e27_COMMAND;
+                                        adB.address = (ushort)PalHeaderFieldEnums.PALHF_BusMode_S8;
                                         Server.ForwardToHmiBm(adB);
                                     }
                                 }
@@ -1000,7 +1000,7 @@ namespace TeldaLin
                                 {
                                     areExtensionsUpdated = false;
                                     // Extensions
-                                    foreach (IxriVoConnection p in Server.Connections)
+                                    foreach (CutLincConnection p in Server.Connections)
                                     {
                                         // Only FL devices and raw object 8 with a nonzero on-file
                                         // version get an advertisement, and only once per entry
@@ -1013,7 +1013,7 @@ namespace TeldaLin
                                                 // It therefore always passes through 0 before taking
                                                 // the version, even when it already held that same
                                                 // version.
-                                                p.PAL.UpdateField((ushort)FirmwareManagementEnums.e4_UpdateVersion, 0UL);
+                                                p.PAL.UpdateField((ushort)PalHeaderFieldEnums.PALHF_UpdateVersion_U64, 0UL);
 
                                                 // The 64-bit OnFileUpdateVersion is split into four
                                                 // 16-bit words, low word first, from its bytes in
@@ -1028,7 +1028,7 @@ namespace TeldaLin
                                                 uints[2] = (ushort)((bytebuffer[5] << 8) + bytebuffer[4]);
                                                 uints[3] = (ushort)((bytebuffer[7] << 8) + bytebuffer[6]);
                                                 LogActionHandler?.Invoke($"Server> Advertising  UpdateVersion_U64, {uints[3]}.{uints[2]}.{uints[1]}.{uints[0]}", ZalteNex.VerL.VerboseApp);
-                                                p.PAL.UpdateField((ushort)FirmwareManagementEnums.e4_UpdateVersion, p.PAL.OnFileUpdateVersion);
+                                                p.PAL.UpdateField((ushort)PalHeaderFieldEnums.PALHF_UpdateVersion_U64, p.PAL.OnFileUpdateVersion);
                                             }
                                         }
                                     }
@@ -1036,7 +1036,7 @@ namespace TeldaLin
                                 if (areNetworkDevicesUpdated)
                                 {
                                     areNetworkDevicesUpdated = false;
-                                    foreach (IxriVoConnection p in Server.Connections)
+                                    foreach (CutLincConnection p in Server.Connections)
                                     {
                                         // For APC, PWR and raw object 7, the device's object code
                                         // is written into the GHMI TorchConnected field picked by
@@ -1045,7 +1045,7 @@ namespace TeldaLin
                                         // is connected.
                                         if (p.PAL.Object == (byte)PALOBJECTS.APC || p.PAL.Object == (byte)PALOBJECTS.PWR || p.PAL.Object == 7)
                                         {
-                                            IxriVoConnection HMI = Server.Connections.Find(X => { return X.PAL.Object == (byte)PALOBJECTS.GHMI; }
+                                            CutLincConnection HMI = Server.Connections.Find(X => { return X.PAL.Object == (byte)PALOBJECTS.GHMI; }
                                             );
                                             if (HMI != null)
                                             {
@@ -1054,16 +1054,16 @@ namespace TeldaLin
                                                 switch (MapTo)
                                                 {
                                                     case 0:
-                                                        ghe = GHMIEnum.e63_TorchConnected0_U8;
+                                                        ghe = GHMIEnum.PowerTypeCG0_U8;
                                                         break;
                                                     case 1:
-                                                        ghe = GHMIEnum.e64_TorchConnected1_U8;
+                                                        ghe = GHMIEnum.PowerTypeCG1_U8;
                                                         break;
                                                     case 2:
-                                                        ghe = GHMIEnum.e65_TorchConnected2_U8;
+                                                        ghe = GHMIEnum.PowerTypeCG2_U8;
                                                         break;
                                                     case 3:
-                                                        ghe = GHMIEnum.e66_TorchConnected3_U8;
+                                                        ghe = GHMIEnum.PowerTypeCG3_U8;
                                                         break;
                                                     default: 
                                                         ghe = GHMIEnum.EOE;
@@ -1086,14 +1086,14 @@ namespace TeldaLin
                                 // kept, and after the usual path through PREOP_NRT subBusMode is
                                 // 0, so NONOP starts again by creating a new listener.
                                 busMode = ZalteNex.EnumBusModes.CL_BM_NONOP;
-                                foreach (IxriVoConnection p in Server.Connections)
+                                foreach (CutLincConnection p in Server.Connections)
                                 {
-                                    p.PAL.UpdateField((ushort)TelbeRix.BusMasterEnums.e27_COMMAND, (sbyte)0);
+                                    p.PAL.UpdateField((ushort)PalHeaderFieldEnums.PALHF_BusMode_S8, (sbyte)0);
                                     AbstractPalData<sbyte> adB = new AbstractPalData<sbyte>();
-                                    int index = p.PAL.GetIndex((ushort)TelbeRix.BusMasterEnums.e27_COMMAND);
+                                    int index = p.PAL.GetIndex((ushort)PalHeaderFieldEnums.PALHF_BusMode_S8);
                                     if (p.PAL.GetField((ushort)index, out adB))
                                     {
-                                        adB.address = (ushort)TelbeRix.BusMasterEnums.e27_COMMAND;
+                                        adB.address = (ushort)PalHeaderFieldEnums.PALHF_BusMode_S8;
                                         Server.ForwardToHmiBm(adB);
                                     }
                                 }

@@ -1,0 +1,7 @@
+#!/bin/bash
+# Builds everything and runs the tests inside the plant network, under Xvfb (needs root).
+set -e
+cd "$(dirname "$0")/.."
+dotnet build FineLine.sln
+tools/plantnet.sh
+ip netns exec cutlinc xvfb-run -a env MONO_IOMAP=all dotnet test FineLine.sln --no-build "$@"
