@@ -658,7 +658,8 @@ namespace GarraRen
         public String Code { get { return releasedCharts.Code.ToString(); } }
 
         public String CutChartFile { get { return cutChartFile; } private set { cutChartFile = value; } }
-        public String PlatformPath { get; set; } = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments);
+        // Mono has no common documents folder and gives ""; the user's documents folder stands in there.
+        public String PlatformPath { get; set; } = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) is var d && d != "" ? d : Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
 
         private byte cutGroup;
         /// <summary>

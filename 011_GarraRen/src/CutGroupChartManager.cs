@@ -127,7 +127,8 @@ namespace GarraRen
         }
 
         public string MismatchedFile { get; set; } = "";
-        public string PlatformPath { get; set; } = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments);
+        // Mono has no common documents folder and gives ""; the user's documents folder stands in there.
+        public string PlatformPath { get; set; } = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) is var d && d != "" ? d : Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
 #pragma warning disable CS0419
         /// <summary>
         /// With the error flag set to true, any reference to this member from code fails to
@@ -163,7 +164,7 @@ namespace GarraRen
         private void SetupLibrary()
         {
             torchLibrary.Clear();
-            Type[] publishChartList = Assembly.GetAssembly(typeof(CutGroupChartManager)).GetTypes().Where(t => t.Namespace.Contains("GarraRen")).ToArray();
+            Type[] publishChartList = Assembly.GetAssembly(typeof(CutGroupChartManager)).GetTypes().Where(t => t.Namespace != null && t.Namespace.Contains("GarraRen")).ToArray();
 
             //searching classes for releasable charts
             foreach(Type _t in publishChartList)

@@ -46,20 +46,20 @@ namespace TelbeRix
                 // They differ only in Object and in the value written to field 0 (6, 2 and 7).
                 case PALOBJECTS.FL170:
                     var fl170Product = new FL300Product { Object = (byte)ObjectId };
-                    fl170Product.UpdateField(0, 6);
                     fl170Product.AbstractPALLength = 75;
+                    fl170Product.UpdateField(0, (byte)6);
                     fl170Product.EnumNames.AddRange(Enum.GetNames(typeof(FL3HDEnum)));
                     return fl170Product;
                 case PALOBJECTS.FL300:
                     var fl300Product = new FL300Product { Object = (byte)ObjectId };
-                    fl300Product.UpdateField(0, 2);
                     fl300Product.AbstractPALLength = 75;
+                    fl300Product.UpdateField(0, (byte)2);
                     fl300Product.EnumNames.AddRange(Enum.GetNames(typeof(FL3HDEnum)));
                     return fl300Product;
                 case PALOBJECTS.FL450:
                     var fl450Product = new FL300Product { Object = (byte)ObjectId };
-                    fl450Product.UpdateField(0, 7);
                     fl450Product.AbstractPALLength = 75;
+                    fl450Product.UpdateField(0, (byte)7);
                     fl450Product.EnumNames.AddRange(Enum.GetNames(typeof(FL3HDEnum)));
                     return fl450Product;
                 case PALOBJECTS.GHMI:

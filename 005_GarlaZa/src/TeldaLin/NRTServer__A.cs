@@ -303,10 +303,9 @@ namespace TeldaLin
             // Command BusMaster with ServerAddress and Port
             CLDActivateNode AN = new CLDActivateNode();
             AN.ObjectType = TelbeRix.PALOBJECTS.SERVER;
-            // DiscoveryListener must exist here, because its socket's local endpoint is read
-            // before the null-conditional enqueue. The server address is the adapter IP of that
-            // endpoint.
-            AN.ServerAddress = clh.GetAdapterIP(DiscoveryListener.Client.Client.LocalEndPoint);
+            // The server address is the adapter IP the listener joined the group on, DiscoveryIP;
+            // the listener's socket is bound to any address.
+            AN.ServerAddress = IPAddress.Parse(DiscoveryIP).GetAddressBytes();
             // The port is fixed at 48548, the same value ActivateNodes sends.
             AN.ServerPort = 48548;
             DiscoveryListener?.OutputPacketQueue.Enqueue(AN.StreamDatagram());
@@ -372,7 +371,7 @@ namespace TeldaLin
                     AN.RTNode = palObject;
 
                     // Command BusMaster with ServerAddress and Port
-                    AN.ServerAddress = clh.GetAdapterIP(DiscoveryListener.Client.Client.LocalEndPoint);
+                    AN.ServerAddress = IPAddress.Parse(DiscoveryIP).GetAddressBytes();
                     AN.ServerPort = 48548;
                     DiscoveryListener?.OutputPacketQueue.Enqueue(AN.StreamDatagram());
                 }
