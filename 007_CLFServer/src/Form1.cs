@@ -1,4 +1,3 @@
-using CutLincActionManager;
 using CutLincAsciiHeaders;
 using CutLincDiscovery;
 using ZalteNex;

@@ -2239,7 +2239,7 @@ namespace CLClient
             return retVal;
         }
 
-        private bool SetCoolantPump(byte isEnabled, byte group = 0)
+        internal bool SetCoolantPump(byte isEnabled, byte group = 0)
         {
             bool retVal = false;
             var lnodes = GetAllPowerSupplies(group);
@@ -2995,6 +2995,20 @@ namespace CLClient
         private void FoundNodeActionHandler(CLDActivateNode obj)
         {
             ActivateNode?.Invoke(obj);
+        }
+
+        /// <summary>
+        /// Records the bus mode reported for this node. On entering OP every group is asked for its
+        /// values.
+        /// </summary>
+        private void ModeChanegActionHandler(EnumBusModes mode)
+        {
+            if (mode == EnumBusModes.CL_BM_OP && ClOpMode != EnumBusModes.CL_BM_OP)
+            {
+                ClOpMode = mode;
+                OnOpRequest();
+            }
+            ClOpMode = mode;
         }
 
         private void OnOpRequest()

@@ -60,6 +60,8 @@ namespace CLClient
         STOP_PURGE = 0x04,
         PROHIBIT_PURGE = 0x08,
         SYSTEM_OFF = 0x10,
+        COND_STOP = 0x20,
+        VISUAL_ALERT = 0x40,
     }
     /// <summary>
     /// Values are implicit, from Marking = 0 up to EOL = 8. Inserting or reordering a member shifts
@@ -79,7 +81,11 @@ namespace CLClient
         /// EOL equals the number of real processes (8) and serves as an exclusive upper bound, not
         /// as a process.
         /// </summary>
-        EOL
+        EOL,
+        /// <summary>
+        /// A marking record runs with no assigned work process, which the devices take as 0.
+        /// </summary>
+        CL_PROC_UNASSIGNED = Marking
     }
 
     /// <summary>
@@ -451,6 +457,7 @@ namespace CLClient
     public enum FLOW_TEST_CHANNEL_SELECT
     {
         NONE = 0x00,
+        FTCS_OFF = NONE,
         PREFLOW = 0x01,
         PLASMA = 0x02,
         SHIELD = 0x03,
@@ -466,6 +473,7 @@ namespace CLClient
     /// </summary>
     public enum INLET_LED_FLAGS
     {
+        NONE = 0b00000,
         BIT_N2 = 0b00001,
         BIT_O2 = 0b00010,
         BIT_AIR = 0b00100,
@@ -603,6 +611,14 @@ namespace CLClient
         MARK = 0b10_0000_0000_0000_0000,
         CUT = 0b1_0000_0000_0000_0000,
         APC_H2O = 0b0100_0000_0000_0000_0000_0000_0000_0000,
+        /// <summary>
+        /// Every type bit, APC_H2O | SHIELD | MARK | CUT.
+        /// </summary>
+        ALL_PURGE_TYPES = 0b0100_0000_0000_0111_0000_0000_0000_0000,
+        /// <summary>
+        /// The APC water purge command, APC_H2O | SHIELD | MARK (0x4006 in the high half).
+        /// </summary>
+        VENT_SPOT = 0b0100_0000_0000_0110_0000_0000_0000_0000,
         /// <summary>
         /// CMD_MSK covers bits 0-15 only, so it never overlaps a type bit.
         /// </summary>

@@ -1,10 +1,7 @@
 namespace CLClient
 {
     using System;
-    using CLClient.ControlServices;
-    using CLClient.CutLincServerApi;
-    using GarraRenLib;
-    using static CutLinc.CutLincClientHostDataTables;
+    using GarraRen;
     using static System.BitConverter;
 
     // These structures are used to find differences else where in the program since the PC/V CPU

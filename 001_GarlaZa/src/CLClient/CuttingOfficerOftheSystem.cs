@@ -186,7 +186,11 @@ namespace CLClient
             NO_SET = 0,
             SKIPPED,
             SKIP_COMPLETE,
-            FORCE_PURGE = 0xFFFF_FFFE
+            FORCE_PURGE = 0xFFFF_FFFE,
+            /// <summary>
+            /// One past FORCE_PURGE: a forced marking step that ran while the chart was not marking.
+            /// </summary>
+            NO_PURGE_PASSED = 0xFFFF_FFFF
         };
 
         internal UInt64[] FL3HDErrros

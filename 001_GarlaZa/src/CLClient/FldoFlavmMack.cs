@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using System.Configuration;
+using System.Net;
 using GarraRen;
 
 namespace CLClient
@@ -9,7 +11,12 @@ namespace CLClient
     {
         private FLDO fldo;
 
-        public String FLDO_RemoteIp { get; set; } = "255.255.255.255";
+        /// <summary>
+        /// The FL-DO station. The setting FLDO_RemoteIp in the program's configuration names it;
+        /// without it this machine is used. "255.255.255.255" makes FLDO advertise itself until a
+        /// station sets this address.
+        /// </summary>
+        public String FLDO_RemoteIp { get; set; } = ConfigurationManager.AppSettings["FLDO_RemoteIp"] ?? IPAddress.Loopback.ToString();
         public String FLDO_LocalIp { get; set; } = "255.255.255.255";
         public String FLDO_LocalPort { get; set; } = "48539";
         public String FLDO_RemotePort { get; set; } = "48540";

@@ -4,7 +4,6 @@ using System.Threading;
 using System.Threading.Tasks;
 
 using TelbeRix;
-using CutLincGlobal;
 
 namespace CLClient
 {
