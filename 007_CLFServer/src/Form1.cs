@@ -700,14 +700,14 @@ namespace CLFServer
 						// An HMI always goes into group 1, whatever torch is selected, and there
 						// is at most one per system. The radio selection is not changed, so the
 						// redraw may show another group.
-						if(node.ObjectType == PALOBJECTS.Hmi)
+						if(node.ObjectType == PALOBJECTS.GHMI)
 						{
 							if(selectedTorch != 1)
 								MessageBox.Show("The GHMI object type must be grouped with Torch 1.");
 							
 							foreach (DataGridViewRow r in TorchGroups[0])
 							{
-								if ((PALOBJECTS)r.Cells[0].Value == PALOBJECTS.Hmi)
+								if ((PALOBJECTS)r.Cells[0].Value == PALOBJECTS.GHMI)
 								{
 									MessageBox.Show("A system can have only one GHMI.");
 									return;
@@ -820,10 +820,10 @@ namespace CLFServer
 								IP = $"{dra.IPAddress[0]}.{dra.IPAddress[1]}.{dra.IPAddress[2]}.{dra.IPAddress[3]}",
 								SM = $"{dra.IPSubnetMask[0]}.{dra.IPSubnetMask[1]}.{dra.IPSubnetMask[2]}.{dra.IPSubnetMask[3]}",
 								UsingRt = "false",
-								RtNode = (dra.ObjectType == PALOBJECTS.Hmi ? "31" : currentRt++.ToString()),
+								RtNode = (dra.ObjectType == PALOBJECTS.GHMI ? "31" : currentRt++.ToString()),
 								CutGroup = x.ToString(),
 								IsMaster = "false",
-								IsHMI = dra.ObjectType == PALOBJECTS.Hmi ? "true" : "false",
+								IsHMI = dra.ObjectType == PALOBJECTS.GHMI ? "true" : "false",
 							};
 						}
 						else

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using GarraRen;
 using ZalteNex;
 
@@ -159,8 +158,8 @@ namespace CLClient
             Coos.PurgeInProgressAction = new Action<bool>(PurgeInProgressActionHandler);
             // Every PALOBJECTS value is visited, but only the four listed devices get the common
             // header variables. That gives 4 × 12 = 48 links at addresses 0, 1, 3, 4, 5, 27, 28,
-            // 29, 31, 33, 34 and 49 on each device. A value that has a second name is visited once.
-            foreach (TelbeRix.PALOBJECTS pals in Enum.GetValues(typeof(TelbeRix.PALOBJECTS)).Cast<TelbeRix.PALOBJECTS>().Distinct())
+            // 29, 31, 33, 34 and 49 on each device.
+            foreach (TelbeRix.PALOBJECTS pals in Enum.GetValues(typeof(TelbeRix.PALOBJECTS)))
             {
                 if (pals == TelbeRix.PALOBJECTS.FLPS || pals == TelbeRix.PALOBJECTS.FLGC || pals == TelbeRix.PALOBJECTS.GHMI || pals == TelbeRix.PALOBJECTS.APC)
                 {

@@ -23,13 +23,6 @@ namespace TelbeRix
         Loader = 11,
         Machine = 12,
         BootMaster = 13,
-        /// <summary>
-        /// Other names that the server and its pairing logic use for the types above.
-        /// </summary>
-        Hmi = GHMI,
-        POWERUP = PXHMI,
-        FL = FLGC,
-        PWR = FL300,
         SERVER = 200,
         _WCMX = 201,
         KITM = 202,

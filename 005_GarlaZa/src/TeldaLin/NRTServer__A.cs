@@ -785,7 +785,7 @@ namespace TeldaLin
         private bool isHMI(CutLincConnection cc)
         {
             byte pd = (byte)cc.PAL.Object;
-            if ((pd == (byte)PALOBJECTS.GHMI) || (pd == (byte)PALOBJECTS.POWERUP))
+            if ((pd == (byte)PALOBJECTS.GHMI) || (pd == (byte)PALOBJECTS.PXHMI))
                 return true;
             else
                 return false;
@@ -796,7 +796,7 @@ namespace TeldaLin
         /// </summary>
         private bool isHMI(CLDClientDefinition cd)
         {
-            if ((cd.ObjectID.CompareTo(((int)PALOBJECTS.GHMI).ToString()) == 0) || (cd.ObjectID.CompareTo(((int)PALOBJECTS.POWERUP).ToString()) == 0))
+            if ((cd.ObjectID.CompareTo(((int)PALOBJECTS.GHMI).ToString()) == 0) || (cd.ObjectID.CompareTo(((int)PALOBJECTS.PXHMI).ToString()) == 0))
                 return true;
             else
                 return false;
@@ -1006,7 +1006,7 @@ namespace TeldaLin
                                         // into OP.
                                         if (p.PAL.OnFileUpdateVersion != 0)
                                         {
-                                            if (p.PAL.Object == (byte)PALOBJECTS.FL || p.PAL.Object == 8)
+                                            if (p.PAL.Object == (byte)PALOBJECTS.FLGC || p.PAL.Object == 8)
                                             {
                                                 // The field is zeroed before the version is written.
                                                 // It therefore always passes through 0 before taking
@@ -1042,7 +1042,7 @@ namespace TeldaLin
                                         // its CutGroup. Cut groups outside 0 to 3 map to EOE and
                                         // are skipped, and the whole step is skipped when no GHMI
                                         // is connected.
-                                        if (p.PAL.Object == (byte)PALOBJECTS.APC || p.PAL.Object == (byte)PALOBJECTS.PWR || p.PAL.Object == 7)
+                                        if (p.PAL.Object == (byte)PALOBJECTS.APC || p.PAL.Object == (byte)PALOBJECTS.FL300 || p.PAL.Object == 7)
                                         {
                                             CutLincConnection HMI = Server.Connections.Find(X => { return X.PAL.Object == (byte)PALOBJECTS.GHMI; }
                                             );
