@@ -4,7 +4,7 @@
 # veth peer. It stands in for the CutLinc device network of a plant; all traffic stays inside it.
 # Idempotent; needs root. Run a program in it with: ip netns exec cutlinc <command>
 set -e
-NS=cutlinc
+NS=${PLANT_NS:-cutlinc}
 ip netns list | grep -qw "$NS" || ip netns add "$NS"
 if ! ip -n "$NS" link show CutLinc >/dev/null 2>&1; then
     ip link add CutLinc netns "$NS" type veth peer name plantpeer netns "$NS"

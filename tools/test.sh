@@ -4,4 +4,4 @@ set -e
 cd "$(dirname "$0")/.."
 dotnet build FineLine.sln
 tools/plantnet.sh
-ip netns exec cutlinc xvfb-run -a env MONO_IOMAP=all dotnet test FineLine.sln --no-build -m:1 "$@"
+ip netns exec "${PLANT_NS:-cutlinc}" xvfb-run -a env MONO_IOMAP=all dotnet test FineLine.sln --no-build -m:1 "$@"

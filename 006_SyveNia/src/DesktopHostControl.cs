@@ -1,4 +1,3 @@
-using SyveNia.Windows;
 
 using FinelineKeypad;
 
@@ -53,6 +52,7 @@ namespace SyveNia
             // false when another copy already holds the name, and this copy then returns without
             // running the message loop.
             AppMutex = new Mutex(true, Form1.TITLE, out createdNew);
+            createdNew = createdNew && InstanceLock.Claim(Form1.TITLE);
 
             if(!createdNew)
                 {
@@ -107,15 +107,15 @@ namespace SyveNia
                 if(NVM.Instance.RestoreNVM())
                     {
                     // Setup Override translation directory or copying default translation file.
-                    if(!Directory.Exists("C:\\Users\\Public\\Documents\\SyveNia\\ISO639-3"))
+                    if(!Directory.Exists(new ISO639p3Model().Path))
                         {
-                        Directory.CreateDirectory("C:\\Users\\Public\\Documents\\SyveNia\\ISO639-3");
+                        Directory.CreateDirectory(new ISO639p3Model().Path);
                         }
                     // RestoreNVM returns true only after a version change, so the phrase file is
                     // copied only then and only when absent; an existing file is kept.
-                    if(!File.Exists(Path.Combine("C:\\Users\\Public\\Documents\\SyveNia\\ISO639-3", "FL-DPI Phrases.txt")))
+                    if(!File.Exists(Path.Combine(new ISO639p3Model().Path, "FL-DPI Phrases.txt")))
                         {
-                        File.WriteAllBytes(Path.Combine("C:\\Users\\Public\\Documents\\SyveNia\\ISO639-3", "FL-DPI Phrases.txt"), FlpResource.FL_DPI_Phrases);
+                        File.WriteAllBytes(Path.Combine(new ISO639p3Model().Path, "FL-DPI Phrases.txt"), FlpResource.FL_DPI_Phrases);
                         }
                     }
                 VM = new CLClient.FineLineAVM(ServiceLog, NVM.Instance.AdapterName);

@@ -3,13 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Runtime.Remoting.Lifetime;
-using MivoVia;
-using FlpConfig;
-using FlpCharts;
-using FlpCutLinc;
-using FlpPersist;
-using FinelineParts;
-using flcomm.v1;
 
 namespace SyveNia
 {

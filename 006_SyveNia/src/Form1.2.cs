@@ -7,22 +7,14 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using Fineline;
-using CLClient.FineLineAVM;
-using Sce.Inspire.Common;
 using System.Threading;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement;
-using CLClient.FineLineAVM.model;
 using System.Runtime.CompilerServices;
 
 namespace SyveNia
 {
-    using static RTLight;
     using CLClient;
-    using CLClient.FineLineAVM;
     using System.Globalization;
-    using static GarraRen.RtChartLib;
-    using LpsProcParse.cs;
    
     public partial class Form1 : Form
     {
@@ -381,7 +373,7 @@ namespace SyveNia
             }
             else
             {
-                if (Host.VM.CuttingMode == CL_CUTTING_MODE.NORMAL)
+                if (Host.VM.CuttingMode == CL_CUTTING_MODE.CUTTING)
                 {
                     if (!pictureBoxProcessCut.BackColor.Equals(ZalberixRed))
                     {

@@ -1,6 +1,4 @@
 using C = CLClient;
-using CPCS = CLPCSLib;
-using static CLClient.UiUtilities;
 using FLP = FineLineParts;
 using FPD = FinelineKeypad;
 using System;
@@ -113,7 +111,7 @@ namespace SyveNia
                 // This runs after the switch and overrides the button state the switch set. Only
                 // the LED follows CoolantState, and the button follows the forced-cooler and
                 // plasma flags.
-                if (Host.VM.mForceCoolerOn || Host.VM.IsPlasmaOn)
+                if (Host.VM.ForceCoolerOn || Host.VM.IsPlasmaOn)
                 {
                     buttonCoolantOn.Enabled = false;
                     buttonCoolantOn.BackColor = Color.Green;
@@ -131,7 +129,7 @@ namespace SyveNia
                 {
                     //Bit 3 start arc input -> start maintaining
                     double actualCurrent = Host.VM.CurrentActual;
-                    if (double.TryParse(Host.VM.mCurrentActual, out actualCurrent))
+                    if (double.TryParse(Host.VM.CurrentActual.ToString(), out actualCurrent))
                     {
                         // Below the setpoint the LED turns red. The voltage checks below can only
                         // turn it red, never back to green. If the current text does not parse,
@@ -147,7 +145,7 @@ namespace SyveNia
                     }
 
                     double actualVoltage;
-                    if (double.TryParse( Host.VM.mArcVoltageActual, out actualVoltage))
+                    if (double.TryParse( Host.VM.ArcVoltageActual.ToString(), out actualVoltage))
                     {
                         double maxVoltage = 0;
                         if (!Host.VM.ChartMarking)
@@ -271,8 +269,8 @@ namespace SyveNia
 
                 switch (Host.VM.PlasmaSystemOn)
                 {
-                    case CLClient.PowerSupplyOnStates.PS_OFF:
-                    // Any state that is not listed is treated the same as PS_OFF.
+                    case CLClient.PowerSupplyOnStates.OFF:
+                    // Any state that is not listed is treated the same as OFF.
                     default:
                         pictureBoxStatusPowerSupply.BackgroundImage = FlpResource.redled;
                         pictureBoxStatusPowerSupply.Tag = false;
@@ -282,7 +280,7 @@ namespace SyveNia
                         ChanelSelectAvaliability(false);
                         break;
 
-                    case CLClient.PowerSupplyOnStates.TURNING_ON:
+                    case CLClient.PowerSupplyOnStates.Request:
                         if (! progressBarLongProcess.Maximum.Equals(450)) progressBarLongProcess.Maximum = 450;
                         pictureBoxStatusPowerSupply.BackgroundImage = FlpResource.redled;
                         pictureBoxStatusPowerSupply.Tag = false;
@@ -297,14 +295,14 @@ namespace SyveNia
                         {
                             for (byte i = 0; i < 4; i++)
                             {
-                                Host.VM.SetRemoteOnOff(CLClient.PowerSupplyOnStates.PS_OFF, i);
+                                Host.VM.SetRemoteOnOff(CLClient.PowerSupplyOnStates.OFF, i);
                             }
                         }
                         break;
 
-                    case CLClient.PowerSupplyOnStates.PS_ON:
+                    case CLClient.PowerSupplyOnStates.ON:
                         // The Tag holds the previous on/off state, so channel selection is
-                        // re-enabled only on the tick where the supply becomes PS_ON.
+                        // re-enabled only on the tick where the supply becomes ON.
                         if (!(bool)pictureBoxStatusPowerSupply.Tag) {
                             ChanelSelectAvaliability(true);
                         }
@@ -358,23 +356,23 @@ namespace SyveNia
                 if (bits != (CLClient.BANK_0_BITS)Host.VM.Bank0)
                 {
                     bits = (CLClient.BANK_0_BITS)Host.VM.Bank0;
-                    pictureBoxB0_CtpIn.BackgroundImage = bits.HasFlag(CLClient.BANK_0_BITS.B0_CtpIn_Transition) ? FlpResource.inputon : FlpResource.inputoff;
-                    pictureBoxB0_PowerOn.BackgroundImage = bits.HasFlag(CLClient.BANK_0_BITS.B0_PowerOn_Transition) ? FlpResource.inputon : FlpResource.inputoff;
-                    pictureBoxB0_485Termination.BackgroundImage = bits.HasFlag(CLClient.BANK_0_BITS.B0_485_Termination) ? FlpResource.inputon : FlpResource.inputoff;
-                    pictureBoxB0_PlasmaStart.BackgroundImage = bits.HasFlag(CLClient.BANK_0_BITS.B0_PlasmaStart_Transition) ? FlpResource.inputon : FlpResource.inputoff;
-                    pictureBoxB0_PlasmaStart.Tag = (bits.HasFlag(CLClient.BANK_0_BITS.B0_PlasmaStart_Transition)) ? true : false;
-                    pictureBoxB0_HSFault.BackgroundImage = bits.HasFlag(CLClient.BANK_0_BITS.B0_HeatShield_Transition) ? FlpResource.inputon : FlpResource.inputoff;
-                    pictureBoxB0_Heartbeat.BackgroundImage = bits.HasFlag(CLClient.BANK_0_BITS.B0_Heartbeat) ? FlpResource.outputon : FlpResource.outputoff;
-                    pictureBoxB0_CTPOut.BackgroundImage = bits.HasFlag(CLClient.BANK_0_BITS.B0_CtpOut_Transition) ? FlpResource.outputon : FlpResource.outputoff;
-                    pictureBoxB0_CtpEnbled.BackgroundImage = bits.HasFlag(CLClient.BANK_0_BITS.B0_Good_To_Go) ? FlpResource.outputon : FlpResource.outputoff;
-                    pictureBoxB0_Vent.BackgroundImage = bits.HasFlag(CLClient.BANK_0_BITS.B0_Vent_Transition) ? FlpResource.outputon : FlpResource.outputoff;
-                    pictureBoxB0_MarkingShied.BackgroundImage = bits.HasFlag(CLClient.BANK_0_BITS.B0_MarkingShield) ? FlpResource.outputon : FlpResource.outputoff;
-                    pictureBoxB0_CuttingShield.BackgroundImage = bits.HasFlag(CLClient.BANK_0_BITS.B0_CuttingShield) ? FlpResource.outputon : FlpResource.outputoff;
-                    pictureBoxB0_MarkingPlasma.BackgroundImage = bits.HasFlag(CLClient.BANK_0_BITS.B0_MarkingPlasma) ? FlpResource.outputon : FlpResource.outputoff;
-                    pictureBoxB0_PrePostFlow.BackgroundImage = bits.HasFlag(CLClient.BANK_0_BITS.B0_PrePostFlowState) ? FlpResource.outputon : FlpResource.outputoff;
-                    pictureBoxB0_TransferArc.BackgroundImage = bits.HasFlag(CLClient.BANK_0_BITS.B0_TransferArc_Transition) ? FlpResource.inputon : FlpResource.inputoff;
-                    pictureBoxB0_ArcStart.BackgroundImage = bits.HasFlag(CLClient.BANK_0_BITS.B0_ArcStart_Transition) ? FlpResource.outputon : FlpResource.outputoff;
-                    pictureBoxIsoB0_IsolateArcStart.BackgroundImage = bits.HasFlag(CLClient.BANK_0_BITS.B0_IsolateArcStart_Transition) ? FlpResource.outputon : FlpResource.outputoff;
+                    pictureBoxB0_CtpIn.BackgroundImage = bits.HasFlag(CLClient.BANK_0_BITS.OHMIC) ? FlpResource.inputon : FlpResource.inputoff;
+                    pictureBoxB0_PowerOn.BackgroundImage = bits.HasFlag(CLClient.BANK_0_BITS.REMOTE_ON) ? FlpResource.inputon : FlpResource.inputoff;
+                    pictureBoxB0_485Termination.BackgroundImage = bits.HasFlag(CLClient.BANK_0_BITS.RS485) ? FlpResource.inputon : FlpResource.inputoff;
+                    pictureBoxB0_PlasmaStart.BackgroundImage = bits.HasFlag(CLClient.BANK_0_BITS.START) ? FlpResource.inputon : FlpResource.inputoff;
+                    pictureBoxB0_PlasmaStart.Tag = (bits.HasFlag(CLClient.BANK_0_BITS.START)) ? true : false;
+                    pictureBoxB0_HSFault.BackgroundImage = bits.HasFlag(CLClient.BANK_0_BITS.FAULT) ? FlpResource.inputon : FlpResource.inputoff;
+                    pictureBoxB0_Heartbeat.BackgroundImage = bits.HasFlag(CLClient.BANK_0_BITS.LED) ? FlpResource.outputon : FlpResource.outputoff;
+                    pictureBoxB0_CTPOut.BackgroundImage = bits.HasFlag(CLClient.BANK_0_BITS.RESET_IO) ? FlpResource.outputon : FlpResource.outputoff;
+                    pictureBoxB0_CtpEnbled.BackgroundImage = bits.HasFlag(CLClient.BANK_0_BITS.CTP) ? FlpResource.outputon : FlpResource.outputoff;
+                    pictureBoxB0_Vent.BackgroundImage = bits.HasFlag(CLClient.BANK_0_BITS.VENT) ? FlpResource.outputon : FlpResource.outputoff;
+                    pictureBoxB0_MarkingShied.BackgroundImage = bits.HasFlag(CLClient.BANK_0_BITS.MARK_SHIELD) ? FlpResource.outputon : FlpResource.outputoff;
+                    pictureBoxB0_CuttingShield.BackgroundImage = bits.HasFlag(CLClient.BANK_0_BITS.CUT_SHIELD) ? FlpResource.outputon : FlpResource.outputoff;
+                    pictureBoxB0_MarkingPlasma.BackgroundImage = bits.HasFlag(CLClient.BANK_0_BITS.MARK_PLASMA) ? FlpResource.outputon : FlpResource.outputoff;
+                    pictureBoxB0_PrePostFlow.BackgroundImage = bits.HasFlag(CLClient.BANK_0_BITS.PRE_POST) ? FlpResource.outputon : FlpResource.outputoff;
+                    pictureBoxB0_TransferArc.BackgroundImage = bits.HasFlag(CLClient.BANK_0_BITS.FAN) ? FlpResource.inputon : FlpResource.inputoff;
+                    pictureBoxB0_ArcStart.BackgroundImage = bits.HasFlag(CLClient.BANK_0_BITS.AUX_START) ? FlpResource.outputon : FlpResource.outputoff;
+                    pictureBoxIsoB0_IsolateArcStart.BackgroundImage = bits.HasFlag(CLClient.BANK_0_BITS.ISO_RELAY) ? FlpResource.outputon : FlpResource.outputoff;
                 }
 
                 if (!pictureBoxB0_ApcHeartbeat.Visible)
@@ -393,13 +391,13 @@ namespace SyveNia
                     if (apcBits != (CLClient.BANK_0_BITS)Host.VM.ApcBank0)
                     {
                         apcBits = (CLClient.BANK_0_BITS)Host.VM.ApcBank0;
-                        pictureBoxB0_ApcHeartbeat.BackgroundImage = apcBits.HasFlag(CLClient.BANK_0_BITS.B0_Heartbeat) ? FlpResource.stickblueoutputon : FlpResource.outputoff;
+                        pictureBoxB0_ApcHeartbeat.BackgroundImage = apcBits.HasFlag(CLClient.BANK_0_BITS.LED) ? FlpResource.stickblueoutputon : FlpResource.outputoff;
                     }
                 }
 
                 /////// Status
-                bool purgeProhibited = !bits.HasFlag(CLClient.BANK_0_BITS.B0_PowerOn_Transition) ||
-                                      (Host.VM.PlasmaSystemOn < CLClient.PowerSupplyOnStates.PS_ON);
+                bool purgeProhibited = !bits.HasFlag(CLClient.BANK_0_BITS.REMOTE_ON) ||
+                                      (Host.VM.PlasmaSystemOn < CLClient.PowerSupplyOnStates.ON);
 
                 if (purgeProhibited)
                 {
@@ -528,18 +526,18 @@ namespace SyveNia
                 switch (Host.VM.PlasmaSystemOn)
                 {
                     default:
-                    case CLClient.PowerSupplyOnStates.PS_OFF:
+                    case CLClient.PowerSupplyOnStates.OFF:
                             buttonSystemOn.Image = FlpResource.systempoweroff;
                             buttonSystemOn.ImageAlign = ContentAlignment.MiddleLeft;
                             buttonSystemOn.BackColor = Color.Black;
                             break;
 
-                        case CLClient.PowerSupplyOnStates.PS_ON:
+                        case CLClient.PowerSupplyOnStates.ON:
                             buttonSystemOn.Image = FlpResource.systempoweron;
                             buttonSystemOn.ImageAlign = ContentAlignment.MiddleRight;
                             buttonSystemOn.BackColor = Color.Green;
                             break;
-                        case CLClient.PowerSupplyOnStates.TURNING_ON:
+                        case CLClient.PowerSupplyOnStates.Request:
                             buttonSystemOn.Image = FlpResource.systempoweron;
                             buttonSystemOn.ImageAlign = ContentAlignment.MiddleRight;
                             buttonSystemOn.BackColor = Color.Black;
@@ -549,7 +547,7 @@ namespace SyveNia
                 // The status text is passed through phrase replacement before it is shown.
                 labelStatusMessageHandler(ReplaceWithPhrase(Host.VM.labelStatusMessageHandler()));
 
-                if (Host.VM.PlasmaSystemOn == CLClient.PowerSupplyOnStates.PS_ON)
+                if (Host.VM.PlasmaSystemOn == CLClient.PowerSupplyOnStates.ON)
                 {
                     if (!Host.VM.IsChartValid)
                     {
@@ -566,11 +564,11 @@ namespace SyveNia
                         stateColor = Color.Red;
                     }
 
-                    pictureBoxN2Alert.BackgroundImage = Host.VM.InletOOBs.HasFlag(CLClient.INLET_LED_FLAGS.N2_GAS) ? FlpResource.redled : FlpResource.greenled;
-                    pictureBoxO2Alert.BackgroundImage = Host.VM.InletOOBs.HasFlag(CLClient.INLET_LED_FLAGS.O2_GAS) ? FlpResource.redled : FlpResource.greenled;
-                    pictureBoxAirAlert.BackgroundImage = Host.VM.InletOOBs.HasFlag(CLClient.INLET_LED_FLAGS.AIR_GAS) ? FlpResource.redled : FlpResource.greenled;
-                    pictureBoxH17Alert.BackgroundImage = Host.VM.InletOOBs.HasFlag(CLClient.INLET_LED_FLAGS.H_GAS) ? FlpResource.redled : FlpResource.greenled;
-                    pictureBoxArAlert.BackgroundImage = Host.VM.InletOOBs.HasFlag(CLClient.INLET_LED_FLAGS.AR_GAS) ? FlpResource.redled : FlpResource.greenled;
+                    pictureBoxN2Alert.BackgroundImage = Host.VM.InletOOBs.HasFlag(CLClient.INLET_LED_FLAGS.BIT_N2) ? FlpResource.redled : FlpResource.greenled;
+                    pictureBoxO2Alert.BackgroundImage = Host.VM.InletOOBs.HasFlag(CLClient.INLET_LED_FLAGS.BIT_O2) ? FlpResource.redled : FlpResource.greenled;
+                    pictureBoxAirAlert.BackgroundImage = Host.VM.InletOOBs.HasFlag(CLClient.INLET_LED_FLAGS.BIT_AIR) ? FlpResource.redled : FlpResource.greenled;
+                    pictureBoxH17Alert.BackgroundImage = Host.VM.InletOOBs.HasFlag(CLClient.INLET_LED_FLAGS.BIT_H17) ? FlpResource.redled : FlpResource.greenled;
+                    pictureBoxArAlert.BackgroundImage = Host.VM.InletOOBs.HasFlag(CLClient.INLET_LED_FLAGS.BIT_AR) ? FlpResource.redled : FlpResource.greenled;
                 }
                 else
                 {
@@ -685,7 +683,7 @@ namespace SyveNia
                     }
                 }
 
-                if (!Host.VM.StartProhibited && Host.VM.PlasmaSystemOn == CLClient.PowerSupplyOnStates.PS_ON)
+                if (!Host.VM.StartProhibited && Host.VM.PlasmaSystemOn == CLClient.PowerSupplyOnStates.ON)
                 {
                     // The colour is compared first so the two panels are repainted only on a
                     // change.

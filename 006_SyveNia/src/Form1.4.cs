@@ -1,13 +1,6 @@
 namespace SyveNia
 {
-    using CCPVL;
-    using CCPVL.LecDotNS;
-    using FineLine;
-    using SyveNia.Events;
-    using SyveNia.Parts;
-    using FlpSimulator;
-    using FLVTS;
-    using GarraRenLib;
+    using GarraRen;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
@@ -28,29 +21,29 @@ namespace SyveNia
         /// </summary>
         private void ProcessLangaugeFile()
         {
-            if (!Directory.Exists(@"C:\Users\Public\Documents\SyveNia\ISO639-3"))
+            if (!Directory.Exists(languages.Path))
             {
-                Directory.CreateDirectory(@"C:\Users\Public\Documents\SyveNia\ISO639-3");
+                Directory.CreateDirectory(languages.Path);
             }
-            if (!File.Exists(@"C:\Users\Public\Documents\SyveNia\ISO639-3\FL-DPI Phrases.txt"))
+            if (!File.Exists(Path.Combine(languages.Path, "FL-DPI Phrases.txt")))
             {
-                File.WriteAllBytes(@"C:\Users\Public\Documents\SyveNia\ISO639-3\FL-DPI Phrases.txt", FlpResource.FL_DPI_Phrases);
+                File.WriteAllBytes(Path.Combine(languages.Path, "FL-DPI Phrases.txt"), FlpResource.FL_DPI_Phrases);
             }
             else // check if they are the same, if not update the file
             {
-                byte[] local = File.ReadAllBytes(@"C:\Users\Public\Documents\SyveNia\ISO639-3\FL-DPI Phrases.txt");
+                byte[] local = File.ReadAllBytes(Path.Combine(languages.Path, "FL-DPI Phrases.txt"));
                 // Different lengths mean different content, so the byte-by-byte compare only runs
                 // when the sizes match.
                 if (FlpResource.FL_DPI_Phrases.Length == local.Length)
                 {
                     if (!local.SequenceEqual(FlpResource.FL_DPI_Phrases))
                     {
-                        File.WriteAllBytes(@"C:\Users\Public\Documents\SyveNia\ISO639-3\FL-DPI Phrases.txt", FlpResource.FL_DPI_Phrases);
+                        File.WriteAllBytes(Path.Combine(languages.Path, "FL-DPI Phrases.txt"), FlpResource.FL_DPI_Phrases);
                     }
                 }
                 else
                 {
-                    File.WriteAllBytes(@"C:\Users\Public\Documents\SyveNia\ISO639-3\FL-DPI Phrases.txt", FlpResource.FL_DPI_Phrases);
+                    File.WriteAllBytes(Path.Combine(languages.Path, "FL-DPI Phrases.txt"), FlpResource.FL_DPI_Phrases);
                 }
             }
             // langKeys is rebuilt only when the file deserializes; on failure the previous keys
@@ -271,11 +264,11 @@ namespace SyveNia
                 foreach (Control C in ActiveControlList)
                 {
                     // Click handlers can't be listed through the public API, so this reads
-                    // Control's non-public Events list with the static EventClick key to find what
+                    // Control's non-public Events list with the static EventClick key (ClickEvent under Mono) to find what
                     // is already attached.
                     PropertyInfo pi = C.GetType().GetProperty("Events", BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic);
                     EventHandlerList eventHandlerList = pi.GetValue(C, null) as EventHandlerList;
-                    FieldInfo fi = typeof(Control).GetField("EventClick", BindingFlags.Static | BindingFlags.NonPublic);
+                    FieldInfo fi = typeof(Control).GetField("EventClick", BindingFlags.Static | BindingFlags.NonPublic) ?? typeof(Control).GetField("ClickEvent", BindingFlags.Static | BindingFlags.NonPublic);
                     object eventKey = fi.GetValue(C);
                     if (eventHandlerList[eventKey] != null)
                     {
@@ -589,9 +582,9 @@ namespace SyveNia
         {
             // Deleting first forces a fresh extraction of the embedded phrases file before
             // reloading.
-            if (File.Exists(@"C:\Users\Public\Documents\SyveNia\ISO639-3\FL-DPI Phrases.txt"))
+            if (File.Exists(Path.Combine(languages.Path, "FL-DPI Phrases.txt")))
             {
-                File.Delete(@"C:\Users\Public\Documents\SyveNia\ISO639-3\FL-DPI Phrases.txt");
+                File.Delete(Path.Combine(languages.Path, "FL-DPI Phrases.txt"));
             }
             ProcessLangaugeFile();
         }

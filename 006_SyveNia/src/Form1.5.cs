@@ -1,17 +1,12 @@
 using System;
 using System.Windows.Forms;
 using GarraRen;
-using GarraRenLib;
 using System.Drawing;
 using System.Collections.Generic;
 using Microsoft.Win32;
-using FineLine;
-using GarraRen.Models;
 using System.Linq;
 using System.Threading;
-using FinelineHMITraceability;
 using FineLineParts;
-using FlpHostInterface;
 
 namespace SyveNia
 {

@@ -6,7 +6,6 @@ using System.Threading;
 using System.Diagnostics;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using FlppLib;
 using System.Resources;
 using System.Security.Cryptography;
 

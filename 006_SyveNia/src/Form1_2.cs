@@ -1,15 +1,11 @@
 using CLClient;
-using CLClient.FineLineAVM;
-using CLResCSharp;
-using LUILib;
 using System;
 using System.Collections.Generic;
 using System.Threading;
 using Timer = System.Threading.Timer;
 using static System.Windows.Forms.AxHost;
-using CLUtility;
 using System.Reflection;
-using GarraRenLib;
+using GarraRen;
 using System.Linq;
 using AxWMPLib;
 using System.Windows.Forms;
@@ -20,7 +16,6 @@ using System.Drawing.Drawing2D;
 using System.Collections;
 using System.Runtime.Remoting.Messaging;
 using System.Xml.Serialization;
-using static CLClient.CL_Debug;
 
 
 namespace SyveNia
@@ -132,7 +127,7 @@ namespace SyveNia
                 }
                 else
                 {
-                    if (Host.VM.CuttingMode == CL_CUTTING_MODE.GRIDVENTS)
+                    if (Host.VM.CuttingMode == CL_CUTTING_MODE.GRID)
                     {
                         labelProcess.Text = ReplaceWithPhrase("Process");
                         SetRadioButtonColors(pictureBoxProcessGrid, ref PreviousProcessButton);
@@ -483,7 +478,7 @@ namespace SyveNia
         }
 
         /// <summary>
-        /// Works as a toggle. ON or READY switches every torch off, OFF powers on the active
+        /// Works as a toggle. ON switches every torch off, OFF powers on the active
         /// torches, and any other state does nothing.
         /// </summary>
         public void ChangeSystemPowerState()
@@ -491,7 +486,6 @@ namespace SyveNia
             switch (Host.VM.PlasmaSystemOn)
             {
                 case PowerSupplyOnStates.ON:
-                case PowerSupplyOnStates.READY:
                     buttonSystemOff_Click(buttonSystemOff, new EventArgs());
                     break;
                 case PowerSupplyOnStates.OFF:
@@ -565,24 +559,24 @@ namespace SyveNia
         {
             // The coolant is forced on only in power states ordered at or after ON in
             // PowerSupplyOnStates.
-            if (!Host.VM.mForceCoolerOn && Host.VM.PlasmaSystemOn >= PowerSupplyOnStates.ON)
+            if (!Host.VM.ForceCoolerOn && Host.VM.PlasmaSystemOn >= PowerSupplyOnStates.ON)
             {
-                Host.VM.mForceCoolerOn = true;
+                Host.VM.ForceCoolerOn = true;
             }
         }
 
         private void buttonCoolantOff_Click(object sender, EventArgs e)
         {
-            if (Host.VM.mForceCoolerOn)
+            if (Host.VM.ForceCoolerOn)
             {
-                Host.VM.mForceCoolerOn = false;
+                Host.VM.ForceCoolerOn = false;
             }
         }
 
         public void buttonPurge_Click(object sender, EventArgs e)
         {
-            // Purge is requested only in the READY state.
-            if (Host.VM.PlasmaSystemOn == PowerSupplyOnStates.READY)
+            // Purge is requested only in the ON state.
+            if (Host.VM.PlasmaSystemOn == PowerSupplyOnStates.ON)
             {
                 if (!Host.VM.Purge())
                 {
@@ -643,8 +637,8 @@ namespace SyveNia
 
         private void buttonGasChannelOpen_Click(object sender, EventArgs e)
         {
-            // Gas channels can be opened only in the READY state.
-            if (Host.VM.PlasmaSystemOn == PowerSupplyOnStates.READY)
+            // Gas channels can be opened only in the ON state.
+            if (Host.VM.PlasmaSystemOn == PowerSupplyOnStates.ON)
             {
                 string name = ((Button)sender).Name;
                 // The action is chosen by substring matches on the button name, checked in this
@@ -654,27 +648,27 @@ namespace SyveNia
                 {
                     if (name.Contains("CuttingPlasma"))
                     {
-                        Host.VM.ChannelTest(FLOW_TEST_CHANNEL_SELECT.CUTTING_PLASMA, 255);
+                        Host.VM.ChannelTest(FLOW_TEST_CHANNEL_SELECT.PLASMA, 255);
                     }
                     else if (name.Contains("CuttingShield"))
                     {
-                        Host.VM.ChannelTest(FLOW_TEST_CHANNEL_SELECT.CUTTING_SHIELD, 255);
+                        Host.VM.ChannelTest(FLOW_TEST_CHANNEL_SELECT.SHIELD, 255);
                     }
                     else if (name.Contains("Preflow"))
                     {
-                        Host.VM.ChannelTest(FLOW_TEST_CHANNEL_SELECT.PRE_FLOW, 255);
+                        Host.VM.ChannelTest(FLOW_TEST_CHANNEL_SELECT.PREFLOW, 255);
                     }
                     else if (name.Contains("Postflow"))
                     {
-                        Host.VM.ChannelTest(FLOW_TEST_CHANNEL_SELECT.POST_FLOW, 255);
+                        Host.VM.ChannelTest(FLOW_TEST_CHANNEL_SELECT.POSTFLOW, 255);
                     }
                     else if (name.Contains("MarkingPlasma"))
                     {
-                        Host.VM.ChannelTest(FLOW_TEST_CHANNEL_SELECT.MARKING_PLASMA, 255);
+                        Host.VM.ChannelTest(FLOW_TEST_CHANNEL_SELECT.MARKPLASMA, 255);
                     }
                     else if (name.Contains("MarkingShield"))
                     {
-                        Host.VM.ChannelTest(FLOW_TEST_CHANNEL_SELECT.MARKING_SHIELD, 255);
+                        Host.VM.ChannelTest(FLOW_TEST_CHANNEL_SELECT.MARKSHIELD, 255);
                     }
                     else
                     {
@@ -708,7 +702,7 @@ namespace SyveNia
 
         private void buttonGasChannelClose_Click(object sender, EventArgs e)
         {
-            if (Host.VM.PlasmaSystemOn == PowerSupplyOnStates.READY)
+            if (Host.VM.PlasmaSystemOn == PowerSupplyOnStates.ON)
             {
                 string name = ((Button)sender).Name;
                 bool open = name.Contains("Open") == true;
@@ -751,11 +745,11 @@ namespace SyveNia
         private void ProcessCutClicked(object sender, EventArgs e)
         {
             labelProcess.Text = ReplaceWithPhrase("Process");
-            // Leaving grid vents falls back to COMPRESSED_AND_ACTIVE_GAS. Any other cutting mode
+            // Leaving grid vents falls back to CUTTING. Any other cutting mode
             // is kept as it is.
-            if (Host.VM.CuttingMode == CL_CUTTING_MODE.GRIDVENTS)
+            if (Host.VM.CuttingMode == CL_CUTTING_MODE.GRID)
             {
-                Host.VM.CuttingMode = CL_CUTTING_MODE.COMPRESSED_AND_ACTIVE_GAS;
+                Host.VM.CuttingMode = CL_CUTTING_MODE.CUTTING;
             }
             Host.VM.ChartMarking = false;
             SetRadioButtonColors((Control)sender, ref PreviousProcessButton);
@@ -767,9 +761,9 @@ namespace SyveNia
         private void ProcessMarkClicked(object sender, EventArgs e)
         {
             labelProcess.Text = ReplaceWithPhrase("Process");
-            if (Host.VM.CuttingMode == CL_CUTTING_MODE.GRIDVENTS)
+            if (Host.VM.CuttingMode == CL_CUTTING_MODE.GRID)
             {
-                Host.VM.CuttingMode = CL_CUTTING_MODE.COMPRESSED_AND_ACTIVE_GAS;
+                Host.VM.CuttingMode = CL_CUTTING_MODE.CUTTING;
             }
             Host.VM.ChartMarking = true;
             SetRadioButtonColors((Control)sender, ref PreviousProcessButton);
@@ -780,7 +774,7 @@ namespace SyveNia
         private void ProcessGridClicked(object sender, EventArgs e)
         {
             labelProcess.Text = ReplaceWithPhrase("Process");
-            Host.VM.CuttingMode = CL_CUTTING_MODE.GRIDVENTS;
+            Host.VM.CuttingMode = CL_CUTTING_MODE.GRID;
             Host.VM.ChartMarking = false;
             SetRadioButtonColors((Control)sender, ref PreviousProcessButton);
             Nvm.Process = 2;

@@ -74,9 +74,9 @@ namespace CLClient.Tests
         public void AnInvalidSelectionSetsChartError()
         {
             var row = CutRows().First();
-            Select(row.c, "99.999");
+            Assert.False(Select(row.c, "99.999"));
             Assert.Equal(CutChartManager.CCErrors.FAILED_TO_FIND_THICKNESS, vm.ChartError);
-            Select(row.c, row.r.Thickness);
+            Assert.True(Select(row.c, row.r.Thickness));
             Assert.Equal(CutChartManager.CCErrors.SUCCESS, vm.ChartError);
         }
 

@@ -629,9 +629,7 @@ namespace CLClient
                                                                     marking,
                                                                     markingGases))
             {
-                // After a successful chart selection, the result is the group's StartProhibited
-                // state, not whether the selection succeeded.
-                retVal = torchDataArray[group].Coos.StartProhibited;
+                retVal = true;
             }
 
 

@@ -87,6 +87,9 @@ namespace GarlaZa
 
         public String[] GetSideLoadFiles(String path)
         {
+            // Under Mono a backslash is part of a file name: a Windows path such as C:\ControllerData\bin
+            // becomes its folders (C:/ControllerData/bin). Nothing changes on Windows.
+            path = path.Replace('\\', Path.DirectorySeparatorChar);
             if (Directory.Exists(path) == false)
             {
                 // A missing side-load path gives an empty array rather than an exception.

@@ -1,11 +1,7 @@
-using Enumerations;
-using SeltaLiaHmi;
 using System;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
-using VMD = VmdDevice.Protocol;
-using VmdDevice;
 using CLClient;
 using GarraRen;
 using Microsoft.Win32;
@@ -28,6 +24,7 @@ namespace SyveNia
 	[Flags]
 	public enum IgnoreWorkflow
 	{
+		NONE						= 0x00000000,
 		IGNORE_STATUS_AUTO_MAXIMIZE	= 0x00000001,
 		IGONRE_STATUS_AUTO_MINIMIZE	= 0x00000002,
 		ALLOW_LANGUAGE_CREATION		= 0x00000004,

@@ -310,6 +310,7 @@ namespace SyveNia
         /// catch until then.
         /// </summary>
         private IChartAdapter VmdChart;
+        private SdsSharedMem Sds = new SdsSharedMem();
 
         #endregion Private Data
 
@@ -317,6 +318,7 @@ namespace SyveNia
 
         public HostControlForVMD()
         {
+            Sds.CreateMem();
         }
 
         /// <summary>
@@ -366,13 +368,13 @@ namespace SyveNia
                     {
                         if (NVM.Instance.RestoreNVM())
                         {
-                            if (!Directory.Exists(@"C:\Users\Public\Documents\SyveNia\ISO639-3"))
+                            if (!Directory.Exists(new ISO639p3Model().Path))
                             {
-                                Directory.CreateDirectory(@"C:\Users\Public\Documents\SyveNia\ISO639-3");
+                                Directory.CreateDirectory(new ISO639p3Model().Path);
                             }
-                            if (!File.Exists(@"C:\Users\Public\Documents\SyveNia\ISO639-3\FL-DPI Phrases.txt"))
+                            if (!File.Exists(Path.Combine(new ISO639p3Model().Path, "FL-DPI Phrases.txt")))
                             {
-                                File.WriteAllBytes(@"C:\Users\Public\Documents\SyveNia\ISO639-3\FL-DPI Phrases.txt", FlpResource.FL_DPI_Phrases);
+                                File.WriteAllBytes(Path.Combine(new ISO639p3Model().Path, "FL-DPI Phrases.txt"), FlpResource.FL_DPI_Phrases);
                             }
                         }
                     }));
@@ -381,13 +383,13 @@ namespace SyveNia
                 {
                     if (NVM.Instance.RestoreNVM())
                     {
-                        if (!Directory.Exists(@"C:\Users\Public\Documents\SyveNia\ISO639-3"))
+                        if (!Directory.Exists(new ISO639p3Model().Path))
                         {
-                            Directory.CreateDirectory(@"C:\Users\Public\Documents\SyveNia\ISO639-3");
+                            Directory.CreateDirectory(new ISO639p3Model().Path);
                         }
-                        if (!File.Exists(@"C:\Users\Public\Documents\SyveNia\ISO639-3\FL-DPI Phrases.txt"))
+                        if (!File.Exists(Path.Combine(new ISO639p3Model().Path, "FL-DPI Phrases.txt")))
                         {
-                            File.WriteAllBytes(@"C:\Users\Public\Documents\SyveNia\ISO639-3\FL-DPI Phrases.txt", FlpResource.FL_DPI_Phrases);
+                            File.WriteAllBytes(Path.Combine(new ISO639p3Model().Path, "FL-DPI Phrases.txt"), FlpResource.FL_DPI_Phrases);
                         }
                     }
                 }
@@ -480,16 +482,16 @@ namespace SyveNia
                         break;
 
                     case VMDCommMessages.APP_ERR:
-                        value = VM.mAppErrorGC;
+                        value = VM.AppErrorGC;
                         break;
 
                     case VMDCommMessages.MOTION_TAC:
-                        value = VM.mTAC;
+                        value = VM.TAC;
                         break;
 
                     case VMDCommMessages.IHS_STATUS:
                         // Bit 0 of bank 0 is reported as the IHS status, as 0 or 1.
-                        value = (VM.mBank0 & 1u) == 1u ? 1 : 0;
+                        value = (VM.Bank0 & 1u) == 1u ? 1 : 0;
                         break;
 
                     case VMDCommMessages.MATERIAL:
@@ -558,11 +560,11 @@ namespace SyveNia
                         // Reports MARK while charting marking, CUT for plasma cutting and 4 for
                         // any other cutting mode. This matches PROCESS 4 (oxy) in
                         // SetAutomaticParameters, not ProcessTypes.OXY.
-                        if (VM.ChartingMarking)
+                        if (VM.ChartMarking)
                             value = (int)ProcessTypes.MARK;
                         else
                         {
-                            if (VM.mCuttingMode == CLClient.CL_CUTTING_MODE.CL_CUTTING_MODE_PLASMA)
+                            if (VM.CuttingMode == CLClient.CL_CUTTING_MODE.CUTTING)
                                 value = (int)ProcessTypes.CUT;
                             else
                                 value = 4;
@@ -618,6 +620,7 @@ namespace SyveNia
         {
             // Set the current directory to entry point of the exe
             string CurrentDirectory = Directory.GetCurrentDirectory();
+            handle = IntPtr.Zero;
 
             try
             {
@@ -630,6 +633,7 @@ namespace SyveNia
                 // One HMI per machine: a second instance finds the mutex taken and closes its
                 // form. The mutex is kept in AppMutex while the form lives.
                 AppMutex = new Mutex(true, Form1.TITLE, out bool createdNew);
+                createdNew = createdNew && InstanceLock.Claim(Form1.TITLE);
 
                 if (!createdNew)
                 {
@@ -670,7 +674,6 @@ namespace SyveNia
 
             // Set the current directory to entry point of the exe
             Directory.SetCurrentDirectory(CurrentDirectory);
-            handle = IntPtr.Zero;
         }
 
         #endregion Init and Open Communications
@@ -708,10 +711,10 @@ namespace SyveNia
         private async void FooWaitForSystemOn()
         {
             int bail = 0;
-            if (VM.PlasmaSystemOn == CLClient.PowerSupplyOnStates.Off)
+            if (VM.PlasmaSystemOn == CLClient.PowerSupplyOnStates.OFF)
             {
                 mf.ChangeSystemPowerState();
-                while (VM.PlasmaSystemOn != CLClient.PowerSupplyOnStates.Started)
+                while (VM.PlasmaSystemOn != CLClient.PowerSupplyOnStates.ON)
                 {
                     await Task.Delay(1000); // one second
                     bail++;
@@ -792,22 +795,22 @@ namespace SyveNia
                 {
                     case 1:
                         MarkingProcess = false;
-                        VM.CuttingMode = CLClient.CL_CUTTING_MODE.CL_CUTTING_MODE_PLASMA;
+                        VM.CuttingMode = CLClient.CL_CUTTING_MODE.CUTTING;
                         break;
 
                     case 0:
                         MarkingProcess = true;
-                        VM.CuttingMode = CLClient.CL_CUTTING_MODE.CL_CUTTING_MODE_PLASMA;
+                        VM.CuttingMode = CLClient.CL_CUTTING_MODE.CUTTING;
                         break;
 
                     case 4:
                         MarkingProcess = false;
-                        VM.CuttingMode = CLClient.CL_CUTTING_MODE.CL_CUTTING_MODE_OXY;
+                        VM.CuttingMode = CLClient.CL_CUTTING_MODE.GRID;
                         break;
 
                     default:
                         VM.StartProhibited = true;
-                        VM.SetInvalidProcessChartError(CutChartManager.CCErrors.CC_INVALID_SELECTION);
+                        VM.SetInvalidProcessChartError(CutChartManager.CCErrors.FAILED_TO_FIND_PROCESS);
                         throw new Exception($"Invalid Job Process Selected, {acmParams.PROCESS}.");
                 }
 
@@ -868,7 +871,7 @@ namespace SyveNia
                             ExcludeUpdate = true; // Minimum, exclude normal following
                             // With the system Off this returns before the wait task is started, so
                             // no DATA_LOAD_COMPLETE is sent for this job.
-                            if (VM.PlasmaSystemOn == CLClient.PowerSupplyOnStates.Off)
+                            if (VM.PlasmaSystemOn == CLClient.PowerSupplyOnStates.OFF)
                             {
                                 return;
                             }
@@ -908,7 +911,7 @@ namespace SyveNia
                         if (VM.ChartError != 0) VM.ServiceLogHandler("ChartERROR: " + VM.ChartError.ToString());
                         else
                         {
-                            if (VM.PlasmaSystemOn == CLClient.PowerSupplyOnStates.Off)
+                            if (VM.PlasmaSystemOn == CLClient.PowerSupplyOnStates.OFF)
                             {
                                 return;
                             }
@@ -919,7 +922,7 @@ namespace SyveNia
                                 new Task(() =>
                                 {
                                     VM.ServiceLogHandler("AutoPurge delay");
-                                    Task.Delay(1000);
+                                    Task.Delay(1000).Wait();
                                     if ((VM.PurgeCycles == 0) && VM.StartProhibited)
                                     {
                                         VM.ServiceLogHandler("AutoPurge did not start.");
@@ -930,7 +933,7 @@ namespace SyveNia
                                     {
                                         VM.ServiceLogHandler("AutoPurge started.");
                                     }
-                                });
+                                }).Start();
                             }
                             else
                             {
@@ -947,7 +950,7 @@ namespace SyveNia
                         // partial selection and no purge wait is started.
                         if (PostSetAllErrorCheck(ref backupMarking, ref backupMarkingGases))
                         {
-                            if (VM.PlasmaSystemOn == CLClient.PowerSupplyOnStates.Off)
+                            if (VM.PlasmaSystemOn == CLClient.PowerSupplyOnStates.OFF)
                             {
                                 return;
                             }
@@ -978,9 +981,9 @@ namespace SyveNia
                     // On failure starts are blocked and the form is cleared field by field.
                     // INVALID_THICKNESS blanks the material; INVALID_CURRENT or INVALID_MATERIAL
                     // blanks current and thickness; any other error blanks all three.
-                    if (VM.SetAllParameters(VM.ChartConsumableType, Material, Current, Thickness, VM.ChartingUnits, MarkingProcess, MarkingGases))
+                    if (VM.SetAllParameters(VM.ChartConsumableType, Material, Current, Thickness, VM.ChartUnits, MarkingProcess, MarkingGases))
                     {
-                        if (VM.PlasmaSystemOn == CLClient.PowerSupplyOnStates.Off)
+                        if (VM.PlasmaSystemOn == CLClient.PowerSupplyOnStates.OFF)
                         {
                             return;
                         }
@@ -999,12 +1002,12 @@ namespace SyveNia
                     else
                     {
                         VM.StartProhibited = true;
-                        if (VM.ChartError == CLClient.ChartErrorState.INVALID_THICKNESS)
+                        if (VM.ChartError == CutChartManager.CCErrors.FAILED_TO_FIND_THICKNESS)
                         {
                             mf.HmiUpdateFromHost(VM.ChartConsumableType.ToString(), "", Current, Thickness, VM.ChartUnits, backupMarking, backupMarkingGases);
                         }
-                        else if (VM.ChartError == CLClient.ChartErrorState.INVALID_CURRENT
-                            || VM.ChartError == CLClient.ChartErrorState.INVALID_MATERIAL)
+                        else if (VM.ChartError == CutChartManager.CCErrors.FAILED_TO_FIND_CURRENT
+                            || VM.ChartError == CutChartManager.CCErrors.FAILED_TO_FIND_MATERIAL)
                         {
                             mf.HmiUpdateFromHost(VM.ChartConsumableType.ToString(), Material, "", "", VM.ChartUnits, backupMarking, backupMarkingGases);
                         }
@@ -1032,12 +1035,12 @@ namespace SyveNia
             bool error = true;
             if (VM.ChartError != 0)
             {
-                if (VM.ChartError == CLClient.ChartErrorState.INVALID_THICKNESS)
+                if (VM.ChartError == CutChartManager.CCErrors.FAILED_TO_FIND_THICKNESS)
                 {
                     mf.HmiUpdateFromHost(VM.ChartConsumableType.ToString(), "", Current, Thickness, VM.ChartUnits, backupMarking, backupMarkingGases);
                 }
-                else if (VM.ChartError == CLClient.ChartErrorState.INVALID_CURRENT
-                    || VM.ChartError == CLClient.ChartErrorState.INVALID_MATERIAL)
+                else if (VM.ChartError == CutChartManager.CCErrors.FAILED_TO_FIND_CURRENT
+                    || VM.ChartError == CutChartManager.CCErrors.FAILED_TO_FIND_MATERIAL)
                 {
                     mf.HmiUpdateFromHost(VM.ChartConsumableType.ToString(), Material, "", "", VM.ChartUnits, backupMarking, backupMarkingGases);
                 }
@@ -1151,7 +1154,7 @@ namespace SyveNia
                 // previous job's value.
                 DisplayThickness = result; /* Save display thickness before altering for Bevel. */
 
-                if (result.Contains(".") && VM.ChartingUnits.ToLower() != "metric")
+                if (result.Contains(".") && VM.ChartUnits.ToLower() != "metric")
                 {
                     if (result.Contains(".") && !result.Contains("Ga"))
                     {
@@ -1209,7 +1212,7 @@ namespace SyveNia
             // thicknesses are REALLY small when gauge is being used.
             try
             {
-                if (VM.ChartingUnits.ToLower() == "metric")
+                if (VM.ChartUnits.ToLower() == "metric")
                 {
                     double mm = data / 1000.0;
                     if (mm >= 4.463 && mm <= 4.465) mm = 70; // special case to support Aluminum Factor 70 .176"
@@ -1232,7 +1235,7 @@ namespace SyveNia
         {
             string flpThickness;
 
-            if (s.Contains("Ga") || VM.ChartingUnits == "Metric")
+            if (s.Contains("Ga") || VM.ChartUnits == "Metric")
             {
                 flpThickness = s;
             }
@@ -1259,9 +1262,9 @@ namespace SyveNia
         {
             ThicknessesAsDouble = new List<double>();
             ThicknessesAsString = new List<string>();
-            VM.FullCharts.Charts.Where(c => c.Material == Material && c.ConsumableAmpRaiting == AmpRaiting)
+            VM.LoadedCharts.Charts.Where(c => c.Material == Material && c.ConsumableAmpRaiting == AmpRaiting)
                 .ToList<Consumable>().ForEach((Consumable chart) => chart.UnitBlocks
-                    .Where(ub => ub.UnitsClass.Contains(VM.ChartingUnits))
+                    .Where(ub => ub.UnitsClass.Contains(VM.ChartUnits))
                     .ToList<ChartUnitGroup>().ForEach(unit => unit.Records
                         .ForEach(record => ConvertFlpThicknessToDouble(record.Thickness))));
         }
@@ -1297,16 +1300,16 @@ namespace SyveNia
         /// </summary>
         private bool IsCutChartValid()
         {
-            var testParameters = VM.FullCharts.Charts.FirstOrDefault(chart =>
+            var testParameters = VM.LoadedCharts.Charts.FirstOrDefault(chart =>
                     chart.Material == Material &&
                     chart.ConsumableAmpRaiting == Current &&
-                    chart.ConsumableType == VM.ChartingConsumableType.ToString());
+                    chart.ConsumableType == VM.ChartConsumableType.ToString());
 
             if (testParameters != null)
             {
                 foreach (var testgroup in testParameters.UnitBlocks)
                 {
-                    if (testgroup.UnitsClass.Contains(VM.ChartingUnits) && testgroup.Records.Any(record => record.Thickness == Thickness))
+                    if (testgroup.UnitsClass.Contains(VM.ChartUnits) && testgroup.Records.Any(record => record.Thickness == Thickness))
                     {
                         return true;
                     }
@@ -1323,7 +1326,7 @@ namespace SyveNia
         {
             if (MarkingGases == null)
             {
-                MarkingGases = VM.ChartingMarkingGases;
+                MarkingGases = VM.ChartMarkingGases;
             }
             if (MarkingGases == null) return false;
             string[] gases = MarkingGases.Split(':');
@@ -1583,11 +1586,12 @@ namespace SyveNia
                 VmdMarkingChart.ConvertAll(MarkTransferHeight, isMetric, vm, markData);
                 VmdCuttingChart.ConvertAll(CutTransferHeight, isMetric, vm, cutData);
 
-                if (vm.ChartingMarking)
+                if (vm.ChartMarking)
                     VmdChart = VmdMarkingChart;
                 else
                     VmdChart = VmdCuttingChart;
 
+                Sds.UpdateSDS(VmdCuttingChart, VmdMarkingChart, isMetric, vm.ChartMarking);
                 UpdateHostData();
             }
             catch
@@ -1613,6 +1617,7 @@ namespace SyveNia
 
         public void CleanUpMemeory()
         {
+            Sds.DisposeMem();
         }
 
         public void TicProcessor(bool isError)

@@ -57,10 +57,21 @@ namespace SyveNia
         {
         }
 
+        /// <summary>
+        /// Windows shares a named map between processes. Mono keeps map names to its own process,
+        /// so there the map is the file of that name in /dev/shm, which other programs map as well.
+        /// </summary>
+        static MemoryMappedFile CreateOrOpenMap(string name, long size)
+        {
+            if (System.Environment.OSVersion.Platform == System.PlatformID.Unix)
+                return MemoryMappedFile.CreateFromFile(System.IO.Path.Combine("/dev/shm", name), System.IO.FileMode.OpenOrCreate, null, size);
+            return MemoryMappedFile.CreateOrOpen(name, size);
+        }
+
         public unsafe void CreateMem()
         {
             // create the mem mapped file
-            MMF = MemoryMappedFile.CreateOrOpen("SdsSyveNia", sizeof(SdsSyveNia));
+            MMF = CreateOrOpenMap("SdsSyveNia", sizeof(SdsSyveNia));
             MMVA = MMF.CreateViewAccessor();
             MMVA.SafeMemoryMappedViewHandle.AcquirePointer(ref pointer);
             root = (void*)pointer;
@@ -74,7 +85,7 @@ namespace SyveNia
         {
             // create the mem mapped file
 
-            MMF = MemoryMappedFile.CreateOrOpen(name, sizeof(SdsSyveNia));
+            MMF = CreateOrOpenMap(name, sizeof(SdsSyveNia));
             MMVA = MMF.CreateViewAccessor();
             MMVA.SafeMemoryMappedViewHandle.AcquirePointer(ref pointer);
             root = (void*)pointer;

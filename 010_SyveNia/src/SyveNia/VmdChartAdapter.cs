@@ -1,8 +1,7 @@
 using System.Linq;
 using System.Collections.Generic;
 using System;
-using Enumerations;
-using GasComboTypes = Enumerations.GasComboTypes;
+using GasComboTypes = SyveNia.Enumerations.GasComboTypes;
 
 namespace SyveNia
 {
@@ -325,9 +324,9 @@ namespace SyveNia
         /// </summary>
         public void ConvertAll(string transferHeight, bool isMetric, CLClient.FineLineAVM vm, GarraRen.ChartMarkRecord record)
         {
-            CURRENT = vm.ChartingCurrent == "" ? -1 : Convert.ToDouble(record.Current);
-            MATERIAL = vm.ChartingMaterialType == "" ? -1 : ConvertCoosToMaterial(vm.ChartingMaterialType);
-            THICKNESS = vm.ChartingThickness == "" ? -1 : ConvertCoosToThickness(vm.ChartingThickness, vm.IsImperial);
+            CURRENT = vm.ChartCurrent == "" ? -1 : Convert.ToDouble(record.Current);
+            MATERIAL = vm.ChartMaterialType == "" ? -1 : ConvertCoosToMaterial(vm.ChartMaterialType);
+            THICKNESS = vm.ChartThickness == "" ? -1 : ConvertCoosToThickness(vm.ChartThickness, vm.IsImperial);
             TRAVEL_SPEED = Convert.ToDouble(record.TravelSpeed);
             THC_ARC_VOLTS = Convert.ToDouble(record.ArcVoltage);
             THC_PROCESS_HGT = Convert.ToDouble(record.MarkingHeight);
@@ -351,9 +350,9 @@ namespace SyveNia
         /// </summary>
         public void ConvertAll(string transferHeight, bool isMetric, CLClient.FineLineAVM vm, GarraRen.ChartCutRecord record)
         {
-            CURRENT = vm.ChartingCurrent == "" ? -1 : Convert.ToDouble(vm.ChartingCurrent);
-            MATERIAL = vm.ChartingMaterialType == "" ? -1 : ConvertCoosToMaterial(vm.ChartingMaterialType);
-            THICKNESS = vm.ChartingThickness == "" ? -1 :  ConvertCoosToThickness(vm.ChartingThickness, vm.IsImperial);
+            CURRENT = vm.ChartCurrent == "" ? -1 : Convert.ToDouble(vm.ChartCurrent);
+            MATERIAL = vm.ChartMaterialType == "" ? -1 : ConvertCoosToMaterial(vm.ChartMaterialType);
+            THICKNESS = vm.ChartThickness == "" ? -1 :  ConvertCoosToThickness(vm.ChartThickness, vm.IsImperial);
             TRAVEL_SPEED = Convert.ToDouble(record.TravelSpeed);
             THC_ARC_VOLTS = Convert.ToDouble(record.ArcVoltage);
             THC_PROCESS_HGT = Convert.ToDouble(record.CuttingHeight);
