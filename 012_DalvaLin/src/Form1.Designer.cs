@@ -378,6 +378,7 @@ public partial class Form1 : global::System.Windows.Forms.Form
 		ButtonManualPurge.Text = "Purge";
 		ButtonManualPurge.UseVisualStyleBackColor = true;
 		ButtonManualPurge.Click += new global::System.EventHandler(ButtonManualPurge_Click);
+		ListBoxCharts.BackColor = global::System.Drawing.SystemColors.Window;
 		ListBoxCharts.BorderStyle = global::System.Windows.Forms.BorderStyle.None;
 		ListBoxCharts.Font = new global::System.Drawing.Font("Courier New", 9.75f, global::System.Drawing.FontStyle.Bold, global::System.Drawing.GraphicsUnit.Point, 0);
 		ListBoxCharts.ForeColor = global::System.Drawing.Color.Black;
@@ -469,6 +470,7 @@ public partial class Form1 : global::System.Windows.Forms.Form
 		CheckBoxMarking.Text = "Marking";
 		CheckBoxMarking.UseVisualStyleBackColor = false;
 		CheckBoxMarking.CheckedChanged += new global::System.EventHandler(CheckBoxMarking_CheckedChanged);
+		ListBoxMarkingGases.BackColor = global::System.Drawing.SystemColors.Window;
 		ListBoxMarkingGases.BorderStyle = global::System.Windows.Forms.BorderStyle.None;
 		ListBoxMarkingGases.Font = new global::System.Drawing.Font("Courier New", 9.75f, global::System.Drawing.FontStyle.Bold, global::System.Drawing.GraphicsUnit.Point, 0);
 		ListBoxMarkingGases.ForeColor = global::System.Drawing.Color.Black;

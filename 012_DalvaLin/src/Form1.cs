@@ -99,6 +99,10 @@ public partial class Form1 : Form
 			// The delegate takes ref parameters, so the values are passed as an object array.
 			Invoke(new DoUpDateUIChartParametersDelegate(UpDateUIChartParameters), new object[5] { ccr, cmr, cth, mth, isMetric });
 		}
+		else
+		{
+			UpDateUIChartParameters(ref ccr, ref cmr, ref cth, ref mth, ref isMetric);
+		}
 	}
 
 	private void HostMarkingGasesHandler(List<string> obj)
@@ -159,11 +163,11 @@ public partial class Form1 : Form
 		{
 			CheckBoxCutLincStatus.CheckState = CheckState.Unchecked;
 		}
-		// Checked only when gas is on and the supply is at PlasmaArc; gas on in any other power
+		// Checked only when gas is on and the supply is ON; gas on in any other power
 		// state shows indeterminate.
 		if (flavm.GasOn)
 		{
-			if (flavm.PlasmaSystemOn == PowerSupplyOnStates.PlasmaArc)
+			if (flavm.PlasmaSystemOn == PowerSupplyOnStates.ON)
 			{
 				CheckBoxGasControllerStatus.CheckState = CheckState.Checked;
 			}
@@ -176,7 +180,7 @@ public partial class Form1 : Form
 		{
 			CheckBoxGasControllerStatus.CheckState = CheckState.Unchecked;
 		}
-		if (flavm.PlasmaSystemOn == PowerSupplyOnStates.PlasmaArc)
+		if (flavm.PlasmaSystemOn == PowerSupplyOnStates.ON)
 		{
 			CheckBoxPowerSupplyStatus.CheckState = CheckState.Checked;
 		}
@@ -227,17 +231,17 @@ public partial class Form1 : Form
 			CheckBoxReadyToCutStatus.CheckState = CheckState.Indeterminate;
 		}
 		// Power states other than these three leave the box and the button colour as they were.
-		if (flavm.PlasmaSystemOn == PowerSupplyOnStates.Stopped)
+		if (flavm.PlasmaSystemOn == PowerSupplyOnStates.OFF)
 		{
 			CheckBoxSystemOn.CheckState = CheckState.Unchecked;
 			ButtonSystemOn.BackColor = Color.Transparent;
 		}
-		else if (flavm.PlasmaSystemOn == PowerSupplyOnStates.PlasmaArc)
+		else if (flavm.PlasmaSystemOn == PowerSupplyOnStates.ON)
 		{
 			CheckBoxSystemOn.CheckState = CheckState.Checked;
 			ButtonSystemOn.BackColor = Color.Green;
 		}
-		else if (flavm.PlasmaSystemOn == PowerSupplyOnStates.Starting)
+		else if (flavm.PlasmaSystemOn == PowerSupplyOnStates.Request)
 		{
 			CheckBoxSystemOn.CheckState = CheckState.Indeterminate;
 			ButtonSystemOn.BackColor = Color.LightBlue;
@@ -265,12 +269,12 @@ public partial class Form1 : Form
 
 	private void ButtonSystemOn_Click(object sender, EventArgs e)
 	{
-		flavm.SetRemoteOnOff(PowerSupplyOnStates.Starting, 0);
+		flavm.SetRemoteOnOff(PowerSupplyOnStates.Request, 0);
 	}
 
 	private void ButtonSystemOff_Click(object sender, EventArgs e)
 	{
-		flavm.SetRemoteOnOff(PowerSupplyOnStates.Stopped, 0);
+		flavm.SetRemoteOnOff(PowerSupplyOnStates.OFF, 0);
 	}
 
 	private void ButtonManualPurge_Click(object sender, EventArgs e)
@@ -301,7 +305,7 @@ public partial class Form1 : Form
 		bool flag = false;
 		// The current chart settings are sent again, with only the marking gas replaced by the
 		// selected one.
-		flag = flavm.SetAllParameters(flavm.ChartConsumableType, flavm.ChartCurrent, flavm.ChartThickness, flavm.ChartingUnits, flavm.ChartUnits, flavm.ChartMarking, itemText);
+		flag = flavm.SetAllParameters(flavm.ChartConsumableType, flavm.ChartMaterialType, flavm.ChartCurrent, flavm.ChartThickness, flavm.ChartUnits, flavm.ChartMarking, itemText);
 		if (flavm.ChartError != 0)
 		{
 			global::System.Windows.Forms.MessageBox.Show($"Selected Chart Accepted = {flavm.ChartError.ToString()}");
