@@ -754,7 +754,7 @@ namespace SyveNia
             // Form1
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(17F, 37F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.BackColor = System.Drawing.Color.Black;
             this.ClientSize = new System.Drawing.Size(800, 600);
             this.Controls.Add(this.flKeypad1);

@@ -158,7 +158,7 @@ namespace CLClient
                                 Material = cn.Material,
                                 Current = cn.ConsumableAmpRaiting,
                                 Thickness = ch.Thickness,
-                                Quality = ch.Quality,
+                                Quality = ch.Quality.Length > 0 ? ch.Quality.Substring(0, 1) : "",
                                 MarkingGases = process.Equals("mark") ? ch.PlasmaGasType + ":" + ch.ShieldGasType : ""
                             });
                         }
