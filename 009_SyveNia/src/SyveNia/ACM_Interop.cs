@@ -143,15 +143,4 @@ namespace SyveNia
     [ComVisible(false)]
     [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
     public delegate object FunctionPtr(ushort data, AcmMessageEnum message);
-
-    /// <summary>
-    /// The numeric values 0, 1 and 2 are fixed, so keep them stable if they are stored or compared
-    /// as integers.
-    /// </summary>
-    public enum GUI_CUTTING_MODE
-    {
-        CUTTING = 0,
-        MARKING = 1,
-        GRID = 2,
-    }
 }

@@ -136,8 +136,8 @@ namespace SyveNia
             ThicknessesAsDouble = new System.Collections.Generic.List<double>();
             ThicknessesAsString = new System.Collections.Generic.List<string>();
 
-            VM.FullCharts.Charts.Where(c => c.Material == Material && c.ConsumableAmpRaiting == AmpRaiting).ToList().ForEach(chart =>
-                chart.UnitBlocks.Where(ub => ub.UnitsClass.Contains(VM.ChartingUnits)).ToList().ForEach(unit =>
+            VM.LoadedCharts.Charts.Where(c => c.Material == Material && c.ConsumableAmpRaiting == AmpRaiting).ToList().ForEach(chart =>
+                chart.UnitBlocks.Where(ub => ub.UnitsClass.Contains(VM.ChartUnits)).ToList().ForEach(unit =>
                     unit.Records.ForEach(record => ConvertFlpThicknessToDouble(record.Thickness))
                 )
             );
@@ -182,7 +182,9 @@ namespace SyveNia
                 if (BILServer != null)
                 {
                     BILServer.Disconnect(BILToken);
-                    Marshal.FinalReleaseComObject(BILServer);
+                    // A stand-in link (not COM) has nothing to release.
+                    if (Marshal.IsComObject(BILServer))
+                        Marshal.FinalReleaseComObject(BILServer);
                 }
             }
             if (BILToken2 >= 0)
@@ -190,7 +192,8 @@ namespace SyveNia
                 if (BvhcServer != null)
                 {
                     BvhcServer.Disconnect(BILToken2);
-                    Marshal.FinalReleaseComObject(BvhcServer);
+                    if (Marshal.IsComObject(BvhcServer))
+                        Marshal.FinalReleaseComObject(BvhcServer);
                 }
             }
             GC.Collect();
@@ -359,10 +362,10 @@ namespace SyveNia
         private async void FooWaitForSystemOn()
         {
             int bail = 0;
-            if (VM.PlasmaSystemOn == CLClient.PowerSupplyOnStates.Off)
+            if (VM.PlasmaSystemOn == CLClient.PowerSupplyOnStates.OFF)
             {
                 mf.ChangeSystemPowerState();
-                while (VM.PlasmaSystemOn != CLClient.PowerSupplyOnStates.Steady)
+                while (VM.PlasmaSystemOn != CLClient.PowerSupplyOnStates.ON)
                 {
                     await System.Threading.Tasks.Task.Delay(1000);
                     bail++;
@@ -584,7 +587,7 @@ namespace SyveNia
                             {
                                 // An invalid process marks the chart error and rethrows to the
                                 // outer catch. Nothing after this point runs for this load.
-                                VM.SetInvalidProcessChartError(GarraRen.CutChartManager.CCErrors.cc_PROCESS);
+                                VM.SetInvalidProcessChartError(GarraRen.CutChartManager.CCErrors.FAILED_TO_FIND_PROCESS);
                                 throw e;
                             }
                         }
@@ -622,7 +625,7 @@ namespace SyveNia
                             {
                                 // Returning here with the power supply off also skips the
                                 // DisableApcDispense call at the end.
-                                if (VM.PlasmaSystemOn == CLClient.PowerSupplyOnStates.Off)
+                                if (VM.PlasmaSystemOn == CLClient.PowerSupplyOnStates.OFF)
                                 {
                                     return;
                                 }
@@ -645,7 +648,7 @@ namespace SyveNia
                             else
                             {
                                 bool newTorch = false;
-                                if (VM.ChartError != CLClient.CutChartError.cc_NONE)
+                                if (VM.ChartError != GarraRen.CutChartManager.CCErrors.SUCCESS)
                                 {
                                     // Whatever this second call returns, the start hold is set and
                                     // the error is reported below.
@@ -661,14 +664,14 @@ namespace SyveNia
                         {
                             VM.ServiceLogHandler.Invoke("ACM Data: No Change Detected.");
                             ProcessGangOfSevenMatch();
-                            // PostSetAllErrorCheck returns true only when ChartError is cc_NONE.
+                            // PostSetAllErrorCheck returns true only when ChartError is SUCCESS.
                             // The purge or hold release below therefore runs only without a chart
                             // error, and only while the power supply is not off.
                             bool needPurge = PostSetAllErrorCheck(ref CMark, ref MarkGasses);
 
                             if (needPurge)
                             {
-                                if (VM.PlasmaSystemOn != CLClient.PowerSupplyOnStates.Off)
+                                if (VM.PlasmaSystemOn != CLClient.PowerSupplyOnStates.OFF)
                                 {
                                     if (VM.StartProhibited)
                                     {
@@ -699,11 +702,18 @@ namespace SyveNia
                     }
                 });
                 T1.Start();
+            } else if (message.message == AcmMessageEnum.PERFORM_GAS_PURGE ||
+                message.message == AcmMessageEnum.POWER_SUPPLY_ON ||
+                message.message == AcmMessageEnum.POWER_SUPPLY_OFF)
+            {
+                // Commands take effect at once; a load keeps only settings.
+                VM.ServiceLogHandler.Invoke("Command " + message.message.ToString() + " | " + message.data.ToString());
+                ProcessMessage(message);
             } else
             {
                 VM.ServiceLogHandler.Invoke("ContextSave " + message.message.ToString() + " | " + message.data.ToString());
-                // Every message other than LOAD_PLASMA_SETTINGS is only buffered here. It takes
-                // effect when the next load drains msg.
+                // Every other setting is only buffered here. It takes effect when the next load
+                // drains msg.
                 msg.Add(message);
             }
         }
@@ -717,16 +727,16 @@ namespace SyveNia
         private bool PostSetAllErrorCheck(ref bool cMark, ref string cMarkGasses)
         {
             bool ret = true;
-            // The HMI gets blanks for the fields the error points at: material for cc_MATERIAL,
-            // current and thickness for cc_CURRENT or cc_THICKNESS, and all three for any other
-            // error.
-            if (VM.ChartError != CLClient.CutChartError.cc_NONE)
+            // The HMI gets blanks for the fields the error points at: material for
+            // FAILED_TO_FIND_MATERIAL, current and thickness for FAILED_TO_FIND_CURRENT or
+            // FAILED_TO_FIND_THICKNESS, and all three for any other error.
+            if (VM.ChartError != GarraRen.CutChartManager.CCErrors.SUCCESS)
             {
-                if (VM.ChartError == CLClient.CutChartError.cc_MATERIAL)
+                if (VM.ChartError == GarraRen.CutChartManager.CCErrors.FAILED_TO_FIND_MATERIAL)
                 {
                     mf.HmiUpdateFromHost(VM.ChartConsumableType.ToString(), "", Current, Thickness, VM.ChartUnits, cMark, cMarkGasses);
                 }
-                else if (VM.ChartError == CLClient.CutChartError.cc_CURRENT || VM.ChartError == CLClient.CutChartError.cc_THICKNESS)
+                else if (VM.ChartError == GarraRen.CutChartManager.CCErrors.FAILED_TO_FIND_CURRENT || VM.ChartError == GarraRen.CutChartManager.CCErrors.FAILED_TO_FIND_THICKNESS)
                 {
                     mf.HmiUpdateFromHost(VM.ChartConsumableType.ToString(), Material, "", "", VM.ChartUnits, cMark, cMarkGasses);
                 }
@@ -746,13 +756,13 @@ namespace SyveNia
         /// <summary>
         /// Valid gases are exactly two parts split on ':'. The first must be Air, N2 or Ar and the
         /// second Air or N2, so "Ar:N2" passes while "N2:Ar" and "Air" fail. A null value is first
-        /// filled from VM.ChartingMarkingGases.
+        /// filled from VM.ChartMarkingGases.
         /// </summary>
         private bool GasesValid()
         {
             if (MarkingGases == null)
             {
-                MarkingGases = VM.ChartingMarkingGases;
+                MarkingGases = VM.ChartMarkingGases;
             }
             if (MarkingGases == null) return false;
 
@@ -774,12 +784,12 @@ namespace SyveNia
         /// </summary>
         private bool IsCutChartValid()
         {
-            var found = VM.FullCharts.Charts.FirstOrDefault(chart => chart.Material == Material && chart.ConsumableAmpRaiting == Current && chart.ConsumableType == VM.ChartingConsumableType.ToString());
+            var found = VM.LoadedCharts.Charts.FirstOrDefault(chart => chart.Material == Material && chart.ConsumableAmpRaiting == Current && chart.ConsumableType == VM.ChartConsumableType.ToString());
             if (found != null)
             {
                 foreach (var unit in found.UnitBlocks)
                 {
-                    if (unit.UnitsClass.Contains(VM.ChartingUnits) && unit.Records.Any(record => record.Thickness == Thickness))
+                    if (unit.UnitsClass.Contains(VM.ChartUnits) && unit.Records.Any(record => record.Thickness == Thickness))
                     {
                         return true;
                     }
@@ -799,7 +809,7 @@ namespace SyveNia
             string thicknessAsString;
             try
             {
-                if (VM.ChartingUnits.ToLower() == "metric")
+                if (VM.ChartUnits.ToLower() == "metric")
                 {
                     double thicknessMM = ((double)data) / 1000.0;
 
@@ -865,7 +875,7 @@ namespace SyveNia
         }
 
         /// <summary>
-        /// The marking chart's values are sent when VM.ChartingMarking is set, the cutting chart's
+        /// The marking chart's values are sent when VM.ChartMarking is set, the cutting chart's
         /// otherwise. Nothing is sent unless a server exists and BurnyChart is set.
         /// </summary>
         public void TransmitHeightControlParameters()
@@ -874,7 +884,7 @@ namespace SyveNia
             {
                 BurnyPlasmaInterface.INOVA_PARAMS InovaParams = new BurnyPlasmaInterface.INOVA_PARAMS();
 
-                if (VM.ChartingMarking)
+                if (VM.ChartMarking)
                 {
                     InovaParams.THC_ARC_VOLTS = ConvertToBurnyServerFormat(0, BurnyMarkingChart.BurnyCAP.config.arc_volts);
                     InovaParams.THC_PIERCE_HGT = ConvertToBurnyServerFormat(1, BurnyMarkingChart.BurnyCAP.config.pierce_height);
@@ -1216,7 +1226,7 @@ namespace SyveNia
                     // Metric heights in mm become thousandths of an inch, rounded to nearest: 3.0
                     // × 39.370079 = 118.11, plus 0.5, gives 118. Inch heights are truncated, so
                     // 0.125 gives 125.
-                    if (VM.ChartingUnits.ToLower() == "metric")          // impacts all units which are available in metric
+                    if (VM.ChartUnits.ToLower() == "metric")          // impacts all units which are available in metric
                         return ((ushort)((data * 39.370079) + 0.5));
                     else                            // the remaining ones only in inch
                         return ((ushort)(data * 1000));
@@ -1240,7 +1250,7 @@ namespace SyveNia
         private void ConvertFlpThicknessToDouble(string s)
         {
             string thicknessString;
-            if (s.Contains("Ga") || VM.ChartingUnits == "Metric")
+            if (s.Contains("Ga") || VM.ChartUnits == "Metric")
             {
                 thicknessString = s;
             }

@@ -75,11 +75,22 @@ namespace SyveNia
         #endregion
 
         #region SharedMemoryInterface
+        /// <summary>
+        /// A named map is shared between processes on Windows. Mono on Linux keeps map names to its
+        /// own process, so there the region is the file of that name in /dev/shm, which the CNC's
+        /// side maps as well.
+        /// </summary>
+        private static MemoryMappedFile CreateOrOpenMap(string name, Int64 mem_size)
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                return MemoryMappedFile.CreateFromFile(System.IO.Path.Combine("/dev/shm", name), System.IO.FileMode.OpenOrCreate, null, mem_size);
+            return MemoryMappedFile.CreateOrOpen(name, mem_size);
+        }
         public unsafe void CreateMem()
         {
             // CreateOrOpen attaches to an existing "CC1" region if one is already there. The size
             // matters only when the region is created.
-            MMF = MemoryMappedFile.CreateOrOpen("CC1", sizeof(CAP_Endpoints));
+            MMF = CreateOrOpenMap("CC1", sizeof(CAP_Endpoints));
             MMVA = MMF.CreateViewAccessor();
             MMVA.SafeMemoryMappedViewHandle.AcquirePointer(ref pointer);
             root = pointer;
@@ -101,7 +112,7 @@ namespace SyveNia
             // Only "EC1" is accepted. Any other name does nothing and leaves created unchanged.
             if (name.Equals("EC1"))
             {
-                MMF = MemoryMappedFile.CreateOrOpen(name, mem_size);
+                MMF = CreateOrOpenMap(name, mem_size);
                 MMVA = MMF.CreateViewAccessor();
                 MMVA.SafeMemoryMappedViewHandle.AcquirePointer(ref pointer);
                 root = pointer;
@@ -223,9 +234,9 @@ namespace SyveNia
         public void ConvertAll(string transferHeight, bool isMetric, FineLineAVM vm, ChartMarkRecord record)
         {
             // Amps come from record.Current, but only when the screen current is non-empty.
-            BurnyCAP.config.amps                = (vm.ChartingCurrent == "") ? -1 : Convert.ToInt32(record.Current);
-            BurnyCAP.config.material            = (vm.ChartingMaterialType == "") ? -1 : ConvertCoosToMaterial(vm.ChartingMaterialType);
-            BurnyCAP.config.thickness           = (vm.ChartingThickness == "") ? -1 : ConvertCoosToThickness(vm.ChartingThickness, vm.IsImperial);
+            BurnyCAP.config.amps                = (vm.ChartCurrent == "") ? -1 : Convert.ToInt32(record.Current);
+            BurnyCAP.config.material            = (vm.ChartMaterialType == "") ? -1 : ConvertCoosToMaterial(vm.ChartMaterialType);
+            BurnyCAP.config.thickness           = (vm.ChartThickness == "") ? -1 : ConvertCoosToThickness(vm.ChartThickness, vm.IsImperial);
             BurnyCAP.config.cut_speed           = Convert.ToInt32(record.TravelSpeed);
             BurnyCAP.config.arc_volts           = Convert.ToInt32(record.ArcVoltage);
             BurnyCAP.config.torch_distance      = Convert.ToDouble(record.MarkingHeight);
@@ -243,13 +254,13 @@ namespace SyveNia
                 BurnyCAP.config.transfer_height     = Convert.ToDouble(transferHeight);
         }
         /// <summary>
-        /// Cutting chart: unlike marking, amps come from the screen's ChartingCurrent.
+        /// Cutting chart: unlike marking, amps come from the screen's ChartCurrent.
         /// </summary>
         public void ConvertAll(string transferHeight, bool isMetric, FineLineAVM vm, ChartCutRecord record)
         {
-            BurnyCAP.config.amps                = (vm.ChartingCurrent == "") ? -1 : Convert.ToInt32(vm.ChartingCurrent);
-            BurnyCAP.config.material            = (vm.ChartingMaterialType == "") ? -1 : ConvertCoosToMaterial(vm.ChartingMaterialType);
-            BurnyCAP.config.thickness           = (vm.ChartingThickness == "") ? -1 : ConvertCoosToThickness(vm.ChartingThickness, vm.IsImperial);
+            BurnyCAP.config.amps                = (vm.ChartCurrent == "") ? -1 : Convert.ToInt32(vm.ChartCurrent);
+            BurnyCAP.config.material            = (vm.ChartMaterialType == "") ? -1 : ConvertCoosToMaterial(vm.ChartMaterialType);
+            BurnyCAP.config.thickness           = (vm.ChartThickness == "") ? -1 : ConvertCoosToThickness(vm.ChartThickness, vm.IsImperial);
             BurnyCAP.config.cut_speed           = Convert.ToInt32(record.TravelSpeed);
             BurnyCAP.config.arc_volts           = Convert.ToInt32(record.ArcVoltage);
             BurnyCAP.config.torch_distance      = Convert.ToDouble(record.CuttingHeight);

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Xml.Serialization;
 using System.Runtime.CompilerServices;
 using System.Threading;
@@ -12,39 +14,260 @@ using NamedPipes;
 
 namespace SyveNia
 {
-    [ComVisible(false)]
-    public interface HostControl
-    {
-        FineLineAVM VM { get; }
-        Mutex AppMutex { get; set; }
-        bool Initialized { get; set; }
-        Control MarkingSelectControl { get; set; }
-        Control CuttingSelectControl { get; set; }
-        void UpdateHostData();
-        void UpdateHostData(GarraRen.ChartCutRecord cutData, GarraRen.ChartMarkRecord markData,
-            string CutTransferHeight, string MarkTransferHeight, bool isMetric, CLClient.FineLineAVM vm);
-        void UpdateForMarking();
-        void UpdateForCutting();
-        void CleanUpMemeory();
-        /// <summary>
-        /// The handler receives the same record, height and unit arguments as the longer
-        /// UpdateHostData overload, minus the view model.
-        /// </summary>
-        FineLineAVM Initilize(Action<string> ServiceLog, Action<GarraRen.ChartCutRecord, GarraRen.ChartMarkRecord, string, string, bool> foundRecordHandler);
-        void TicProcessor(bool isError);
-    }
-
     /// <summary>
-    /// Values are distinct powers of two so options can be OR-ed into one mask; a new option takes
-    /// the next free bit, 32.
+    /// Hosts Form1 for the Burny CNC. Initilize builds the chart client as the desktop host does and
+    /// then opens the CNC's links through BurnyApi: shared memory "CC1" and "EC1", the
+    /// height-control servers and the ACM pipe. Found chart records go to the CNC through
+    /// UpdateHostData.
     /// </summary>
-    public enum IgnoreWorkflow
+    [ComVisible(false)]
+    public class CLClientEmbeddedHmi : HostControl
     {
-        IGNORE_STATUS_AUTO_MAXIMIZE = 1,
-        IGONRE_STATUS_AUTO_MINIMIZE = 2,
-        ALLOW_LANGUAGE_CREATION = 4,
-        ALLOW_SHORT_PURGE = 8,
-        ALLOW_ENG_ACCESS = 16
+        public bool Initialized { get; set; }
+        public Control MarkingSelectControl { get; set; }
+        public Control CuttingSelectControl { get; set; }
+        public FineLineAVM VM { get; private set; } = null;
+        public Mutex AppMutex { get; set; }
+        /// <summary>
+        /// Null until Initilize has run, and again after CleanUpMemeory.
+        /// </summary>
+        public BurnyApi Burny { get; private set; } = null;
+        /// <summary>
+        /// The CNC's window, which plasma errors and feed-rate changes are posted to.
+        /// </summary>
+        public IntPtr BurnyContainer { get; set; } = IntPtr.Zero;
+
+        private Form1 mf = null;
+        /// <summary>
+        /// This host's own view of the echo block "EC1" that BurnyApi creates.
+        /// </summary>
+        private SharedMem CAPEcho = new SharedMem();
+        private int LastCutSpeed = -1;
+        private Action<List<string>> guestMarkingGasesAction = null;
+        private Action<ChartCutRecord, ChartMarkRecord, string, string, bool> guestFoundRecordAction = null;
+
+        public CLClientEmbeddedHmi(Form1 mainForm)
+        {
+            mf = mainForm;
+        }
+
+        /// <summary>
+        /// Only the first call launches the server, restores settings, builds the chart client and
+        /// opens the CNC's links; later calls return the same VM.
+        /// </summary>
+        public FineLineAVM Initilize(Action<string> ServiceLog, Action<ChartCutRecord, ChartMarkRecord, string, string, bool> foundRecordHandler)
+        {
+            if (VM == null)
+            {
+                bool mutCtrl;
+                // A newly created "CLFServer" mutex means no other process has that name open, and
+                // only then is the server started.
+                Mutex ServerMutex = new Mutex(true, "CLFServer", out mutCtrl);
+                string programFiles = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
+                string ServiceApp = string.Format("{0}{1}", programFiles, NVM.Instance.ServerApp);
+                if (File.Exists(ServiceApp) == false || !IsInsideFolder(ServiceApp, programFiles))
+                {
+                    mutCtrl = false;
+                }
+                if (mutCtrl)
+                {
+                    ServerMutex.ReleaseMutex();
+                    ServerMutex.Dispose();
+                    try
+                    {
+                        System.Diagnostics.Process.Start(ServiceApp);
+                    }
+                    catch
+                    {
+                        ServiceLog(string.Format("Server Application does not exist.{0}", Environment.NewLine));
+                        ServiceLog(string.Format("   {0}{1}", ServiceApp, Environment.NewLine));
+                    }
+                }
+                else
+                {
+                    ServiceLog(string.Format("Skipped Exe: {0}{1}", ServiceApp, Environment.NewLine));
+                }
+
+                // Restore the saved settings; the phrase file is written only when absent.
+                if (NVM.Instance.RestoreNVM())
+                {
+                    if (!Directory.Exists(new ISO639p3Model().Path))
+                    {
+                        Directory.CreateDirectory(new ISO639p3Model().Path);
+                    }
+                    if (!File.Exists(Path.Combine(new ISO639p3Model().Path, "FL-DPI Phrases.txt")))
+                    {
+                        File.WriteAllBytes(Path.Combine(new ISO639p3Model().Path, "FL-DPI Phrases.txt"), FlpResource.FL_DPI_Phrases);
+                    }
+                }
+                VM = new FineLineAVM(ServiceLog, NVM.Instance.AdapterName);
+
+                // The links come before the charts, so a record found while the charts load
+                // already reaches the CNC.
+                Burny = new BurnyApi(VM, mf, PowerSupplyControl, ExecutePurge);
+                Burny.UpdateError = TicProcessor;
+                CAPEcho.CreateMem("EC1", Marshal.SizeOf(typeof(CAP_ECHO_ENDPOINTS)));
+
+                guestFoundRecordAction = foundRecordHandler;
+                VM.InitializeCharts(this.HostMarkingGasesHandler, this.HostFoundRecordHandler);
+                Initialized = true;
+            }
+            return VM;
+        }
+
+        /// <summary>
+        /// True only when filePath resolves under baseFolder; any path error gives false.
+        /// </summary>
+        private static bool IsInsideFolder(string filePath, string baseFolder)
+        {
+            try
+            {
+                string full = Path.GetFullPath(filePath);
+                string root = Path.GetFullPath(baseFolder).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
+                return full.StartsWith(root, StringComparison.OrdinalIgnoreCase);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        private void HostFoundRecordHandler(ChartCutRecord cutData, ChartMarkRecord markData, string CutTransferHeight, string MarkTransferHeight, bool isMetric)
+        {
+            guestFoundRecordAction?.Invoke(cutData, markData, CutTransferHeight, MarkTransferHeight, isMetric);
+        }
+
+        private void HostMarkingGasesHandler(List<string> obj)
+        {
+            guestMarkingGasesAction?.Invoke(obj);
+        }
+
+        /// <summary>
+        /// ACM POWER_SUPPLY_ON and OFF, as the status bar's System On and Off do them.
+        /// </summary>
+        private void PowerSupplyControl(bool on)
+        {
+            if (on)
+            {
+                if (VM.PlasmaSystemOn == CLClient.PowerSupplyOnStates.OFF)
+                    mf.ChangeSystemPowerState();
+            }
+            else
+            {
+                mf.buttonSystemOff_Click(null, EventArgs.Empty);
+            }
+        }
+
+        /// <summary>
+        /// ACM PERFORM_GAS_PURGE, as the status bar's Purge does it.
+        /// </summary>
+        private void ExecutePurge()
+        {
+            mf.buttonPurge_Click(null, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Writes the chart in use to "CC1" and sends its heights to the height control. A chart
+        /// with no amps, material or thickness (IsChartValid) is not sent. A new cut speed is also
+        /// posted to the CNC's window.
+        /// </summary>
+        public void UpdateHostData()
+        {
+            if (Burny == null || !Burny.IsBurnyChartValid()) return;
+            if (!Burny.BurnyChart.IsChartValid())
+            {
+                VM.ServiceLogHandler("Host Update skipped, chart values incomplete.");
+                return;
+            }
+            Burny.UpdateSharedMemory();
+            Burny.TransmitHeightControlParameters();
+            VM.ServiceLogHandler("Host Update Performed.");
+
+            if (Burny.BurnyChart.BurnyCAP.config.cut_speed != LastCutSpeed)
+            {
+                LastCutSpeed = Burny.BurnyChart.BurnyCAP.config.cut_speed;
+                try
+                {
+                    Burny.NotfiyBurnyFeedrateChanged(BurnyContainer);
+                }
+                catch (Exception tracker)
+                {
+                    VM.ServiceLogHandler("NotfiyBurnyFeedrateChanged : " + tracker.Message);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Both adapters are converted every time, so UpdateForMarking and UpdateForCutting can
+        /// switch without converting again.
+        /// </summary>
+        public void UpdateHostData(ChartCutRecord cutData, ChartMarkRecord markData, string CutTransferHeight, string MarkTransferHeight, bool isMetric, CLClient.FineLineAVM vm)
+        {
+            if (Burny == null) return;
+            try
+            {
+                Burny.BurnyMarkingChart.ConvertAll(MarkTransferHeight, isMetric, vm, markData);
+                Burny.BurnyCuttingChart.ConvertAll(CutTransferHeight, isMetric, vm, cutData);
+
+                if (vm.ChartMarking)
+                    Burny.BurnyChart = Burny.BurnyMarkingChart;
+                else
+                    Burny.BurnyChart = Burny.BurnyCuttingChart;
+
+                UpdateHostData();
+            }
+            catch (Exception tracker)
+            {
+                VM.ServiceLogHandler("Unable to obtain valid chart data for Burny : " + tracker.Message);
+            }
+        }
+
+        public void UpdateForMarking()
+        {
+            if (Burny == null) return;
+            Burny.BurnyChart = Burny.BurnyMarkingChart;
+            UpdateHostData();
+        }
+
+        public void UpdateForCutting()
+        {
+            if (Burny == null) return;
+            Burny.BurnyChart = Burny.BurnyCuttingChart;
+            UpdateHostData();
+        }
+
+        /// <summary>
+        /// Closes the CNC's links and both shared memory views; called as the form closes.
+        /// </summary>
+        public void CleanUpMemeory()
+        {
+            BurnyApi burny = Burny;
+            Burny = null;
+            if (burny != null)
+            {
+                burny.CloseBurnyHandler();
+                CAPEcho.DisposeMem();
+            }
+        }
+
+        /// <summary>
+        /// Called on every screen tick with the start hold (VM.StartProhibited), and by BurnyApi
+        /// with true on a chart error. A hold sets ProhibitStart in "EC1", which BurnyApi clears
+        /// once a load is through; the CNC is told of every change of the error state.
+        /// </summary>
+        public void TicProcessor(bool isError)
+        {
+            if (Burny == null) return;
+            if (isError) CAPEcho.ProhibitStart = 1;
+            try
+            {
+                Burny.NotifyBurnyError(BurnyContainer, isError);
+            }
+            catch (Exception tracker)
+            {
+                VM.ServiceLogHandler("TicProcessor : " + tracker.Message);
+            }
+        }
     }
 
     /// <summary>

@@ -62,7 +62,8 @@ namespace SyveNia
 
                 // One server instance in message mode, so IsMessageComplete marks where each frame
                 // ends.
-                NPSS = new NamedPipeServerStream(strName, PipeDirection.InOut, 1, PipeTransmissionMode.Message, PipeOptions.Asynchronous);
+                // Mono on Linux has no message mode, so there the pipe is a byte stream.
+                NPSS = new NamedPipeServerStream(strName, PipeDirection.InOut, 1, Environment.OSVersion.Platform == PlatformID.Unix ? PipeTransmissionMode.Byte : PipeTransmissionMode.Message, PipeOptions.Asynchronous);
                 NPSS.BeginWaitForConnection(new AsyncCallback(ConnectionComplete), NPSS);
 
                 // 0 means listening has begun, not that a client has connected.
@@ -103,8 +104,12 @@ namespace SyveNia
                     buff[0] = 0;
                     do
                     {
-                        bytes_read += NPSS.Read(buff, 0, 20);
-                    } while (NPSS.IsMessageComplete == false && ct.IsCancellationRequested == false);
+                        // Without message mode (Mono on Linux) a frame is the six bytes parsed below.
+                        if (NPSS.ReadMode == PipeTransmissionMode.Message)
+                            bytes_read += NPSS.Read(buff, 0, 20);
+                        else
+                            bytes_read += NPSS.Read(buff, bytes_read, 6 - bytes_read);
+                    } while ((NPSS.ReadMode == PipeTransmissionMode.Message ? NPSS.IsMessageComplete == false : bytes_read % 6 != 0) && ct.IsCancellationRequested == false);
 
                     // 170 is the frame start byte. Frames that start with any other byte are
                     // dropped.
