@@ -119,13 +119,18 @@ namespace SyveNia
                         }
                     }
                 VM = new CLClient.FineLineAVM(ServiceLog, NVM.Instance.AdapterName);
+                // The torch enables are kept in the NVM: the model starts from the saved ones and
+                // the NVM then holds the model's array, so a change is saved with the next write.
+                NVM.Instance.ActiveTorches.CopyTo(VM.ActiveTorches, 0);
+                NVM.Instance.ActiveTorches = VM.ActiveTorches;
 
                 // Save a reference for an external Restore App method
                 guestFoundRecordAction = foundRecordHandler;
+                guestConsumableTypeListAction = MainScreen.ConsumableTypesHandler;
 
-                // The handler is stored before charts initialise so records reported from
-                // InitializeCharts onward reach the caller.
-                VM.InitializeCharts(this.HostMarkingGasesHandler, this.HostFoundRecordHandler);
+                // The handlers are stored before charts initialise so records and lists reported
+                // from InitializeCharts onward reach the caller.
+                VM.InitializeCharts(this.HostMaterialHandler, this.HostCutCurrentsHandler, this.HostAcceptableThickenssesHandler, this.HostUnitsHandler, this.HostConsumableTypeHandler, this.HostMarkingGasesHandler, this.HostFoundRecordHandler);
                 }
             return VM;
             }

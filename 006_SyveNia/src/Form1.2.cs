@@ -285,6 +285,14 @@ namespace SyveNia
             // Stores the caller's list itself, so later changes to obj show up in ChartUnits.
             ChartUnits = obj;
         }
+        /// <summary>
+        /// The host hands over the consumable types of the charts that the Consumables panel steps
+        /// through.
+        /// </summary>
+        internal void ConsumableTypesHandler(List<string> obj)
+        {
+            ChartConsumables = obj;
+        }
         void ServiceLog(string obj)
         {
             // Uses local time in 12-hour form without AM/PM.

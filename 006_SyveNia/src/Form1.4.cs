@@ -523,7 +523,8 @@ namespace SyveNia
                 StatusBarMinimize();
             }
 
-            string local = @"C:\Users\Public\Documents\SyveNia";
+            // The HMI's folder in the shared documents (C:\Users\Public\Documents\SyveNia on Windows).
+            string local = Path.GetDirectoryName(languages.Path);
 
             if (!Directory.Exists(local))
             {
@@ -532,11 +533,11 @@ namespace SyveNia
 
             // An existing video is played as it is; unlike the phrases file it is not compared
             // against the embedded copy.
-            if (File.Exists(local + "\\stack.mp4"))
+            if (File.Exists(Path.Combine(local, "stack.mp4")))
             {
                 labelStatusMessage.BeginInvoke(new Action(() =>
                 {
-                    axWindowsMediaPlayer1.URL = $"{local.Replace(@"\", @"\\")}\\\\stack.mp4";
+                    axWindowsMediaPlayer1.URL = Path.Combine(local, "stack.mp4");
                 }));
             }
             else
@@ -550,11 +551,11 @@ namespace SyveNia
                     {
                         labelStatusMessage.Text = "Extracting Video.";
                     }));
-                    File.WriteAllBytes($"{local}\\stack.mp4", SyveNia.FlpResource.stack);
+                    File.WriteAllBytes(Path.Combine(local, "stack.mp4"), SyveNia.FlpResource.stack);
                     labelStatusMessage.BeginInvoke(new Action(() =>
                     {
                         labelStatusMessage.Text = temp;
-                        axWindowsMediaPlayer1.URL = $"{local.Replace(@"\", @"\\")}\\\\stack.mp4";
+                        axWindowsMediaPlayer1.URL = Path.Combine(local, "stack.mp4");
                     }));
                 }));
             }
@@ -562,6 +563,14 @@ namespace SyveNia
 
         private void pictureBoxRestart_Click(object sender, EventArgs e)
         {
+            // As the server restarts itself: the single-instance name is let go first, so the new
+            // copy does not take this one for a copy that is still running.
+            if (Host?.AppMutex != null)
+                Host.AppMutex.Dispose();
+            InstanceLock.Release(TITLE);
+
+            System.Threading.Thread.Sleep(3000);
+            Application.Restart();
         }
 
         private void pictureBoxOpenCharts_Click(object sender, EventArgs e)
@@ -663,23 +672,46 @@ namespace SyveNia
 
         private void buttonBovineConnect_Click(object sender, EventArgs e)
         {
+            BovineLog.Instance.ClientConnect(textBoxIP.Text, BovineTerminal, BovineTerminal);
+        }
 
+        /// <summary>
+        /// The telnet client's messages and the peer's lines arrive on its own threads: they are
+        /// queued and shown on the UI thread, and written to BCLog.txt while logging is on.
+        /// </summary>
+        private void BovineTerminal(string s)
+        {
+            BovineLog.Instance.Enqueue(s);
+            BeginInvoke(new Action(() =>
+            {
+                while (BovineLog.Instance.TryDequeue(out string line))
+                {
+                    textBoxBovineTerminal.AppendText(line + Environment.NewLine);
+                    if (BovineLog.Instance.IsLogging && BovineLog.Instance.BovineConnected) BovineLog.Instance.WriteLine(line);
+                }
+            }));
         }
 
         private void buttonBovineSend_Click(object sender, EventArgs e)
         {
+            BovineLog.Instance.Send(textBoxBovineCommand.Text);
+            textBoxBovineCommand.Clear();
         }
 
         private void textBoxBovineCommand_KeyDown(object sender, KeyEventArgs e)
         {
+            if (e.KeyCode == Keys.Enter) buttonBovineSend_Click(sender, e);
         }
 
         private void buttonBovineQuit_Click(object sender, EventArgs e)
         {
+            if (BovineLog.Instance.BovineConnected) BovineLog.Instance.Close();
         }
 
         private void buttonBovineLog_Click(object sender, EventArgs e)
         {
+            BovineLog.Instance.IsLogging = !BovineLog.Instance.IsLogging;
+            buttonBovineLog.BackColor = BovineLog.Instance.IsLogging ? ZalberixRed : Color.Black;
         }
 
         private void pictureBoxOverrideCharts_Click(object sender, EventArgs e)

@@ -36,5 +36,20 @@ namespace SyveNia
                 return true;
             }
         }
+
+        /// <summary>
+        /// Lets the name go before the process ends, e.g. when it restarts itself.
+        /// </summary>
+        public static void Release(string name)
+        {
+            lock (held)
+            {
+                if (held.TryGetValue(name, out FileStream file))
+                {
+                    file.Dispose();
+                    held.Remove(name);
+                }
+            }
+        }
     }
 }

@@ -17,7 +17,8 @@ namespace SyveNia
 
         private BovineLog bLog = null;
 
-        private static readonly string PlatformPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments);
+        // Mono has no shared documents folder and returns "": the user's documents folder stands in.
+        private static readonly string PlatformPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) is var d && d != "" ? d : Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
         private static readonly string Path = PlatformPath + System.IO.Path.DirectorySeparatorChar + "SyveNia" + System.IO.Path.DirectorySeparatorChar + "BTerm";
         public static readonly string FilePath = Path + System.IO.Path.DirectorySeparatorChar + "BCLog.txt";
 
