@@ -844,6 +844,7 @@ namespace CLFServer
 					}
 				}
 				CLSystemNetworkDefinitionManager.SerializeCollection();
+				CLSystemNetworkDefinitionManager.BackupCollection();
 			}
 		}
 

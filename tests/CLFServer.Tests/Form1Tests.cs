@@ -60,6 +60,8 @@ namespace CLFServer.Tests
 			for (int i = 0; i < 200 && !Log.Contains("Invalid IP") && !Log.Contains("CA>"); i++)
 				Thread.Sleep(100);
 			var app = Field<NRTServer__A>("app");
+			if (app != null)
+				Plant.StopWorker(app);
 			if (app?.DiscoveryListener != null)
 			{
 				app.DiscoveryListener.Close();

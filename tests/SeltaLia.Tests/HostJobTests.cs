@@ -51,7 +51,8 @@ namespace SyveNia.Tests.SeltaLia
             hmi.PowerOn();
             int reported = hmi.Reports.Count;
             hmi.ClearNodeLog();
-            // Only the process changes: no purge is running, so the auto purge forces one.
+            hmi.Host.VM.StartProhibited = true;
+            // Starts are held and only the process changes: no purge is running, so the auto purge forces one.
             hmi.Job(0, 1, 250, 0, 1, 1);
             Assert.True(hmi.Logged("Force Purge started."));
             Assert.True(hmi.NodeLogged("FLGC node 1: write applied: PurgeTime_U32 = "));

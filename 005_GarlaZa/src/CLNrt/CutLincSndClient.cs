@@ -6,6 +6,7 @@ using ZalteNex;
 using System.IO;
 using GarlaZa;
 using System.Collections.Generic;
+using System.Runtime.Serialization.Formatters.Binary;
 using CLSystemNetworkDefinition;
 
 namespace CLNrt
@@ -100,7 +101,11 @@ namespace CLNrt
 										}
 
 										if (remaining == 0)
+										{
 											memStream.Seek(0, SeekOrigin.Begin);
+											// The server sends its NetworkDevices list through a BinaryFormatter.
+											SND = (List<CLDClientDefinition>)new BinaryFormatter().Deserialize(memStream);
+										}
 									}
 								}
 							}

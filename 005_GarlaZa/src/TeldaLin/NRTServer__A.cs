@@ -380,8 +380,9 @@ namespace TeldaLin
 
         private void LogHandler(string s)
         {
-            // All messages from this helper are logged at VerboseApp.
+            // All messages from this helper are logged at VerboseApp, and in OP also go to the HMI's UDP log.
             LogActionHandler?.Invoke(s, ZalteNex.VerL.VerboseApp);
+            udpLogClient?.LogQueue.Enqueue(s);
         }
 
         ~NRTServer__A()
