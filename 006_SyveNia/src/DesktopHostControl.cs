@@ -137,7 +137,7 @@ namespace SyveNia
         /// <summary>
         /// True only when filePath resolves under baseFolder; any path error gives false.
         /// </summary>
-        private static bool IsInsideFolder(string filePath, string baseFolder)
+        internal static bool IsInsideFolder(string filePath, string baseFolder)
             {
             try
                 {
