@@ -65,7 +65,7 @@ namespace CLFServer.Tests
 			if (app?.DiscoveryListener != null)
 			{
 				app.DiscoveryListener.Close();
-				app.Server.StopListener();
+				Plant.StopListening(app.Server);
 				WaitLog("CLS>Listener Closed");
 			}
 			Thread.Sleep(1500); // lets the log task show what is queued while the form is open

@@ -55,6 +55,22 @@ namespace CLFServer.Tests
 			c.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e.GetType() }, null).Invoke(c, new object[] { e });
 		}
 
+		/// <summary>
+		/// Stops a server's listener and waits until nothing listens on the port any more: a listener
+		/// whose blocked accept did not wake when it was closed takes the next test's connections, so
+		/// a connection is made to wake it.
+		/// </summary>
+		public static void StopListening(CutLincServerInterface server)
+		{
+			server.StopListener();
+			for (int i = 0; i < 50; i++)
+			{
+				try { using (new TcpClient(IP, 48548)) { } }
+				catch (SocketException) { return; }
+				Thread.Sleep(100);
+			}
+		}
+
 		public static TcpClient Connect()
 		{
 			for (int i = 0; ; i++)
@@ -201,7 +217,7 @@ namespace CLFServer.Tests
 		{
 			Plant.StopWorker(App);
 			App.DiscoveryListener?.Close();
-			App.Server.StopListener();
+			Plant.StopListening(App.Server);
 			App.udpLogClient?.Stop();
 		}
 	}
@@ -274,7 +290,7 @@ namespace CLFServer.Tests
 			}
 			finally
 			{
-				server.StopListener();
+				Plant.StopListening(server);
 			}
 		}
 
@@ -301,7 +317,7 @@ namespace CLFServer.Tests
 			}
 			finally
 			{
-				server.StopListener();
+				Plant.StopListening(server);
 			}
 		}
 
@@ -343,7 +359,7 @@ namespace CLFServer.Tests
 				}
 				finally
 				{
-					server.StopListener();
+					Plant.StopListening(server);
 				}
 			}
 		}
