@@ -63,6 +63,14 @@ namespace CLFServer.Tests
 		public static void StopListening(CutLincServerInterface server)
 		{
 			server.StopListener();
+			WaitPortFree();
+		}
+
+		/// <summary>
+		/// Waits until nothing takes connections on the server port, so that a test's own listener gets it.
+		/// </summary>
+		public static void WaitPortFree()
+		{
 			for (int i = 0; i < 50; i++)
 			{
 				try { using (new TcpClient(IP, 48548)) { } }
@@ -200,6 +208,7 @@ namespace CLFServer.Tests
 		public BusServer()
 		{
 			App = new NRTServer__A(Log, 0x0F);
+			Plant.WaitPortFree();
 			Assert.True(App.Server.StartListner(Plant.IP, 48548, Log));
 			App.DiscoveryIP = Plant.IP;
 			App.DiscoveryListener = new CLDiscoveryListener(IPAddress.Parse(Plant.IP));
@@ -276,6 +285,7 @@ namespace CLFServer.Tests
 			var log = new StringBuilder();
 			server.RegisterOnServiceLog((s, v) => { lock (log) log.AppendLine(s); });
 			server.ListOfClientDefinitions.Add(Plant.Device(PALOBJECTS.FLGC, "2:0:0:0:0:1", 1));
+			Plant.WaitPortFree();
 			server.StartListner(Plant.IP, 48548, null);
 			try
 			{
@@ -300,6 +310,7 @@ namespace CLFServer.Tests
 			var server = new GarlaZaServer();
 			var log = new StringBuilder();
 			server.RegisterOnServiceLog((s, v) => { lock (log) log.AppendLine(s); });
+			Plant.WaitPortFree();
 			server.StartListner(Plant.IP, 48548, null);
 			try
 			{
@@ -346,6 +357,7 @@ namespace CLFServer.Tests
 				string job = Path.Combine(root.Dir, "job.txt");
 				File.WriteAllText(job, "G01 X10 Y20\nM30\n");
 				var server = new GarlaZaServer { CurrentJobToStream = job };
+				Plant.WaitPortFree();
 				server.StartListner(Plant.IP, 48548, null);
 				try
 				{
