@@ -429,8 +429,8 @@ namespace SyveNia
             labelMarkShieldGasType.BeginInvoke((Action)(() => labelMarkShieldGasType.Text = mobj.ShieldGasType));
             labelMarkPlasmaPressure.BeginInvoke((Action)(() => labelMarkPlasmaPressure.Text = $"{mobj.PlasmaPressure} {(isMetric ? "bar" : "PSI")}"));
             labelMarkShieldPressure.BeginInvoke((Action)(() => labelMarkShieldPressure.Text = $"{mobj.ShieldPressure} {(isMetric ? "bar" : "PSI")}"));
-            labelMarkPrePressure.BeginInvoke((Action)(() => labelMarkPrePressure.Text = $"{mobj.PlasmaPressure} {(isMetric ? "bar" : "PSI")}"));
-            labelMarkPostPressure.BeginInvoke((Action)(() => labelMarkPostPressure.Text = $"{mobj.PlasmaPressure} {(isMetric ? "bar" : "PSI")}"));
+            labelMarkPrePressure.BeginInvoke((Action)(() => labelMarkPrePressure.Text = $"{mobj.PreflowPressure} {(isMetric ? "bar" : "PSI")}"));
+            labelMarkPostPressure.BeginInvoke((Action)(() => labelMarkPostPressure.Text = $"{mobj.PostflowPressure} {(isMetric ? "bar" : "PSI")}"));
 
             labelMarkTravelSpeed.BeginInvoke((Action)(() => labelMarkTravelSpeed.Text = $"{mobj.TravelSpeed} {(isMetric ? "mmpm" : "ipm")}"));
             labelMarkHeight.BeginInvoke((Action)(() => labelMarkHeight.Text = $"{mobj.MarkingHeight} {(isMetric ? "mm" : "in")}"));

@@ -99,6 +99,21 @@ namespace DalvaLin.Tests
         }
 
         [Fact]
+        public void AfterTheServerRestartsTheHmiJoinsTheBusAgain()
+        {
+            app.StopServer();
+            try
+            {
+                RunningDalvaLin.Wait(() => app.VM.BusMode == "0" && State("CheckBoxCutLincStatus") == CheckState.Unchecked, 30, "the HMI to see the server gone");
+            }
+            finally
+            {
+                app.StartServer();
+            }
+            RunningDalvaLin.Wait(() => app.VM.BusMode == "3" && State("CheckBoxCutLincStatus") == CheckState.Checked, 60, "the bus to reach OP again");
+        }
+
+        [Fact]
         public void StatusAreaRefreshesFromTheNodes()
         {
             Assert.Equal(CheckState.Checked, State("CheckBoxCutLincStatus"));

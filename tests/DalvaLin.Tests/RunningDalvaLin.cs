@@ -26,7 +26,7 @@ namespace DalvaLin.Tests
         const string Adapter = "CutLinc";
         readonly string root = Path.Combine(Path.GetTempPath(), "DalvaLinTests-" + Guid.NewGuid().ToString("N"));
         readonly List<string> nodeLog = new List<string>();
-        readonly Process server;
+        Process server;
         readonly Process nodes;
         readonly Thread ui;
         public Form1 Form { get; private set; }
@@ -167,6 +167,20 @@ namespace DalvaLin.Tests
             Wait(() => VM.PlasmaSystemOn == PowerSupplyOnStates.ON, 10, "power ON");
             Thread.Sleep(2000);
             Wait(() => VM.PurgeCycles == 0, 60, "the power-on purge");
+        }
+
+        /// <summary>
+        /// Ends CLFServer, or starts it again with the same SND, as Finished (Restart) does.
+        /// </summary>
+        public void StopServer()
+        {
+            server.Kill();
+            server.WaitForExit(30000);
+        }
+
+        public void StartServer()
+        {
+            server = Start("CLFServer.exe", "", false);
         }
 
         public void PowerOff()

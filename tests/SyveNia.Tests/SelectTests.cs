@@ -42,6 +42,8 @@ namespace SyveNia.Tests
             Assert.True(hmi.Until(() => hmi.Field<Label>("labelCutTravelSpeed").Text == "80 ipm"));
             Assert.Equal("82 PSI", hmi.Ui(() => hmi.Field<Label>("labelPlasmaPressure").Text));
             Assert.Equal("0.500", hmi.Ui(() => hmi.Field<Label>("labelSelectedThickness").Text));
+            // The mark record's own preflow/postflow (20 PSI), not its plasma pressure (40 or 35 PSI).
+            Assert.True(hmi.Until(() => hmi.Field<Label>("labelMarkPrePressure").Text == "20 PSI" && hmi.Field<Label>("labelMarkPostPressure").Text == "20 PSI"));
         }
     }
 }

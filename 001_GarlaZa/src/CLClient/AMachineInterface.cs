@@ -830,6 +830,14 @@ namespace CLClient
                     // Placeholder actions are removed before the real handlers are attached below.
                     product.RemoveAllPhantomActions();
                     product.Node = (byte)clad.RTNode;
+                    // After ConnectionLost the own entry of the last session is replaced, as its
+                    // product still holds that session's values.
+                    CLDActivateNode last = FoundList.Find(X => X.MACAddress.SequenceEqual(localMAC));
+                    if (last != null)
+                    {
+                        FoundList.Remove(last);
+                        Array.ForEach(FoundCG.Groups, G => G?.RemoveAll(X => X.Node == last.RTNode && X.CutGroup == last.CuttingGroup));
+                    }
                     FoundList.Add(clad);
                     AddToCutGroups(clad);
                     // The application learns of its own node before the connect attempt, so it is

@@ -297,7 +297,7 @@ namespace CLClient
         #endregion
 
         #region Status
-        public string BusMode => (model.ClOpMode == ZalteNex.EnumBusModes.CL_BM_OP) ? "3" : "2";
+        public string BusMode => ((byte)model.ClOpMode).ToString();
         public PowerSupplyOnStates PlasmaSystemOn => Coos.RPR;
         public bool GasOn => Torch.GasOn;
         public bool APCOn => Torch.APCOn;
