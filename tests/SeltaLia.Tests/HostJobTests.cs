@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -102,6 +103,20 @@ namespace SyveNia.Tests.SeltaLia
             Assert.Equal(0.5, sds.thickness);
             Assert.Equal(1, sds.process);
             Assert.Equal(85, sds.cut_plasma_gas_psi);
+        }
+
+        [Fact]
+        public void AnOxyJobTypedToTheHostPutsTheDevicesInOxyModeAndIsReadBack()
+        {
+            hmi.PowerOn();
+            hmi.ClearNodeLog();
+            StringWriter output = new StringWriter();
+            // Main's host makes these calls from the lines of its standard input.
+            global::SeltaLia.Program.HostCalls(hmi.Host, hmi.Form, new StringReader("job MATERIAL=0 CURRENT=1 THICKNESS2=250 PROCESS=4\nget PROCESS_TYPE\n"), output);
+            Assert.True(hmi.NodeLogged("FL300 node 2: write applied: CuttingMode_Enum = 2"));
+            Assert.True(hmi.NodeLogged("FLGC node 1: write applied: CuttingMode_S32 = 2"));
+            Assert.Contains("GetParameter(PROCESS_TYPE) = True 4", output.ToString());
+            hmi.PowerOff();
         }
 
         [Fact]

@@ -46,6 +46,7 @@ namespace CLClient
     {
         CUTTING = 0x00,
         GRID = 0x01,
+        CL_CUTTING_MODE_OXY = 0x02,
     }
     /// <summary>
     /// The members other than NONE are single bits and can be combined. For example, STOP_CUT |

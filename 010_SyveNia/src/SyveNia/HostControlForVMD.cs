@@ -805,7 +805,7 @@ namespace SyveNia
 
                     case 4:
                         MarkingProcess = false;
-                        VM.CuttingMode = CLClient.CL_CUTTING_MODE.GRID;
+                        VM.CuttingMode = CLClient.CL_CUTTING_MODE.CL_CUTTING_MODE_OXY;
                         break;
 
                     default:
