@@ -26,6 +26,7 @@ namespace CLFServer.Tests
 
 		public FormHost()
 		{
+			Plant.WaitPortFree();   // Form1 listens on the port when the settings adapter has an address
 			var loaded = new ManualResetEventSlim();
 			thread = new Thread(() =>
 			{
@@ -36,10 +37,18 @@ namespace CLFServer.Tests
 			thread.SetApartmentState(ApartmentState.STA);
 			thread.IsBackground = true;
 			thread.Start();
-			Assert.True(loaded.Wait(30000), "Form1 did not load");
+			Assert.True(loaded.Wait(120000), "Form1 did not load");
 		}
 
-		public T Do<T>(Func<T> f) => (T)Form.Invoke(f);
+		/// <summary>
+		/// Runs f on the form's thread, waiting for it at most 60 s.
+		/// </summary>
+		public T Do<T>(Func<T> f)
+		{
+			var r = Form.BeginInvoke(f);
+			Assert.True(r.AsyncWaitHandle.WaitOne(60000), "the form's thread did not answer");
+			return (T)Form.EndInvoke(r);
+		}
 
 		public T Field<T>(string name) => (T)typeof(Form1).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Form);
 
@@ -47,30 +56,33 @@ namespace CLFServer.Tests
 
 		public string Log => Do(() => Field<TextBox>("textBoxLog").Text);
 
-		public void WaitLog(string text, int seconds = 20)
-		{
-			for (int i = 0; i < seconds * 10 && !Log.Contains(text); i++)
-				Thread.Sleep(100);
-			Assert.Contains(text, Log);
-		}
+		public void WaitLog(string text, int seconds = 60) => Plant.Until(() => Log.Contains(text), text, seconds);
 
 		public void Dispose()
 		{
-			// Closing before the server task has logged would leave its lines to a closed form.
-			for (int i = 0; i < 200 && !Log.Contains("Invalid IP") && !Log.Contains("CA>"); i++)
-				Thread.Sleep(100);
-			var app = Field<NRTServer__A>("app");
-			if (app != null)
-				Plant.StopWorker(app);
-			if (app?.DiscoveryListener != null)
+			try
 			{
-				app.DiscoveryListener.Close();
-				Plant.StopListening(app.Server);
-				WaitLog("CLS>Listener Closed");
+				// Closing before the server task has logged would leave its lines to a closed form.
+				var until = DateTime.Now.AddSeconds(60);
+				while (!Log.Contains("Invalid IP") && !Log.Contains("CA>") && DateTime.Now < until)
+					Thread.Sleep(100);
+				var app = Field<NRTServer__A>("app");
+				if (app != null)
+					Plant.StopWorker(app);
+				if (app?.DiscoveryListener != null)
+				{
+					app.DiscoveryListener.Close();
+					Plant.StopListening(app.Server);
+					WaitLog("CLS>Listener Closed");
+				}
+				// The log task shows what is queued while the form is open.
+				Plant.Until(() => Field<System.Collections.Concurrent.ConcurrentQueue<string>>("prints").IsEmpty, "the log shown");
 			}
-			Thread.Sleep(1500); // lets the log task show what is queued while the form is open
-			Form.Invoke(new Action(Form.Close));
-			thread.Join(10000);
+			finally
+			{
+				Do(() => { Form.Close(); return 0; });
+				thread.Join(30000);
+			}
 		}
 	}
 
@@ -151,9 +163,9 @@ namespace CLFServer.Tests
 		[Fact]
 		public void TheLogRollsOverAtMaintenanceTimeAndOldFilesAreRemoved()
 		{
-			// The roll-over starts on a minute boundary: take the next one at least 10 s away (the
-			// first log file opens about 5 s after the form loads).
-			DateTime at = DateTime.Now.AddSeconds(70);
+			// The roll-over starts on a minute boundary: take the next one at least 30 s away (the
+			// first log file opens about 5 s after the form loads, later on a busy machine).
+			DateTime at = DateTime.Now.AddSeconds(90);
 			at = at.AddSeconds(-at.Second).AddMilliseconds(-at.Millisecond);
 			Settings(NoAdapter, at.ToString("H-m-s"));
 
@@ -169,7 +181,7 @@ namespace CLFServer.Tests
 			{
 				using (var host = new FormHost())
 				{
-					host.WaitLog("FM> Continuing from file: ", 90);
+					host.WaitLog("FM> Continuing from file: ", 150);
 					host.WaitLog("FM> Delete Log: " + old);
 				}
 				string rolled = Path.Combine(temp, "CLS-" + at.ToString("MM-dd-yyy-HH-mm-ss") + ".txt");

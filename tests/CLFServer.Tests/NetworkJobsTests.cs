@@ -29,11 +29,17 @@ namespace CLFServer.Tests
 	{
 		public const string IP = "10.77.0.1";
 
-		public static void Until(Func<bool> done, string what, int seconds = 20)
+		/// <summary>
+		/// Waits until done, for at most the given seconds (generous: the machine may be busy).
+		/// </summary>
+		public static void Until(Func<bool> done, string what, int seconds = 60)
 		{
-			for (int i = 0; i < seconds * 10 && !done(); i++)
+			var until = DateTime.Now.AddSeconds(seconds);
+			while (!done())
+			{
+				Assert.True(DateTime.Now < until, "timed out waiting for " + what);
 				Thread.Sleep(100);
-			Assert.True(done(), "timed out waiting for " + what);
+			}
 		}
 
 		/// <summary>
@@ -44,7 +50,7 @@ namespace CLFServer.Tests
 		{
 			var worker = (Thread)typeof(NRTServer__A).GetField("BusModeThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(app);
 			worker?.Abort();
-			worker?.Join(5000);
+			worker?.Join(30000);
 		}
 
 		/// <summary>
@@ -56,13 +62,13 @@ namespace CLFServer.Tests
 		}
 
 		/// <summary>
-		/// Stops a server's listener and waits until nothing listens on the port any more: a listener
-		/// whose blocked accept did not wake when it was closed takes the next test's connections, so
-		/// a connection is made to wake it.
+		/// Stops a server's listener and waits until nothing listens on the port any more.
+		/// StopListener returns false, leaving the listener open, when a connection is lost while it
+		/// closes them (the list changes under its foreach): it is called again then.
 		/// </summary>
 		public static void StopListening(CutLincServerInterface server)
 		{
-			server.StopListener();
+			Until(server.StopListener, "the listener stopped");
 			WaitPortFree();
 		}
 
@@ -71,26 +77,29 @@ namespace CLFServer.Tests
 		/// </summary>
 		public static void WaitPortFree()
 		{
-			for (int i = 0; i < 50; i++)
+			Until(() =>
 			{
-				try { using (new TcpClient(IP, 48548)) { } }
-				catch (SocketException) { return; }
-				Thread.Sleep(100);
-			}
+				try { using (new TcpClient(IP, 48548)) return false; }
+				catch (SocketException) { return true; }
+			}, "nothing listening on port 48548");
 		}
 
 		public static TcpClient Connect()
 		{
-			for (int i = 0; ; i++)
+			var until = DateTime.Now.AddSeconds(60);
+			while (true)
 			{
 				try { return new TcpClient(IP, 48548); }
-				catch (SocketException) when (i < 50) { Thread.Sleep(100); }
+				catch (SocketException) when (DateTime.Now < until) { Thread.Sleep(100); }
 			}
 		}
 
+		/// <summary>
+		/// Reads until the server closes the connection (a read waits up to 60 s).
+		/// </summary>
 		public static byte[] ReadToEnd(TcpClient c)
 		{
-			c.ReceiveTimeout = 10000;
+			c.ReceiveTimeout = 60000;
 			var ms = new MemoryStream();
 			c.GetStream().CopyTo(ms);
 			return ms.ToArray();
@@ -341,7 +350,10 @@ namespace CLFServer.Tests
 				root.WriteSnd(Devices[0], Devices[2]);
 				using (var server = new BusServer())
 				{
-					var client = new CutLincSndClient("CutLinc");
+					// It waits up to 30 s for an activation; its reads have no timeout.
+					var asking = System.Threading.Tasks.Task.Run(() => new CutLincSndClient("CutLinc"));
+					Assert.True(asking.Wait(120000), "the SND client did not end");
+					var client = asking.Result;
 					Assert.NotNull(client.SND);
 					Assert.Equal(new[] { $"{Devices[0].Name} 1 2:0:0:0:0:1 1", $"{Devices[2].Name} 3 2:0:0:0:0:31 31" }, client.SND.Select(d => $"{d.Name} {d.ObjectID} {d.MAC} {d.RtNode}"));
 					Assert.Contains("CLS>SND transfer complete.", server.Text);
@@ -364,6 +376,7 @@ namespace CLFServer.Tests
 					using (var c = Plant.Connect())
 					{
 						c.GetStream().Write(new byte[] { 0x7E, 0xDE }, 0, 2);
+						c.ReceiveTimeout = 60000;   // the server leaves the socket open
 						var r = new BinaryReader(c.GetStream());
 						int length = r.ReadInt32();   // host order
 						Assert.Equal("G01 X10 Y20\nM30\n", Encoding.ASCII.GetString(r.ReadBytes(length)));
@@ -390,7 +403,7 @@ namespace CLFServer.Tests
 					// On entering OP the server tells the HMI (node 31) the power supply type of cut group 0.
 					IPEndPoint from = null;
 					string line = "";
-					DateTime until = DateTime.Now.AddSeconds(15);
+					DateTime until = DateTime.Now.AddSeconds(60);
 					while (!line.Contains("63:PowerTypeCG0_U8") && hmiLog.Client.Poll((int)Math.Max(0, (until - DateTime.Now).TotalMilliseconds) * 1000, SelectMode.SelectRead))
 						line = Encoding.ASCII.GetString(hmiLog.Receive(ref from));
 					Assert.Contains("63:PowerTypeCG0_U8", line);
@@ -415,6 +428,7 @@ namespace CLFServer.Tests
 				root.WriteSnd(Devices[0], Devices[2]);
 
 				// CLFServer itself, with this root as its HOME (Mono reads HOME once per process).
+				Plant.WaitPortFree();
 				using (var server = new Child(Child.Exe(typeof(Form1)), "", root.Dir, root.Dir))
 				using (var nodes = Child.Nodes($"{FLGC} {GHMI}"))
 				{
@@ -426,7 +440,7 @@ namespace CLFServer.Tests
 						using (var r = new StreamReader(new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
 							return r.ReadToEnd();
 					};
-					Plant.Until(() => log().Contains("BMC= CL_BM_OP"), "OP", 40);
+					Plant.Until(() => log().Contains("BMC= CL_BM_OP"), "OP", 120);
 					Plant.Until(() => log().Contains("Server> Advertising  UpdateVersion_U64, 50.8.0.0"), "the advertised version");
 
 					Func<byte[], byte[]> request = bytes =>

@@ -61,6 +61,9 @@ namespace GarlaZa
             }
             catch (Exception ne)
             {
+                // Set by Stop, so the exception caused by its own close or abort ends the thread quietly.
+                if (stopping)
+                    return;
                 log(ne.ToString());
                 Thread.Sleep(5000);
                 Environment.ExitCode = 5; Environment.Exit(5);
