@@ -131,8 +131,7 @@ namespace CLClient.Tests
 
         public void Dispose()
         {
-            // The server's listener is left to the end of the process: stopping it ends the
-            // process (CutLincListener exits when AcceptTcpClient is interrupted).
+            // The server's listener is left to the end of the process.
             devices.Kill();
             server.DiscoveryListener?.Close();
             VM.Close();
