@@ -486,11 +486,7 @@ namespace CLClient
         }
         private static void PhantomDataAction(object arg1, byte node, PALOBJECTS arg2)
         {
-            while (true)
-            {
-                Console.WriteLine("Phantom> Data " + node + " " + arg2.ToString());
-                Thread.Sleep(1000);
-            }
+            Console.WriteLine("Phantom> Data " + node + " " + arg2.ToString());
         }
         private static void PhantomError(byte node, uint error)
         {
@@ -502,11 +498,7 @@ namespace CLClient
         }
         private static void PhantomServiceLog(string s)
         {
-            while (true)
-            {
-                Console.WriteLine("Phantom> " + s);
-                Thread.Sleep(1000);
-            }
+            Console.WriteLine("Phantom> " + s);
         }
         private static void PhantomAddFound(CLDActivateNode x)
         {
@@ -567,6 +559,9 @@ namespace CLClient
         public void Close()
         {
             Dispose();
+            GarlaZa.CutLincConnection conn = nrtC;
+            nrtC = null;
+            conn?.Close();
         }
         /// <summary>
         /// Cleanly tear down, clean up cutiongroups, wait for reconnect.
@@ -782,10 +777,12 @@ namespace CLClient
         {
             if (!clad.MACAddress.SequenceEqual(localMAC))
             {
-                // Expects nrtC to exist already, because it reads SkipDataCheck from the own PAL.
-                // The own-node activation must therefore have been handled first.
+                // Reads SkipDataCheck from the own PAL, so it is ignored until the own-node
+                // activation has built nrtC.
                 if (clad.ObjectType == PALOBJECTS.SERVER)
                 {
+                    if (nrtC == null)
+                        return;
 
                     // The sorted list is rebuilt before registrations run and before Send, Request
                     // or routing can find products by node.
@@ -998,6 +995,7 @@ namespace CLClient
         /// </summary>
         private void threadDoWork(object e)
         {
+            CancellationToken token = cts.Token;
             while (!Registered)
             {
                 Thread.Sleep(100);
@@ -1011,7 +1009,7 @@ namespace CLClient
                 byte[] packet = new byte[1500];
                 try
                 {
-                    while (!cts.Token.IsCancellationRequested)
+                    while (!token.IsCancellationRequested)
                     {
                         if (cldl.InputPacketQueue.TryDequeue(out packet))
                         {
