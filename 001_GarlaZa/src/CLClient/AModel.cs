@@ -220,9 +220,9 @@ namespace CLClient
 
             if (torchDataArray[TorchGroup].Coos.ChartManager.UsingCustomPx)
             {
-                ServiceLogAction("");
-                ServiceLogAction($"Torch Group {TorchGroup}, is using modified purge values.");
-                ServiceLogAction("");
+                ServiceLogAction?.Invoke("");
+                ServiceLogAction?.Invoke($"Torch Group {TorchGroup}, is using modified purge values.");
+                ServiceLogAction?.Invoke("");
             }
 
            
@@ -297,7 +297,7 @@ namespace CLClient
                 bool retVal = true;
                 if (torchDataArray[g].Coos.RPR == PowerSupplyOnStates.ON)
                 {
-                    ServiceLogAction("Push Overrides");
+                    ServiceLogAction?.Invoke("Push Overrides");
                     torchDataArray[g].PressuresOverridden = true;
                     // FLGC 112 holds the H2O flag set by SetupAll. It decides whether the shield
                     // pressure goes to the gas console or the APC.
@@ -593,9 +593,9 @@ namespace CLClient
             
             foreach (var item in nodes)
             {
-                // While the selected torch's charge time is zero, this writes 1 whatever disable
+                // While this group's charge time is zero, this writes 1 whatever disable
                 // says. Only a non-zero charge time lets the argument through.
-                if (torchDataArray[SelectedTorch].Coos.ThisWatch.ApcAddChargeTime == 0)
+                if (torchDataArray[group].Coos.ThisWatch.ApcAddChargeTime == 0)
                 {
                     torchDataArray[group].DictQuickLinks[new QuickLink(pal, 130).QLKey].ToNetwork = 1U;
                 }
@@ -1401,7 +1401,7 @@ namespace CLClient
             var can = (UInt32)(type == typeof(UInt32) ? Convert.ToUInt32(data) : 0);
             if (can == 0)
             {
-                torchDataArray[group].PlasmaOnTimeSpan = PlasmaOnTime - DateTime.Now;
+                torchDataArray[group].PlasmaOnTimeSpan = DateTime.Now - PlasmaOnTime;
             }
             else
             {
@@ -2718,7 +2718,7 @@ namespace CLClient
             {
                 if (Enum.IsDefined(typeof(PurgingTypes), (int)(i & upper)))
                 {
-                    ServiceLogAction($"Purging: {i:X} for {lower}");
+                    ServiceLogAction?.Invoke($"Purging: {i:X} for {lower}");
                     
                 }
             }
