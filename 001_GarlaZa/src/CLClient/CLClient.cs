@@ -48,7 +48,7 @@ namespace CLClient {
             iData >>= FilterLen;
             // convert to unsigned 13.3 fix point format
             UInt16 iTmp8 = (UInt16) ( iData >> 3 );
-            if ( ( iData & 0x00000008 ) == 0x00000008 ) {
+            if ( ( iData & 0x00000004 ) == 0x00000004 ) {
                 iTmp8++;
             }
             return iTmp8;
