@@ -622,12 +622,12 @@ namespace CLClient
                             {
                                 ErrorAction?.Invoke(new SystemErrorMsg
                                 {
-                                    Id = FL3HDErrros[i],
-                                    Name = ((FL300HD_ERROR_CODES)FL3HDErrros[i]).ToString(),
+                                    Id = bit,
+                                    Name = ((FL300HD_ERROR_CODES)bit).ToString(),
                                     Info = ToString(),
                                     Src = "FL300",
                                     Module = ToString(),
-                                }, errorFlags.Fl3hdErrors[(FL300HD_ERROR_CODES)FL3HDErrros[i]]);
+                                }, errorFlags.Fl3hdErrors[(FL300HD_ERROR_CODES)bit]);
                             }
                         }
                     }
