@@ -52,6 +52,7 @@ namespace CLClient
             vmMask.FLDO_LocalPort = vmMask.FLDO_LocalPort;
             vmMask.FLDO_EndPoint = vmMask.FLDO_LocalIp + ":" + (vmMask.FLDO_LocalPort);
             client.DontFragment = true;
+            client.EnableBroadcast = true;
 
             endPoint = new IPEndPoint(serverAddr, Convert.ToInt32(vmMask.FLDO_LocalPort));
             remotePoint = new IPEndPoint(IPAddress.Parse(vmMask.FLDO_RemoteIp), Convert.ToInt32(vmMask.FLDO_RemotePort));
@@ -322,14 +323,12 @@ namespace CLClient
             {
                 if (t.Equals(typeof(PowerSupplyOnStates)))
                 {
-                    int n = Convert.ToInt32(value);
-                    o = (PowerSupplyOnStates)n;
+                    if (int.TryParse(value, out int n)) o = (PowerSupplyOnStates)n;
                 }
 
                 if (t.Equals(typeof(ConsumableTypes)))
                 {
-                    int n = Convert.ToInt32(value);
-                    o = (ConsumableTypes)n;
+                    if (int.TryParse(value, out int n)) o = (ConsumableTypes)n;
                 }
             }
             return o;
