@@ -240,10 +240,10 @@ namespace CLClient
         
         public void FLDO_GetErrors()
         {
-            string message = "error=First_" + fldo.vm.LastKnownError.Name + " source=" + fldo.vm.LastKnownError.Src;
+            string message = "error=First_" + fldo.vm.FirstKnownError.Name + " source=" + fldo.vm.FirstKnownError.Src;
             fldo.client.Send(Encoding.ASCII.GetBytes(message), message.Length, fldo.remotePoint);
 
-            message = "error=Last_" + fldo.vm.FirstKnownError.Name + " source=" + fldo.vm.FirstKnownError.Src;
+            message = "error=Last_" + fldo.vm.LastKnownError.Name + " source=" + fldo.vm.LastKnownError.Src;
             fldo.client.Send(Encoding.ASCII.GetBytes(message), message.Length, fldo.remotePoint);
         }
 
