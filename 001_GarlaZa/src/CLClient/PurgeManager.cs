@@ -44,7 +44,7 @@ namespace CLClient
             ts = TaskScheduler.Default;
             if (worker == null)
             {
-                worker = Task.Factory.StartNew(() => threadDoWork(this), cts.Token, TaskCreationOptions.LongRunning, ts);
+                worker = Task.Factory.StartNew(() => threadDoWork(this), cts.Token, TaskCreationOptions.LongRunning, ts).Unwrap();
             }
             else
             {
@@ -65,7 +65,7 @@ namespace CLClient
         /// channels and time to PurgeGasChannel and then waits three seconds.
         ///</summary>
         ///<param name="e">The owning PurgeManager.</param>
-        private async void threadDoWork(Object e)
+        private async Task threadDoWork(Object e)
         {
             PurgeManager pm = (PurgeManager)e;
             PurgeEvent pe = new PurgeEvent();
