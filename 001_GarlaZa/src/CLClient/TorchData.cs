@@ -24,15 +24,19 @@ namespace CLClient
             // CurrentCMR by reference. Source and clone therefore share these objects, and a
             // change made through one is seen by the other.
             TorchData clone = new TorchData(this);
-            // GetProperties() with no flags returns only public properties. The internal Coos, the
-            // four Purged* gas types and FoundRecordAction are therefore not copied. The clone
-            // keeps the fresh CuttingOfficerOftheSystem from its field initializer, and its Coos
-            // gets no PurgeInProgressAction, because only the public constructor sets one.
+            // GetProperties() with no flags returns only public properties, so the internal Coos
+            // and the four Purged* gas types are copied here. Coos is shared by reference, with its
+            // existing PurgeInProgressAction. FoundRecordAction is not copied.
+            clone.Coos = this.Coos;
+            clone.PurgedCuttingPlasmaGasType = this.PurgedCuttingPlasmaGasType;
+            clone.PurgedCuttingShieldGasType = this.PurgedCuttingShieldGasType;
+            clone.PurgedMarkingPlasmaGasType = this.PurgedMarkingPlasmaGasType;
+            clone.PurgedMarkingShieldGasType = this.PurgedMarkingShieldGasType;
             foreach (var prop in typeof(TorchData).GetProperties())
             {
                 // Expression-bodied properties such as Links, ReleasedCharts and StartProhibited
                 // have no setter and are skipped. PurgeProhibited does have one, so copying it
-                // writes into the clone's own Coos rather than the source's.
+                // writes into the Coos the clone shares with the source.
                 if (!prop.CanWrite)
                     continue;
                 prop.SetValue(clone, prop.GetValue(this));
