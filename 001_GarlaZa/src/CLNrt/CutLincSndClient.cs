@@ -45,6 +45,8 @@ namespace CLNrt
                 byte[] inBytes = new byte[1500];
 
                 // wait for server to send back UDP message with their IP + port for our intended connection
+                try
+                {
                 for (int i = 0; i < 30; i++)
                 {
                     // Polls once a second for up to 30 tries. The first packet dequeued ends the
@@ -107,8 +109,11 @@ namespace CLNrt
                     }
                     Thread.Sleep(1000);
                 }
-
-                discovery.Close();
+                }
+                finally
+                {
+                    discovery.Close();
+                }
             }
         }
         #endregion CLcDotNS2

@@ -51,6 +51,8 @@ namespace CLNrt
 				serverIP = "";
 
 				// Polls once a second, up to 30 times, so the wait is about 30 seconds.
+				try
+				{
 				for (var t = 0; t < 30; t++)
 				{
 					var pack = new byte[1500];
@@ -123,8 +125,11 @@ namespace CLNrt
 
 					System.Threading.Thread.Sleep(1000);
 				}
-
-				udp.Close();
+				}
+				finally
+				{
+					udp.Close();
+				}
 			}
 		}
 	}
