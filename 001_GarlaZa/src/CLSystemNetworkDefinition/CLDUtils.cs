@@ -125,9 +125,9 @@ namespace CLSystemNetworkDefinition
             FilePath = string.Format("{0}{1}", filename.Remove(FilePath.Length - 4), "temp.xml" );
 
             // Replaces NetworkDevices with the temp file contents and writes "SNDtemp.ini". If the
-            // temp file is missing or unreadable, NetworkDevices is left as it was, and tempCLD is
-            // appended to those same entries.
-            DeserializeCollection();
+            // temp file is missing or unreadable, NetworkDevices is emptied first, so only tempCLD
+            // is kept.
+            if (!DeserializeCollection()) NetworkDevices = new List<CLDClientDefinition>();
             NetworkDevices.AddRange(tempCLD);
             SerializeCollection();
 
@@ -143,7 +143,7 @@ namespace CLSystemNetworkDefinition
         /// </summary>
         public static void Option42Method()
         {            
-            DeserializeCollection();
+            if (!DeserializeCollection() && File.Exists(FilePath)) return;
 
             string filename = FilePath;                
 
