@@ -66,7 +66,7 @@ namespace GarlaZa
         private void ConnectionLost(CutLincConnection connection)
         {
             OnServerLog?.Invoke($"Server.ConnectionLost", VerL.VerboseAll);
-            ClosePalAction(connection.PAL);
+            ClosePalAction?.Invoke(connection.PAL);
             try { connection.Close(); } catch { }
 
             try { Connections.Remove(connection); } catch { }
@@ -238,7 +238,17 @@ namespace GarlaZa
                         {
                             OnServerLog?.Invoke("CLS>Starting Transfer.", VerL.VerboseServer);
                             OnServerLog?.Invoke("DirectLoader>Downloading", VerL.VerboseServer);
-                            connectedClient.GetStream().Write(firmware, 0, i);
+                            try
+                            {
+                                connectedClient.GetStream().Write(firmware, 0, i);
+                            }
+                            catch (Exception ex)
+                            {
+                                OnServerLog?.Invoke($"DirectLoader>Transfer Fault, {ex.Message}", VerL.VerboseServer);
+                                connectedClient.Close();
+                                firmware = null;
+                                return;
+                            }
                             connectedClient.Close();
                             OnServerLog?.Invoke($"DirectLoader>Flashing.", VerL.VerboseServer);
                             OnServerLog?.Invoke($"DirectLoader>Transfer closed on completion.", VerL.VerboseServer);
@@ -358,22 +368,25 @@ namespace GarlaZa
                             break;
                         }
                     }
-                    byte tnode = tempc.Node;
-                    byte tpalid = tempc.PAL.Object;
-                    byte tdt = (tpalid == 1) ? (byte)30 : (byte)0;
-                    byte[] bipa = new byte[8];
-                    bipa[7] = Convert.ToByte(sipa[0]);
-                    bipa[6] = Convert.ToByte(sipa[1]);
-                    bipa[5] = Convert.ToByte(sipa[2]);
-                    bipa[4] = Convert.ToByte(sipa[3]);
-                    bipa[3] = tnode;
-                    bipa[2] = tpalid;
-                    bipa[1] = tdt;
-                    bipa[0] = 0;
-                    ulong tdata = BitConverter.ToUInt64(bipa, 0);
+                    if (tempc != null)
+                    {
+                        byte tnode = tempc.Node;
+                        byte tpalid = tempc.PAL.Object;
+                        byte tdt = (tpalid == 1) ? (byte)30 : (byte)0;
+                        byte[] bipa = new byte[8];
+                        bipa[7] = Convert.ToByte(sipa[0]);
+                        bipa[6] = Convert.ToByte(sipa[1]);
+                        bipa[5] = Convert.ToByte(sipa[2]);
+                        bipa[4] = Convert.ToByte(sipa[3]);
+                        bipa[3] = tnode;
+                        bipa[2] = tpalid;
+                        bipa[1] = tdt;
+                        bipa[0] = 0;
+                        ulong tdata = BitConverter.ToUInt64(bipa, 0);
 
-                    AbstractPalData<ulong> apd = new AbstractPalData<ulong> { node = 31, address = 51, ilk= ENUM_ILK.CL_TU64_FRAME, data = tdata };
-                    ForwardTo(apd);
+                        AbstractPalData<ulong> apd = new AbstractPalData<ulong> { node = 31, address = 51, ilk= ENUM_ILK.CL_TU64_FRAME, data = tdata };
+                        ForwardTo(apd);
+                    }
 
                     OnServerLog?.Invoke("CLS>Processing App Firmware Request.", VerL.VerboseServer);
 
@@ -407,7 +420,17 @@ namespace GarlaZa
                                     new Thread(delegate ()
                                     {
                                         OnServerLog?.Invoke("CLS>Starting Transfer.", VerL.VerboseServer);
-                                        connectedClient.GetStream().Write(firmware, 0, i);
+                                        try
+                                        {
+                                            connectedClient.GetStream().Write(firmware, 0, i);
+                                        }
+                                        catch (Exception ex)
+                                        {
+                                            OnServerLog?.Invoke($"CLS>Transfer Fault, {ex.Message}", VerL.VerboseServer);
+                                            connectedClient.Close();
+                                            firmware = null;
+                                            return;
+                                        }
                                         connectedClient.Close();
                                         OnServerLog?.Invoke("CLS>Transfer closed on completion.", VerL.VerboseServer);
                                         firmware = null;
@@ -525,16 +548,19 @@ namespace GarlaZa
         private void addForwardIndex(FrameDataObject<object> obj, byte targetNode)
         {
             // Your adding to the index
-            if (getForwardIndex(obj) == -1)
+            lock (RequestLock)
             {
-                OnServerLog?.Invoke(string.Format("RT+ {0,-13} {4,-10} {1,-3} {2,-25} {3,-30}", TimeStamp(), obj.Node, obj.Address, "-", "-"), VerL.VerboseServer);
-                FowardRequestTable.Add(new ForwardRoutingRequestRecord
+                if (getForwardIndex(obj) == -1)
                 {
-                    TargetNode = targetNode,
-                    RoutOwnerNode = obj.Node,
-                    Address = obj.Address
+                    OnServerLog?.Invoke(string.Format("RT+ {0,-13} {4,-10} {1,-3} {2,-25} {3,-30}", TimeStamp(), obj.Node, obj.Address, "-", "-"), VerL.VerboseServer);
+                    FowardRequestTable.Add(new ForwardRoutingRequestRecord
+                    {
+                        TargetNode = targetNode,
+                        RoutOwnerNode = obj.Node,
+                        Address = obj.Address
 
-                });
+                    });
+                }
             }
         }// End Method
 
