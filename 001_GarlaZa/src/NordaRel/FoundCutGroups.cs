@@ -45,6 +45,11 @@ namespace NordaRel
 
         private void ApplySkipDataCheckAll(bool skip)
         {
+            if (SortedList == null)
+            {
+                return;
+            }
+
             foreach (var item in SortedList)
             {
                 item.SkipDataCheck = skip;
