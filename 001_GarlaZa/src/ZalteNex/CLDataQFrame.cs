@@ -20,7 +20,7 @@ namespace ZalteNex
             this.Node = (byte)((raw[2] >> 3) & 0x1F);
             this.Address = (ushort)(((raw[2]) << 8));
             this.Address += raw[3];
-            this.Address &= 0x3FF;
+            this.Address &= 0x7FF;
         }
 
         public ENUM_ILK Ilk
