@@ -150,9 +150,9 @@ namespace ZalteNex
             Node = (byte)(0x1F & (raw[2] >> 3));
             Address = (ushort)(raw[2] << 8);
             Address += raw[3];
-            // Only 10 address bits are kept here. Example: 0x2B and 0x10 give Node 5 and Address
+            // Only 11 address bits are kept here. Example: 0x2B and 0x10 give Node 5 and Address
             // 0x310.
-            Address &= 0x3FF;
+            Address &= 0x7FF;
         }
 
         public byte[] toStream(ENUM_ILK type)
