@@ -28,10 +28,10 @@ namespace ZalteNex
                Node = (byte)((0x1F) & (raw[2] >> 3));
                Address = (UInt16)(raw[2] << 8);
                Address += (raw[3]);
-               // Keeps 10 bits, while toStream packs only 3 high bits from byte 2. A round trip
-               // therefore keeps only 11 bits of address, and this mask lets node bits leak into
+               // Keeps 11 bits, matching the 3 high bits toStream packs into byte 2. A round trip
+               // therefore keeps only 11 bits of address, and this mask keeps node bits out of
                // the result.
-               Address &= 0x03FF;
+               Address &= 0x07FF;
        }
 
        public CLDataQFrame()
