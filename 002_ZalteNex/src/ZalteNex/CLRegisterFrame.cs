@@ -25,8 +25,8 @@ namespace ZalteNex
             Node = (byte)(0x1F & (raw[2] >> 3));
             Address = (UInt16)(raw[2] << 8);
             Address += (raw[3]);
-            // 10-bit mask, as in CLDataQFrame.
-            Address &= 0x03FF;
+            // 11-bit mask, matching the three high address bits packed by toStream.
+            Address &= 0x07FF;
         }
         #endregion
 
