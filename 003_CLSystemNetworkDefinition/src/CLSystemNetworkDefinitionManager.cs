@@ -97,9 +97,12 @@ namespace CLSystemNetworkDefinition
             string currPath = FilePath;
             FilePath = string.Format("{0}{1}", currPath.Remove(FilePath.Length - 4), "temp.xml");
             // Loading the temp file replaces NetworkDevices; the regrouped devices are appended
-            // after it, so duplicates are kept. If the temp file is missing, the list is left
-            // unchanged and the regrouped devices are appended to it again.
-            DeserializeCollection();
+            // after it, so duplicates are kept. If the temp file is missing or unreadable, the list
+            // is emptied first so the regrouped devices appear only once.
+            if (!DeserializeCollection())
+            {
+                NetworkDevices.Clear();
+            }
             NetworkDevices.AddRange(savedClients);
             // The merged list goes to both the temp file and the main file.
             SerializeCollection();
@@ -108,9 +111,9 @@ namespace CLSystemNetworkDefinition
         }
         public static void Option42Method()
         {
-            // If the main file can't be read, the list already in memory is what gets written to
-            // the dated and temp copies.
-            DeserializeCollection();
+            // If the main file is missing, the list already in memory is what gets written to the
+            // dated and temp copies. If it is there but can't be read, nothing is done.
+            if (!DeserializeCollection() && File.Exists(FilePath)) return;
             string currPath = FilePath;
             // A dated copy, e.g. "SND03-14-2024-09-30-05.xml", is kept alongside the temp copy.
             FilePath = String.Format("{0}{1}.xml", currPath.Remove(FilePath.Length - 4), DateTime.Now.ToString("MM-dd-yyyy-HH-mm-ss"));
