@@ -119,6 +119,7 @@ namespace CLSystemNetworkDefinition
             // Strips the four-character extension, so "SND.xml" becomes "SNDtemp.xml". Loading it
             // also writes "SNDtemp.ini".
             FilePath = $"{oldPath.Remove(FilePath.Length - 4)}{"temp.xml"}";
+            NetworkDevices = new List<CLDClientDefinition>();
             DeserializeCollection();
             NetworkDevices.AddRange(addList);
             SerializeCollection();
@@ -131,11 +132,12 @@ namespace CLSystemNetworkDefinition
         /// <summary>
         /// Archives the main file as "SND" plus MM-dd-yyyy-HH-mm-ss plus ".xml" and copies it over
         /// the temp file. It then deletes the main file and empties the list. If the main file
-        /// cannot be read, the list already in memory is written instead.
+        /// is missing, the list already in memory is written instead; if it cannot be read,
+        /// nothing is done.
         /// </summary>
         public static void Option42Method()
         {
-            DeserializeCollection();
+            if (!DeserializeCollection() && File.Exists(FilePath)) return;
 
             var oldPath = FilePath;
 
