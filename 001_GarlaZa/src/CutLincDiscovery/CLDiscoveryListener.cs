@@ -86,8 +86,8 @@ namespace CutLincDiscovery
                     // Closing the socket makes the blocking Receive throw, which ends the input
                     // thread. The output thread leaves its loop within about a millisecond once
                     // stopping is set.
-                    client.Client.Shutdown(SocketShutdown.Both);
-                    client.Close();
+                    try { client.Client.Shutdown(SocketShutdown.Both); }
+                    finally { client.Close(); }
                 }catch(Exception ex) { OnServerLogAction?.Invoke($"CLL> exception:{ex.ToString()}", VerL.VerboseListener); }
 
 

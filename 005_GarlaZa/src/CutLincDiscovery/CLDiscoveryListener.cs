@@ -82,8 +82,8 @@ namespace CutLincDiscovery
 
                 try
                 {
-                    this.client.Client.Shutdown(SocketShutdown.Both);
-                    this.client.Close();
+                    try { this.client.Client.Shutdown(SocketShutdown.Both); }
+                    finally { this.client.Close(); }
                 }
                 catch (Exception e)
                 {
