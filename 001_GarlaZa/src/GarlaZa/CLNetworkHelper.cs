@@ -332,9 +332,10 @@ namespace GarlaZa
                     // is passed over even when its name matches, and the search moves on.
                     foreach (GatewayIPAddressInformation ip in adapter.GetIPProperties().GatewayAddresses)
                     {
+                        if (ip.Address.AddressFamily != AddressFamily.InterNetwork) continue;
                         if (adapter.Name.StartsWith(adapterName))
                         {
-                            // First gateway in list order. Its address family is not filtered.
+                            // First IPv4 gateway in list order.
                             return ip.Address.ToString();
                         }
                     }

@@ -163,7 +163,11 @@ namespace GarlaZa
                 if (networkInterface.OperationalStatus != OperationalStatus.Up) continue;
                 foreach (var ipInfo in networkInterface.GetIPProperties().UnicastAddresses)
                 {
-                    return networkInterface.GetIPProperties().GetIPv4Properties().IsDhcpEnabled;
+                    if (ipInfo.Address.AddressFamily != AddressFamily.InterNetwork) continue;
+                    if (connEndpoint?[0] == ipInfo.Address.ToString())
+                    {
+                        return networkInterface.GetIPProperties().GetIPv4Properties().IsDhcpEnabled;
+                    }
                 }
             }
             return false;
@@ -215,6 +219,7 @@ namespace GarlaZa
                 if (networkInterface.NetworkInterfaceType != NetworkInterfaceType.Ethernet && networkInterface.NetworkInterfaceType != NetworkInterfaceType.Wireless80211) continue;
                 foreach (var gatewayInfo in networkInterface.GetIPProperties().GatewayAddresses)
                 {
+                    if (gatewayInfo.Address.AddressFamily != AddressFamily.InterNetwork) continue;
                     if (networkInterface.Name.StartsWith(adapterName))
                     {
                         return gatewayInfo.Address.ToString();
