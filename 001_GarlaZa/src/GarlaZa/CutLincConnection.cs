@@ -336,7 +336,7 @@ namespace GarlaZa
                         // For example, a send buffer size of 65536 gives a wait until the queue
                         // count is at most 49152.
                         uint n = Convert.ToUInt32(Client.Client.SendBufferSize * 0.75);
-                        while (Client.OutputStreamQueue.Count > Convert.ToUInt32(n))
+                        while (Client.OutputStreamQueue.Count > Convert.ToUInt32(n) && (Client.Client?.Connected ?? false))
                         {
                             System.Threading.Thread.Sleep(1);
                         }

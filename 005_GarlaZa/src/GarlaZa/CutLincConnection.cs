@@ -315,9 +315,9 @@ namespace GarlaZa
                 if (Client.OutputStreamQueue.Count > Client.Client.SendBufferSize) 
                 {
                     uint maxBufferControlHighWaterMark = Convert.ToUInt32(Client.Client.SendBufferSize * .75);
-                    // Ends only when the client's sender dequeues, and Sleep(1) keeps the wait
-                    // from spinning the CPU.
-                    while (Client.OutputStreamQueue.Count > maxBufferControlHighWaterMark) 
+                    // Ends when the client's sender dequeues or the socket disconnects, and
+                    // Sleep(1) keeps the wait from spinning the CPU.
+                    while (Client.OutputStreamQueue.Count > maxBufferControlHighWaterMark && (Client.Client?.Connected ?? false)) 
                     {      
                        //light sleep 
                            System.Threading.Thread.Sleep(1);  //a large queue should smoothify small amounts of data but we'll wait for a better queue to form.
