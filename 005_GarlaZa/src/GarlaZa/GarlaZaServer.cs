@@ -419,7 +419,7 @@ namespace GarlaZa
         private void ConnectionLost(CutPrivitixConnection connection)
         {
             OnServerLog?.Invoke("Server.ConnectionLost", VerL.VerboseAll);
-            ClosePalAction.Invoke(connection.PAL);
+            ClosePalAction?.Invoke(connection.PAL);
 
             try
             {
@@ -625,7 +625,17 @@ namespace GarlaZa
                     {
                         OnServerLog?.Invoke("CLS>Starting Transfer.", VerL.VerboseServer);
                         OnServerLog?.Invoke("DirectLoader>Downloading", VerL.VerboseServer);
-                        connectedClient.GetStream().Write(firmware, 0, asyncBytesRead);
+                        try
+                        {
+                            connectedClient.GetStream().Write(firmware, 0, asyncBytesRead);
+                        }
+                        catch (Exception ex)
+                        {
+                            OnServerLog?.Invoke($"DirectLoader>Transfer Fault, {ex.Message}", VerL.VerboseServer);
+                            connectedClient.Close();
+                            firmware = null;
+                            return;
+                        }
 
                         connectedClient.Close();
                         OnServerLog?.Invoke("DirectLoader>Flashing.", VerL.VerboseServer);
@@ -820,7 +830,17 @@ namespace GarlaZa
                                 {
                                     OnServerLog?.Invoke("CLS>Starting Transfer.", VerL.VerboseServer);
 
-                                    connectedClient.GetStream().Write(firmware, 0, asyncBytesRead);
+                                    try
+                                    {
+                                        connectedClient.GetStream().Write(firmware, 0, asyncBytesRead);
+                                    }
+                                    catch (Exception ex)
+                                    {
+                                        OnServerLog?.Invoke($"CLS>Transfer Fault, {ex.Message}", VerL.VerboseServer);
+                                        connectedClient.Close();
+                                        firmware = null;
+                                        return;
+                                    }
 
                                     connectedClient.Close();
                                     OnServerLog?.Invoke("CLS>Transfer closed on completion.", VerL.VerboseServer);
@@ -933,11 +953,14 @@ namespace GarlaZa
 
         void addForwardIndex(FrameDataObject<object> obj, byte targetNode)
         {
+            lock (RequestLock)
+            {
             if (getForwardIndex(obj) == -1)
             {
                 OnServerLog?.Invoke(String.Format("RT+ {0,-13} {4,-10} {1,-3} {2,-25} {3,-30}",TimeStamp(), obj.Node, obj.Address,"-","-"), VerL.VerboseServer);
                 FowardRequestTable.Add(new ForwardRoutingRequestRecord()
                 { TargetNode = targetNode, RoutOwnerNode = obj.Node, Address = obj.Address });
+            }
             }
         }
 
