@@ -111,7 +111,8 @@ namespace GarlaZa
             {
                 lock (stoplock)
                 {
-                    AutoHeartbeatTimer.Enabled = false;
+                    if (AutoHeartbeatTimer != null)
+                        AutoHeartbeatTimer.Enabled = false;
                     // stopping is set before the socket closes so that both worker loops exit.
                     // Each thread is then given up to 1 s to finish.
                     stopping = true;
