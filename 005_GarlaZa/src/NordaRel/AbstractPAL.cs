@@ -69,7 +69,7 @@ namespace NordaRel
 
         private void ApplySkipDataCheckAll(bool skip)
         {
-            foreach (AbstractPALProduct palObject in SortedList)
+            foreach (AbstractPALProduct palObject in SortedList ?? Enumerable.Empty<AbstractPALProduct>())
             {
                 palObject.SkipDataCheck = skip;
             }
