@@ -987,14 +987,17 @@ namespace TeldaLin
                             if (Server.ListOfClientDefinitions.Count == Server.Connections.Count)
                             {
                                 // This runs once, on the first OP pass with all clients connected.
-                                // A GHMI entry must exist among the definitions, since its IP is
-                                // read without a check, and every ObjectID checked must be numeric
-                                // for Convert.ToInt32.
+                                // Without a GHMI entry among the definitions no log sender is
+                                // started, and every ObjectID checked must be numeric for
+                                // Convert.ToInt32.
                                 if (udpLogClient == null)
                                 {
                                     CLDClientDefinition HMI = Server.ListOfClientDefinitions.Find(x => { return Convert.ToInt32(x.ObjectID) == (int)PALOBJECTS.GHMI; });
-                                    udpLogClient = new UDPLogClient();
-                                    udpLogClient.StartSender(HMI.IP);
+                                    if (HMI != null)
+                                    {
+                                        udpLogClient = new UDPLogClient();
+                                        udpLogClient.StartSender(HMI.IP);
+                                    }
                                 }
                                 if (areExtensionsUpdated)
                                 {
@@ -1236,13 +1239,13 @@ namespace TeldaLin
                                         pairedDevices.Add(pair);
                                     }
                                 }
-                                // Independent of received pairs, an APC is paired with the FLGC
-                                // whenever both are present and Option905 is set.
+                                // Independent of received pairs, an APC is paired once with the
+                                // FLGC when both are present and Option905 is set.
                                 if (Option905 && (apcNode != null))
                                 {
                                     CLPairMacDatagram pair = new CLPairMacDatagram();
                                     CLDNodeDatagram originNode = CommishNodes.Find(X => X.ObjectType == PALOBJECTS.FLGC);
-                                    if (originNode != null)
+                                    if ((originNode != null) && (pairedDevices.Find(X => X.OriginMACAddress.SequenceEqual(originNode.MACAddress) && X.PairedMACAddress.SequenceEqual(apcNode.MACAddress)) == null))
                                     {
                                         pair.OriginMACAddress = originNode.MACAddress;
                                         pair.PairedMACAddress = apcNode.MACAddress;
