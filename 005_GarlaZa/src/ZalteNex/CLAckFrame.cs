@@ -75,11 +75,11 @@ namespace ZalteNex
 
             Ilk = (ENUM_ILK)raw[1];
             // Node is the top five bits of byte 2. Address is the rest of byte 2 joined with byte
-            // 3 and masked to ten bits. E.g. 0x2B, 0x10 gives Node 5, Address 0x310.
+            // 3 and masked to eleven bits. E.g. 0x2B, 0x10 gives Node 5, Address 0x310.
             Node = (Byte)((raw[2] >> 3) & 0x1f);
             Address = (UInt16)(((raw[2]) << 8));
             Address += raw[3];
-            Address &= 0x3ff;
+            Address &= 0x7ff;
         }
 
         public CLDataQFrame() { }
