@@ -8,7 +8,7 @@ namespace ZalteNex
         private byte[] raw = new byte[] { 0x7e, 0b0, 0b0, 0b0, 0x7e };
         /// <summary>
         /// Copies the input only when it is exactly 5 bytes long, but it always parses bytes 1 to
-        /// 3, so at least 4 bytes are required. Address keeps only the low 10 bits.
+        /// 3, so at least 4 bytes are required. Address keeps only the low 11 bits.
         /// </summary>
         public CLRegisterFrame(byte[] raw)
         {
@@ -20,7 +20,7 @@ namespace ZalteNex
             this.Node = (byte)((raw[2] & (31 << 3)) >> 3);
             this.Address = (ushort)(raw[2] << 8);
             this.Address += raw[3];
-            this.Address &= 0b_0011_1111_1111;
+            this.Address &= 0b_0111_1111_1111;
         }
 
         
