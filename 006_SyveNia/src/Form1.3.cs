@@ -27,7 +27,7 @@ namespace SyveNia
             try
             {
                 // The timer is stopped for the whole refresh so ticks cannot overlap. It is
-                // restarted only at the end of the try block.
+                // restarted at the end of the try block, or in the catch block.
                 guiUpdateTimer.Enabled = false;
                 swRefresh_dt.Restart();
 
@@ -290,7 +290,7 @@ namespace SyveNia
                         progressBarLongProcess.BringToFront();
                         // The bar counts refresh ticks, not seconds. When power-up has run for 450
                         // ticks, an off request is sent to all four supply indexes 0..3.
-                        progressBarLongProcess.Value++;
+                        if (progressBarLongProcess.Value < progressBarLongProcess.Maximum) progressBarLongProcess.Value++;
                         if (progressBarLongProcess.Value == progressBarLongProcess.Maximum)
                         {
                             for (byte i = 0; i < 4; i++)
@@ -735,7 +735,7 @@ namespace SyveNia
 
                 guiUpdateTimer.Enabled = true;
             }
-            catch (Exception ex) { Console.WriteLine(ex); ServiceLog( $"UI Update fault: {ex}" ); }
+            catch (Exception ex) { Console.WriteLine(ex); ServiceLog( $"UI Update fault: {ex}" ); guiUpdateTimer.Enabled = true; }
         }
         #endregion
     }
