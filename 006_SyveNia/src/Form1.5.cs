@@ -195,7 +195,7 @@ namespace SyveNia
             listViewCharts.Focus();
             for (i = 0; i < listViewCharts.Items.Count; i++)
             {
-                if (listViewCharts.Items[i].Bounds.Bottom > listViewCharts.Bounds.Bottom)
+                if (listViewCharts.Items[i].Bounds.Bottom > listViewCharts.ClientRectangle.Bottom)
                 {
                     // Jumps about half a page past the first clipped row. With i = 10 and offset =
                     // 8, j = 14 and row 13 is scrolled into view. If no row is clipped, nothing
@@ -209,7 +209,7 @@ namespace SyveNia
                 }
                 else
                 {
-                    if (listViewCharts.Items[i].Bounds.Top > listViewCharts.Bounds.Top)
+                    if (listViewCharts.Items[i].Bounds.Top > listViewCharts.ClientRectangle.Top)
                     {
                         offset++;
                     }
@@ -226,7 +226,7 @@ namespace SyveNia
             int j = int.MinValue;
             for (i = 0; i < listViewCharts.Items.Count; i++)
             {
-                if (listViewCharts.Items[i].Bounds.Bottom > listViewCharts.Bounds.Bottom)
+                if (listViewCharts.Items[i].Bounds.Bottom > listViewCharts.ClientRectangle.Bottom)
                 {
                     // Steps back one and a half pages plus two rows. With i = 30 and offset = 8, j
                     // = 16; with i = 10, the result -4 is clamped to row 0.
@@ -237,7 +237,7 @@ namespace SyveNia
                 }
                 else
                 {
-                    if (listViewCharts.Items[i].Bounds.Top > listViewCharts.Bounds.Top)
+                    if (listViewCharts.Items[i].Bounds.Top > listViewCharts.ClientRectangle.Top)
                     {
                         offset++;
                     }
@@ -266,7 +266,7 @@ namespace SyveNia
             int j = int.MinValue;
             for (i = 0; i < listViewConfig.Items.Count; i++)
             {
-                if (listViewConfig.Items[i].Bounds.Bottom > listViewConfig.Bounds.Bottom)
+                if (listViewConfig.Items[i].Bounds.Bottom > listViewConfig.ClientRectangle.Bottom)
                 {
                     j = i - offset - (offset / 2) - 2;
                     if (j < 0)
@@ -275,7 +275,7 @@ namespace SyveNia
                 }
                 else
                 {
-                    if (listViewConfig.Items[i].Bounds.Top > listViewConfig.Bounds.Top)
+                    if (listViewConfig.Items[i].Bounds.Top > listViewConfig.ClientRectangle.Top)
                     {
                         offset++;
                     }
@@ -302,7 +302,7 @@ namespace SyveNia
             listViewConfig.Focus();
             for (i = 0; i < listViewConfig.Items.Count; i++)
             {
-                if (listViewConfig.Items[i].Bounds.Bottom > listViewConfig.Bounds.Bottom)
+                if (listViewConfig.Items[i].Bounds.Bottom > listViewConfig.ClientRectangle.Bottom)
                 {
                     int j = i + (offset / 2);
                     if(j >= listViewConfig.Items.Count)
@@ -313,7 +313,7 @@ namespace SyveNia
                 }
                 else
                 {
-                    if (listViewConfig.Items[i].Bounds.Top > listViewConfig.Bounds.Top)
+                    if (listViewConfig.Items[i].Bounds.Top > listViewConfig.ClientRectangle.Top)
                     {
                         offset++;
                     }
