@@ -275,6 +275,7 @@ namespace CLFServer
 
 										// The log file is opened lazily on the first message after
 										// app is assigned. Earlier messages appear on screen only.
+										lock (lockit)
 										if (sw != null)
 										{
 											sw.WriteLine(s);
