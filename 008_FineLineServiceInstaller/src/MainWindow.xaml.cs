@@ -98,7 +98,7 @@ namespace FineLineServiceInstaller
             if (!IsAdministrator())
             {
                 MessageBox.Show("Please select \"Run as Administrator\" when executing this application.");
-                Close();
+                Environment.Exit(0);
             }
 
             // Index 0 is the executable path. Only the exact, case-sensitive word NoStartOpt sets
@@ -163,6 +163,7 @@ namespace FineLineServiceInstaller
             string[] fileEntries = Directory.GetFiles(FirmwarePath);
             if (fileEntries.Length != 0)
             {
+                Directory.CreateDirectory(TempPath);
                 foreach (string fileName in fileEntries)
                 {
                     LogHandler($"Archive File: {fileName}");
@@ -601,7 +602,8 @@ namespace FineLineServiceInstaller
                         {
                             System.IO.Directory.CreateDirectory(targetPath);
                         }
-                        targetPath = Path.Combine(targetPath , entry.FullName);
+                        targetPath = Path.GetFullPath(Path.Combine(targetPath , entry.FullName));
+                        System.IO.Directory.CreateDirectory(Path.GetDirectoryName(targetPath));
                         if (!targetPath.EndsWith("\\")) entry.ExtractToFile(targetPath, true);
                     }
                 }
@@ -639,7 +641,8 @@ namespace FineLineServiceInstaller
                     {
                         percent += perFile;
                         bw.ReportProgress(25 + (int)percent, $"Extracting File, {entry.Name}.");
-                        string targetPath = Path.Combine(dirPath, entry.FullName);
+                        string targetPath = Path.GetFullPath(Path.Combine(dirPath, entry.FullName));
+                        System.IO.Directory.CreateDirectory(Path.GetDirectoryName(targetPath));
                         if (!targetPath.EndsWith("\\")) entry.ExtractToFile(targetPath, true);
                     }
                 }
@@ -910,7 +913,7 @@ namespace FineLineServiceInstaller
                     int buffCount = 0;
                     byte[] bytes = new byte[bytesPerPercent];
                     int count = 0;
-                    if (resource.Length > bytesPerPercent)
+                    if (bytesPerPercent > 0 && resource.Length > bytesPerPercent)
                     {
                         while (count < resource.Length - bytesPerPercent)
                         {
