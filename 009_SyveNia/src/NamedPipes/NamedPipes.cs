@@ -65,7 +65,7 @@ namespace NamedPipes
         {
             try
             {
-                if(NPCS.IsConnected)
+                if(NPCS != null && NPCS.IsConnected)
                 {
                     NPCS.Close();
                 }
@@ -174,8 +174,8 @@ namespace NamedPipes
         }
         /// <summary>
         /// The order matters. Cancellation is requested first, and Disconnect makes a blocked Read
-        /// return or throw. The stream is closed only after the worker has stopped. This does
-        /// nothing when no client is connected.
+        /// return or throw. The stream is closed only after the worker has stopped. When no client
+        /// is connected, only the stream is closed.
         /// </summary>
         public void ClosePipe()
         {
@@ -188,9 +188,9 @@ namespace NamedPipes
                         read_thread.CancelAsync();
                         NPSS.Disconnect();
                         while (read_thread.IsBusy) Thread.Sleep(1);
-                        NPSS.Close();
-                        NPSS.Dispose();
                     }
+                    NPSS.Close();
+                    NPSS.Dispose();
                 }
             }
             catch
@@ -214,7 +214,8 @@ namespace NamedPipes
             catch { }
         }
         /// <summary>
-        /// Reads one message per pass into a 20-byte buffer and keeps going until cancellation.
+        /// Reads one message per pass into a 20-byte buffer and keeps going until cancellation or
+        /// until the client disconnects.
         /// Read errors are swallowed.
         /// </summary>
         public void ReadMessage(object sender, DoWorkEventArgs e)
@@ -224,7 +225,7 @@ namespace NamedPipes
             int len = 0;
             SyveNia.AcmEncapsulatedData ms = new SyveNia.AcmEncapsulatedData();
 
-            while (worker.CancellationPending == false)
+            while (worker.CancellationPending == false && NPSS.IsConnected)
             {
                 try
                 {
@@ -234,7 +235,9 @@ namespace NamedPipes
                     buff[0] = 0;
                     do
                     {
-                        len += NPSS.Read(buff, 0, 20);
+                        if (len == buff.Length)
+                            Array.Resize(ref buff, buff.Length * 2);
+                        len += NPSS.Read(buff, len, buff.Length - len);
                     }
                     while (!NPSS.IsMessageComplete && worker.CancellationPending == false);
                     // Only frames marked 0xAA in byte 0 are passed on. Byte 2 is the sender, byte
