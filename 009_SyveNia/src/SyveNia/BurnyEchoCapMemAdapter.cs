@@ -316,6 +316,10 @@ namespace SyveNia
                     // Keeps the first space-separated token. For example, "0.250 in" gives 0.25.
                     // Parsing follows the current culture's decimal separator.
                     thickness = thickness.Split(new string[] { " " }, StringSplitOptions.RemoveEmptyEntries)[0].Trim();
+                    if (isImperial && IsFraction(thickness))
+                        thickness = ConvertFractionToInches(thickness);
+                    else if (IsGauge(thickness, isImperial))
+                        thickness = ConvertGaugeToInches(thickness);
 
                     return Convert.ToDouble(thickness);
                 }
