@@ -106,10 +106,18 @@ namespace SyveNia
                     {
                         // Without message mode (Mono on Linux) a frame is the six bytes parsed below.
                         if (NPSS.ReadMode == PipeTransmissionMode.Message)
-                            bytes_read += NPSS.Read(buff, 0, 20);
+                        {
+                            if (bytes_read == buff.Length)
+                                Array.Resize(ref buff, buff.Length * 2);
+                            bytes_read += NPSS.Read(buff, bytes_read, buff.Length - bytes_read);
+                        }
                         else
                             bytes_read += NPSS.Read(buff, bytes_read, 6 - bytes_read);
                     } while ((NPSS.ReadMode == PipeTransmissionMode.Message ? NPSS.IsMessageComplete == false : bytes_read % 6 != 0) && ct.IsCancellationRequested == false);
+
+                    // A read of nothing means the client has closed its end.
+                    if (bytes_read == 0)
+                        break;
 
                     // 170 is the frame start byte. Frames that start with any other byte are
                     // dropped.
@@ -134,7 +142,7 @@ namespace SyveNia
                     }
 
                 }
-                catch (Exception) { }
+                catch (Exception) { moreToDo = false; }
             }
         }
     }
