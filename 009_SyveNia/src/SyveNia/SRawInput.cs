@@ -88,12 +88,12 @@ namespace SyveNia
 
         #region Construction
         /// <summary>
-        /// Compares the two pointers as 32-bit values.
+        /// Compares the two pointers as 64-bit values.
         /// </summary>
         public bool IntPtrIsEqual(IntPtr one, IntPtr two)
         {
             bool retval = false;
-            if (one.ToInt32() == two.ToInt32())
+            if (one.ToInt64() == two.ToInt64())
                 retval = true;
 
             return retval;
@@ -195,6 +195,7 @@ namespace SyveNia
             if(Inputs.Error == 0)
             {
                 SRawInputThread = new Thread(new ThreadStart(Daemon));
+                SRawInputThread.IsBackground = true;
                 SRawInputThread.Start();
             }
         }
