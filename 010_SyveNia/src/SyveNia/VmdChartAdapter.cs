@@ -107,7 +107,8 @@ namespace SyveNia
 
         /// <summary>
         /// Parses the first space-separated token with the current culture, e.g. "0.250 in" gives
-        /// 0.25. Empty text, whitespace only, or a fraction such as "1/4" all give 0.
+        /// 0.25. Empty text or whitespace only gives 0. In Imperial mode a fraction such as "1/4"
+        /// or a gauge such as "16" is first converted to inches.
         /// </summary>
         public double ConvertCoosToThickness(string thickness, bool isImperial)
         {
@@ -117,6 +118,10 @@ namespace SyveNia
             try
             {
                 thickness = thickness.Split(new[] { " " }, StringSplitOptions.RemoveEmptyEntries)[0].Trim();
+                if (isImperial && IsFraction(thickness))
+                    thickness = ConvertFractionToInches(thickness);
+                else if (IsGauge(thickness, isImperial))
+                    thickness = ConvertGaugeToInches(thickness);
                 return Convert.ToDouble(thickness);
             }
             catch
