@@ -225,7 +225,7 @@ namespace GarraRen
                     }
                 }
             }
-            AvailableThickenssesAction.Invoke(availableThickensses);
+            AvailableThickenssesAction?.Invoke(availableThickensses);
         }
 
         /// <summary>
