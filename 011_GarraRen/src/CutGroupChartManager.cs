@@ -81,15 +81,19 @@ namespace GarraRen
 
         /// <summary>
         /// cloneLibrary becomes the same instance as torchLibrary, so the caller gets the live
-        /// dictionary after it has been rebuilt. Reading this also leaves selectedChart and
-        /// cutChartFile at the last torch processed.
+        /// dictionary after it has been rebuilt. Reading this keeps selectedChart and
+        /// cutChartFile on the selected torch.
         /// </summary>
         public Dictionary<string, ReleasedCharts> CompleteTorchLibrary
         {
             get 
             {
+                ReleasedCharts keptChart = selectedChart;
+                string keptFile = cutChartFile;
                 cloneLibrary = torchLibrary;
                 SetupLibrary();
+                selectedChart = torchLibrary.ContainsKey(selectedTorch) ? torchLibrary[selectedTorch] : keptChart;
+                cutChartFile = keptFile;
                 return cloneLibrary;
             }
             private set 
@@ -217,10 +221,10 @@ namespace GarraRen
                         }
                         else
                         {
-                            // With no readable file, the chart is only written to disk here. The
-                            // torch enters torchLibrary on a later rebuild that reads this file
-                            // back.
+                            // With no readable file, the built-in chart is written to disk and
+                            // added to torchLibrary.
                             selectedChart = publishChart;
+                            torchLibrary.Add(systemName, selectedChart);
                             SerializeCollection();
                         }
                     }
@@ -322,8 +326,7 @@ namespace GarraRen
                     }
                 }
             }
-            // This call has no null check, so it needs Initialize to have set the handler first.
-            AvailableThickenssesAction(availableThickensses);
+            AvailableThickenssesAction?.Invoke(availableThickensses);
         }
 
         /// <summary>
