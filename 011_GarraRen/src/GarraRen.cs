@@ -356,6 +356,7 @@ namespace GarraRen
 					ShieldGasType    .Equals (t.ShieldGasType) &&
 					PlasmaGasType    .Equals (t.PlasmaGasType) &&
 					MarkingHeight    .Equals (t.MarkingHeight) &&
+					PierceHeight_CMH .Equals (t.PierceHeight_CMH) &&
 					VA0    			.Equals (t.VA0   ) &&
 					VA1    			.Equals (t.VA1   ) &&
 					VA2    			.Equals (t.VA2   ) &&
