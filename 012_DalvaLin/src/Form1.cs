@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using CLClient;
 using GarraRen;
@@ -301,30 +300,27 @@ public partial class Form1 : Form
 		{
 			return;
 		}
-		string itemText = ListBoxMarkingGases.GetItemText(RuntimeHelpers.GetObjectValue(ListBoxMarkingGases.Items[selectedIndex]));
-		bool flag = false;
+		string itemText = ListBoxMarkingGases.GetItemText(ListBoxMarkingGases.Items[selectedIndex]);
 		// The current chart settings are sent again, with only the marking gas replaced by the
 		// selected one.
-		flag = flavm.SetAllParameters(flavm.ChartConsumableType, flavm.ChartMaterialType, flavm.ChartCurrent, flavm.ChartThickness, flavm.ChartUnits, flavm.ChartMarking, itemText);
+		flavm.SetAllParameters(flavm.ChartConsumableType, flavm.ChartMaterialType, flavm.ChartCurrent, flavm.ChartThickness, flavm.ChartUnits, flavm.ChartMarking, itemText);
 		if (flavm.ChartError != 0)
 		{
-			global::System.Windows.Forms.MessageBox.Show($"Selected Chart Accepted = {flavm.ChartError.ToString()}");
+			MessageBox.Show($"Selected Chart Accepted = {flavm.ChartError.ToString()}");
 		}
 	}
 
 	private void ListBoxCharts_SelectedIndexChanged(object sender, EventArgs e)
 	{
 		int selectedIndex = ListBoxCharts.SelectedIndex;
-		string itemText = ListBoxCharts.GetItemText(RuntimeHelpers.GetObjectValue(ListBoxCharts.Items[selectedIndex]));
-		string[] array = new string[4];
-		array = itemText.Split(del, StringSplitOptions.RemoveEmptyEntries);
-		bool flag = false;
+		string itemText = ListBoxCharts.GetItemText(ListBoxCharts.Items[selectedIndex]);
+		string[] chartParts = itemText.Split(del, StringSplitOptions.RemoveEmptyEntries);
 		// The list item is split on " | " with empty entries dropped, so "Mat | 200 | 0.25" gives
 		// three parts in the order built in Form1_Load: material, amp rating, thickness.
-		flag = flavm.SetAllParameters(flavm.ChartConsumableType, array[0], array[1], array[2], flavm.ChartUnits, flavm.ChartMarking, flavm.ChartMarkingGases);
+		flavm.SetAllParameters(flavm.ChartConsumableType, chartParts[0], chartParts[1], chartParts[2], flavm.ChartUnits, flavm.ChartMarking, flavm.ChartMarkingGases);
 		if (flavm.ChartError != 0)
 		{
-			global::System.Windows.Forms.MessageBox.Show($"Selected Chart Accepted = {flavm.ChartError.ToString()}");
+			MessageBox.Show($"Selected Chart Accepted = {flavm.ChartError.ToString()}");
 		}
 	}
 }
