@@ -380,7 +380,7 @@ namespace CLFServer
 				
 				// Port 48548 also appears in the log lines and in StartListner, and all of them
 				// must stay the same.
-				var ep = new IPEndPoint(IPAddress.Parse(IP), Convert.ToInt32("48548"));
+				var ep = new IPEndPoint(IPAddress.Parse(IP), 48548);
 				var adapterId = clnh.GetLocalMac(ep);
 				app.AdapterName = clnh.GetAdapterName(adapterId);
 				
@@ -411,7 +411,7 @@ namespace CLFServer
 				
 				try
 				{
-					if (app.Server.StartListner(IP, Convert.ToInt32("48548"), LogHandler))
+					if (app.Server.StartListner(IP, 48548, LogHandler))
 					{
 						FirmwareHelper fw = new FirmwareHelper();
 						string[] files = fw.GetFirmwareFiles();
