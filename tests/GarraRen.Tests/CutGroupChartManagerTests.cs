@@ -63,10 +63,25 @@ namespace GarraRen.Tests
         }
 
         [Fact]
+        public void TheFirstInitializeAddsTheTorchToTheLibrary()
+        {
+            // No torch file yet: the built-in chart is written and is in the library at once.
+            Assert.Contains("LC300M", Initialized().GetTorchLibKeys());
+        }
+
+        [Fact]
+        public void UnitsCanBeSetBeforeInitialize()
+        {
+            var m = new CutGroupChartManager("LC300M.xml") { PlatformPath = root };
+            m.Units = "Metric";
+            Assert.Equal("Metric", m.Units);
+        }
+
+        [Fact]
         public void SelectionFindsCutAndMarkRecordsAndIsRestored()
         {
             var m = Initialized();
-            // The first Initialize only writes the torch file; a rebuild of the library reads it in.
+            // The first Initialize writes the torch file and adds the torch to the library.
             Assert.Contains("LC300M", m.CompleteTorchLibrary.Keys);
             m.SelectedTorch = "LC300M";
             Assert.True(m.SetGangOf7(ConsumableTypes.Copper, "Stainless Steel", "80", "0.250", "Imperial", false, "N2:N2"));

@@ -1,0 +1,20 @@
+using Xunit;
+
+namespace SyveNia.Tests.SeltaLia
+{
+    /// <summary>
+    /// VmdChartAdapter alone, without the running HMI: ConvertAll sets MATERIAL, then converts the
+    /// screen's thickness in the units in use.
+    /// </summary>
+    public class ChartAdapterTests
+    {
+        [Fact]
+        public void ImperialGaugeAndFractionThicknessesBecomeInches()
+        {
+            var chart = new VmdChartAdapter();
+            chart.MATERIAL = chart.ConvertCoosToMaterial("Mild Steel");
+            Assert.Equal(0.06, chart.ConvertCoosToThickness("16", true));
+            Assert.Equal(0.25, chart.ConvertCoosToThickness("1/4", true));
+        }
+    }
+}
