@@ -197,5 +197,12 @@ namespace CLClient.Tests
             using (var station = new Station(plant.IP))
                 Assert.Equal("NACK property=NoSuchProperty get", station.Ask("property=NoSuchProperty get", "NACK"));
         }
+
+        [Fact]
+        public void AnFldoMethodCallWithAnEnumArgumentThatIsNotANumberIsRefused()
+        {
+            using (var station = new Station(plant.IP))
+                Assert.Equal("NACK method=SetRemoteOnOff args=ON,0", station.Ask("method=SetRemoteOnOff args=ON,0", "NACK"));
+        }
     }
 }

@@ -26,6 +26,23 @@ namespace SyveNia.Tests
         }
 
         [Fact]
+        public void APowerUpLeftAtTheEndOfItsBarIsTurnedOffAndTheScreenKeepsRefreshing()
+        {
+            Assert.True(hmi.BusUp());
+            hmi.PowerOff();
+            hmi.ClearNodeLog();
+            // The supply does not answer, so the request stays pending and the bar counts up.
+            hmi.Call("buttonSystemOn_Click", null, EventArgs.Empty);
+            Assert.True(hmi.NodeLogged("FL300 node 2: write applied: RemotePowerRequest_U8 = 1"), "on request sent");
+            ProgressBar bar = hmi.Field<ProgressBar>("progressBarLongProcess");
+            Assert.True(hmi.Until(() => bar.Visible), "bar shown");
+            hmi.ClearNodeLog();
+            hmi.Ui(() => bar.Value = bar.Maximum);
+            Assert.True(hmi.NodeLogged("FL300 node 2: write applied: RemotePowerRequest_U8 = 0"), "off request sent");
+            Assert.True(hmi.Until(() => !bar.Visible), "bar hidden");
+        }
+
+        [Fact]
         public void CoolantOffAndOnSwitchTheSuppliesCooler()
         {
             hmi.PowerOn();
