@@ -314,6 +314,55 @@ namespace CLFServer.Tests
 		}
 
 		[Fact]
+		public void AnAppFirmwareRequestFromAnUnregisteredConnectionIsProcessed()
+		{
+			var server = new GarlaZaServer();
+			var log = new StringBuilder();
+			server.RegisterOnServiceLog((s, v) => { lock (log) log.AppendLine(s); });
+			Plant.WaitPortFree();
+			server.StartListner(Plant.IP, 48548, null);
+			try
+			{
+				// No device is connected, so no node is told of the request; the firmware is looked up all the same.
+				using (var c = Plant.Connect())
+				{
+					c.GetStream().Write(new byte[] { 0x7E, 0xE0, (byte)PALOBJECTS.FLGC, 0x7E }, 0, 4);
+					Plant.Until(() => { lock (log) return log.ToString().Contains("CLS>Processing App Firmware Request."); }, "the firmware request");
+				}
+			}
+			finally
+			{
+				Plant.StopListening(server);
+			}
+		}
+
+		[Fact]
+		public void ADeviceThatLeavesIsDroppedWithoutACloseAction()
+		{
+			var server = new GarlaZaServer();   // no RegisterClientCloseAction
+			var log = new StringBuilder();
+			server.RegisterOnServiceLog((s, v) => { lock (log) log.AppendLine(s); });
+			server.ListOfClientDefinitions.Add(Plant.Device(PALOBJECTS.FLGC, "2:0:0:0:0:1", 1));
+			Plant.WaitPortFree();
+			server.StartListner(Plant.IP, 48548, null);
+			try
+			{
+				using (var c = Plant.Connect())
+				{
+					byte[] frame = new CLMacFrame().toStream(new byte[] { 2, 0, 0, 0, 0, 1 });
+					c.GetStream().Write(frame, 0, frame.Length);
+					Plant.Until(() => server.Connections.Count == 1, "the device accepted");
+				}
+				Plant.Until(() => { lock (log) return log.ToString().Contains("Server.ConnectionLost"); }, "the lost connection");
+				Plant.Until(() => server.Connections.Count == 0, "the connection removed");
+			}
+			finally
+			{
+				Plant.StopListening(server);
+			}
+		}
+
+		[Fact]
 		public void AMalformedIdentificationIsRejected()
 		{
 			var server = new GarlaZaServer();
@@ -408,6 +457,23 @@ namespace CLFServer.Tests
 						line = Encoding.ASCII.GetString(hmiLog.Receive(ref from));
 					Assert.Contains("63:PowerTypeCG0_U8", line);
 					Assert.Contains(line.TrimEnd(), server.Text);
+				}
+			}
+		}
+
+		[Fact]
+		public void WithoutAnHmiInTheSndTheBusWorkerGoesOnInOp()
+		{
+			using (var root = new TempRoot())
+			{
+				root.WriteSnd(Devices[0], Devices[1]);
+				using (var server = new BusServer())
+				using (var nodes = Child.Nodes($"{FLGC} {FL300}"))
+				{
+					server.WaitLog("BMC= CL_BM_OP", 60);
+					// The worker still runs its OP passes: it sees the nodes leave.
+					nodes.Dispose();
+					server.WaitLog("CLA>Lost Connection, now [", 60);
 				}
 			}
 		}

@@ -1,5 +1,8 @@
+using System;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using CutLincDiscovery;
 using GarlaZa;
@@ -50,6 +53,23 @@ namespace GarlaZa.Tests
             Assert.NotNull(gotActivate);
             Assert.Equal((PALOBJECTS.FL300, false, (byte)3, (byte)1, (ushort)48548), (gotActivate.ObjectType, gotActivate.RTEnabled, gotActivate.RTNode, gotActivate.CuttingGroup, gotActivate.ServerPort));
             Assert.Equal(new byte[] { 10, 77, 0, 1 }, gotActivate.ServerAddress);
+        }
+
+        /// <summary>
+        /// Close ends the input thread blocked in Receive by closing the socket.
+        /// </summary>
+        [Fact]
+        public void CloseDisposesTheSocketAndJoinsTheInputThread()
+        {
+            var listener = new CLDiscoveryListener(IPAddress.Parse(new CLNetworkHelper().GetAdapterIP("CutLinc")));
+            var log = new StringBuilder();
+            listener.OnServerLogAction += (s, v) => { lock (log) log.AppendLine(s); };
+            Socket socket = listener.Client.Client;
+
+            listener.Close();
+
+            Assert.Throws<ObjectDisposedException>(() => socket.Available);
+            Assert.DoesNotContain("InputThread !Joined", log.ToString());
         }
     }
 }

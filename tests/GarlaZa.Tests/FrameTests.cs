@@ -49,6 +49,13 @@ namespace GarlaZa.Tests
         }
 
         [Fact]
+        public void QueryKeepsAllElevenAddressBits()
+        {
+            var q = Next<object>(Decode(new CLDataQFrame { Node = 2, Address = 0x41B }.toStream(ENUM_ILK.CL_QU16_FRAME)));
+            Assert.Equal((2, 0x41B, ENUM_ILK.CL_QU16_FRAME), (q.Node, q.Address, q.ILK));
+        }
+
+        [Fact]
         public void StuffsDelimiterAndEscapeInsideFrameAndUnstuffsThem()
         {
             // Node 15 with address 0x67E puts 0x7E in both header bytes; the value carries 7D 7E.

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using CLSystemNetworkDefinition;
 using Xunit;
 
@@ -36,6 +37,35 @@ namespace GarlaZa.Tests
                 Assert.True(File.Exists(file));
                 CLSystemNetworkDefinitionManager.DeleteSND();
                 Assert.False(File.Exists(file));
+            }
+            finally
+            {
+                if (Directory.Exists(root))
+                    Directory.Delete(root, true);
+            }
+        }
+
+        /// <summary>
+        /// Option 421 puts the power supplies and gas console in cut group 1; without an earlier
+        /// SNDtemp.xml to merge with, the saved SND holds each device once.
+        /// </summary>
+        [Fact]
+        public void Option421WithoutATempFileSavesEachDeviceOnce()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "GarlaZaTests-" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                CLSystemNetworkDefinitionManager.RootPath = root;
+                CLSystemNetworkDefinitionManager.NetworkDevices = new List<CLDClientDefinition>
+                {
+                    new CLDClientDefinition { Name = "FLGC", ObjectID = "1", MAC = "0:4:238:1:2:3", RtNode = "2" },
+                    new CLDClientDefinition { Name = "FL300", ObjectID = "2", MAC = "0:4:238:1:2:4", RtNode = "3" },
+                };
+                CLSystemNetworkDefinitionManager.Option421Method();
+                CLSystemNetworkDefinitionManager.NetworkDevices = new List<CLDClientDefinition>();
+
+                Assert.True(CLSystemNetworkDefinitionManager.DeserializeCollection());
+                Assert.Equal(new[] { "FLGC 1", "FL300 1" }, CLSystemNetworkDefinitionManager.NetworkDevices.Select(d => $"{d.Name} {d.CutGroup}"));
             }
             finally
             {
