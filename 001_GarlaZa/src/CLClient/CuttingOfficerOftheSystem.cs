@@ -588,7 +588,7 @@ namespace CLClient
 
         public bool CoolantPreTest()
         {
-            bool flag = true;
+            bool passes = true;
             // Only bits 22 and 23 matter. A word with exactly one of them set (0x400000 or
             // 0x800000) fails the test. Both set (0xC00000) or neither passes, and an all-zero
             // array passes.
@@ -596,11 +596,11 @@ namespace CLClient
             foreach (var code in FL3HDErrros)
             {
                 if ((code & filter) == 0x400000)
-                    flag = false;
+                    passes = false;
                 else if ((code & filter) == 0x800000)
-                    flag = false;
+                    passes = false;
             }
-            return flag;
+            return passes;
         }
 
         private void ProcessFL300Errors()

@@ -68,8 +68,7 @@ namespace CLSystemNetworkDefinition
                     if (!int.TryParse(d.ObjectID, out slave)) slave = -1;
                     if (slave != -1)
                     {
-                        int num = Convert.ToInt32(d.ObjectID);
-                        switch (num)
+                        switch (slave)
                         {
                             case 0:
                             case 1:
