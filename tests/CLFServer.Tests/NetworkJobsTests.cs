@@ -84,6 +84,24 @@ namespace CLFServer.Tests
 			}, "nothing listening on port 48548");
 		}
 
+		/// <summary>
+		/// A GarlaZaServer listening on the port, with these devices in its list and its log lines in log.
+		/// </summary>
+		public static GarlaZaServer Listening(StringBuilder log, params CLDClientDefinition[] devices)
+		{
+			var server = new GarlaZaServer();
+			server.RegisterOnServiceLog((s, v) => { lock (log) log.AppendLine(s); });
+			server.ListOfClientDefinitions.AddRange(devices);
+			WaitPortFree();
+			server.StartListner(IP, 48548, null);
+			return server;
+		}
+
+		public static bool Logged(StringBuilder log, string text)
+		{
+			lock (log) return log.ToString().Contains(text);
+		}
+
 		public static TcpClient Connect()
 		{
 			var until = DateTime.Now.AddSeconds(60);
@@ -290,12 +308,8 @@ namespace CLFServer.Tests
 		[Fact]
 		public void AMacNotInTheSndIsRefused()
 		{
-			var server = new GarlaZaServer();
 			var log = new StringBuilder();
-			server.RegisterOnServiceLog((s, v) => { lock (log) log.AppendLine(s); });
-			server.ListOfClientDefinitions.Add(Plant.Device(PALOBJECTS.FLGC, "2:0:0:0:0:1", 1));
-			Plant.WaitPortFree();
-			server.StartListner(Plant.IP, 48548, null);
+			var server = Plant.Listening(log, Plant.Device(PALOBJECTS.FLGC, "2:0:0:0:0:1", 1));
 			try
 			{
 				using (var c = Plant.Connect())
@@ -304,7 +318,7 @@ namespace CLFServer.Tests
 					c.GetStream().Write(frame, 0, frame.Length);
 					Assert.Empty(Plant.ReadToEnd(c));   // closed by the server
 				}
-				Plant.Until(() => { lock (log) return log.ToString().Contains("CLS>Rejected Connection from Phy: 2:0:0:0:0:153"); }, "the refusal");
+				Plant.Until(() => Plant.Logged(log, "CLS>Rejected Connection from Phy: 2:0:0:0:0:153"), "the refusal");
 				Assert.Empty(server.Connections);
 			}
 			finally
@@ -316,18 +330,15 @@ namespace CLFServer.Tests
 		[Fact]
 		public void AnAppFirmwareRequestFromAnUnregisteredConnectionIsProcessed()
 		{
-			var server = new GarlaZaServer();
 			var log = new StringBuilder();
-			server.RegisterOnServiceLog((s, v) => { lock (log) log.AppendLine(s); });
-			Plant.WaitPortFree();
-			server.StartListner(Plant.IP, 48548, null);
+			var server = Plant.Listening(log);
 			try
 			{
 				// No device is connected, so no node is told of the request; the firmware is looked up all the same.
 				using (var c = Plant.Connect())
 				{
 					c.GetStream().Write(new byte[] { 0x7E, 0xE0, (byte)PALOBJECTS.FLGC, 0x7E }, 0, 4);
-					Plant.Until(() => { lock (log) return log.ToString().Contains("CLS>Processing App Firmware Request."); }, "the firmware request");
+					Plant.Until(() => Plant.Logged(log, "CLS>Processing App Firmware Request."), "the firmware request");
 				}
 			}
 			finally
@@ -339,12 +350,8 @@ namespace CLFServer.Tests
 		[Fact]
 		public void ADeviceThatLeavesIsDroppedWithoutACloseAction()
 		{
-			var server = new GarlaZaServer();   // no RegisterClientCloseAction
 			var log = new StringBuilder();
-			server.RegisterOnServiceLog((s, v) => { lock (log) log.AppendLine(s); });
-			server.ListOfClientDefinitions.Add(Plant.Device(PALOBJECTS.FLGC, "2:0:0:0:0:1", 1));
-			Plant.WaitPortFree();
-			server.StartListner(Plant.IP, 48548, null);
+			var server = Plant.Listening(log, Plant.Device(PALOBJECTS.FLGC, "2:0:0:0:0:1", 1));   // no RegisterClientCloseAction
 			try
 			{
 				using (var c = Plant.Connect())
@@ -353,7 +360,7 @@ namespace CLFServer.Tests
 					c.GetStream().Write(frame, 0, frame.Length);
 					Plant.Until(() => server.Connections.Count == 1, "the device accepted");
 				}
-				Plant.Until(() => { lock (log) return log.ToString().Contains("Server.ConnectionLost"); }, "the lost connection");
+				Plant.Until(() => Plant.Logged(log, "Server.ConnectionLost"), "the lost connection");
 				Plant.Until(() => server.Connections.Count == 0, "the connection removed");
 			}
 			finally
@@ -365,11 +372,8 @@ namespace CLFServer.Tests
 		[Fact]
 		public void AMalformedIdentificationIsRejected()
 		{
-			var server = new GarlaZaServer();
 			var log = new StringBuilder();
-			server.RegisterOnServiceLog((s, v) => { lock (log) log.AppendLine(s); });
-			Plant.WaitPortFree();
-			server.StartListner(Plant.IP, 48548, null);
+			var server = Plant.Listening(log);
 			try
 			{
 				using (var c = Plant.Connect())
@@ -379,7 +383,7 @@ namespace CLFServer.Tests
 					c.GetStream().Write(frame, 0, frame.Length);
 					Assert.Empty(Plant.ReadToEnd(c));
 				}
-				Plant.Until(() => { lock (log) return log.ToString().Contains("CLS>Rejected Connection."); }, "the rejection");
+				Plant.Until(() => Plant.Logged(log, "CLS>Rejected Connection."), "the rejection");
 				Assert.Contains("CLS>Remote Request, NOT_ACCEPTED", log.ToString());
 				Assert.Contains("CLS>Unknown Request from IP : 10.77.0.1", log.ToString());
 				Assert.Empty(server.Connections);
