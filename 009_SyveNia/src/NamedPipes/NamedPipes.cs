@@ -214,7 +214,8 @@ namespace NamedPipes
             catch { }
         }
         /// <summary>
-        /// Reads one message per pass into a 20-byte buffer and keeps going until cancellation or
+        /// Reads one message per pass into a 20-byte buffer, doubled while a longer message comes
+        /// in, and keeps going until cancellation or
         /// until the client disconnects.
         /// Read errors are swallowed.
         /// </summary>
