@@ -19,7 +19,7 @@ namespace SyveNia
         /// Keeps the on-disk phrases file identical to the embedded resource; any local edit to it
         /// is overwritten on the next call.
         /// </summary>
-        private void ProcessLangaugeFile()
+        private void ProcessLangaugeFile(string fileName = null)
         {
             if (!Directory.Exists(languages.Path))
             {
@@ -46,9 +46,9 @@ namespace SyveNia
                     File.WriteAllBytes(Path.Combine(languages.Path, "FL-DPI Phrases.txt"), FlpResource.FL_DPI_Phrases);
                 }
             }
-            // langKeys is rebuilt only when the file deserializes; on failure the previous keys
-            // stay.
-            if (languages.DeserializeCollection())
+            // langKeys is rebuilt only when the file (the picked one, else the phrases file)
+            // deserializes; on failure the previous keys stay.
+            if (languages.DeserializeCollection(fileName))
             {
                 langKeys.Clear();
                 foreach (ISO639p2Product P in languages.Translations.Language)
@@ -495,7 +495,7 @@ namespace SyveNia
                 if (openFileDialog1.ShowDialog() == DialogResult.OK)
                 {
                     UpdateHMISettings();
-                    ProcessLangaugeFile();
+                    ProcessLangaugeFile(openFileDialog1.FileName);
                 }
             }));
         }

@@ -58,9 +58,9 @@ namespace SyveNia
         /// The first line is a header: column 0 is skipped and each later column adds a language
         /// code. Each following line gives the key in column 0 and one phrase per language. For
         /// example, header "Key\tENG\tDEU" and row "Stop\tStop\tHalt" add key "Stop" to both
-        /// languages.
+        /// languages. A fileName reads that file instead of the phrases file.
         /// </summary>
-        internal bool DeserializeCollection()
+        internal bool DeserializeCollection(string fileName = null)
             {
             bool retCode = false;
             try
@@ -70,9 +70,10 @@ namespace SyveNia
                 List<string> values = new List<string>();
                 // A missing file returns false and leaves Translations untouched; an empty file
                 // returns true with no languages.
-                if(File.Exists(pathName))
+                fileName = fileName ?? pathName;
+                if(File.Exists(fileName))
                     {
-                    using(var reader = File.OpenText(pathName))
+                    using(var reader = File.OpenText(fileName))
                         {
                         string fileText = "";
                         while((fileText = reader.ReadLine()) != null)

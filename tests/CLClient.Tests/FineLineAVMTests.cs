@@ -150,6 +150,20 @@ namespace CLClient.Tests
             plant.Device("write 2 2 N2InputPressure 120");
         }
 
+        [Fact]
+        public void AStopCutErrorStopsTheCutAlsoWhenStartIsAlreadyProhibited()
+        {
+            plant.PowerOn();
+            // ERR_RT_CONNECTION_DOWN only prohibits starts; ERR_EX_PLASMA_TRACKING then stops the cut.
+            plant.Device("write 1 1 AppError " + (ulong)FLGC_ERROR_CODES.ERR_RT_CONNECTION_DOWN);
+            Plant.Wait(() => vm.StartProhibited);
+            int mark = plant.DeviceMark;
+            plant.Device("write 1 1 AppError " + (ulong)FLGC_ERROR_CODES.ERR_EX_PLASMA_TRACKING);
+            plant.WaitDevice(mark, "FLGC node 1: write applied: EngageStart_U32 = 0");
+            plant.Device("write 1 1 AppError 0");
+            Assert.True(vm.SetRemoteOnOff(PowerSupplyOnStates.OFF, 0));
+        }
+
         /// <summary>
         /// An FL-DO station on this machine (the FLDO_RemoteIp setting is unset, so FLDO talks to
         /// 127.0.0.1:48540).
@@ -192,10 +206,15 @@ namespace CLClient.Tests
         }
 
         [Fact]
-        public void AnUnknownFldoPropertyIsRefused()
+        public void AnUnknownFldoPropertyIsRefusedAndOnlyTheStationIsHeard()
         {
             using (var station = new Station(plant.IP))
+            using (var other = new UdpClient(new IPEndPoint(IPAddress.Parse(plant.IP), 0)))
+            {
+                // A host other than the FL-DO station gets no answer, not even a NACK.
+                other.Send(Encoding.ASCII.GetBytes("property=Other get"), 18, new IPEndPoint(IPAddress.Parse(plant.IP), 48539));
                 Assert.Equal("NACK property=NoSuchProperty get", station.Ask("property=NoSuchProperty get", "NACK"));
+            }
         }
 
         [Fact]

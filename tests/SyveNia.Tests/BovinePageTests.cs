@@ -61,6 +61,7 @@ namespace SyveNia.Tests
         {
             Connect("10.77.0.300");
             Assert.True(hmi.Until(() => Terminal().Contains("Short season!")), Terminal());
+            Assert.False(BovineLog.Instance.BovineConnected);
             hmi.Call("buttonBovineQuit_Click", null, EventArgs.Empty);
             Assert.False(BovineLog.Instance.BovineConnected);
         }

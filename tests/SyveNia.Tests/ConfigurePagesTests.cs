@@ -1,5 +1,6 @@
 using System;
 using System.CodeDom.Compiler;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -73,6 +74,36 @@ namespace SyveNia.Tests
                 hmi.Ui(() => hmi.Form.UpdateLanguage("English"));
             }
             Assert.Equal("Units", Text("labelUnits"));
+        }
+
+        static IEnumerable<Control> All(Control c) { return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x))); }
+
+        [Fact]
+        public void ALanguageFilePickedInTheDialogIsRead()
+        {
+            string file = Path.Combine(new ISO639p3Model().Path, "Picked.txt");
+            File.WriteAllText(file, "Key\tEnglish\tGerman\nUnits\tUnits\tMasseinheiten\n");
+            hmi.Call("pictureBoxLanguageFileLoad_Click", null, EventArgs.Empty);
+            // The operator types the file's name into the dialog and presses Open.
+            Form dialog = null;
+            Assert.True(hmi.Until(() => (dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible)) != null));
+            hmi.Ui(() =>
+            {
+                All(dialog).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+                All(dialog).OfType<Button>().First(b => b.Text == "Open").PerformClick();
+            });
+            try
+            {
+                Assert.True(hmi.Until(() => !dialog.Visible));
+                hmi.Ui(() => hmi.Form.UpdateLanguage("German"));
+                Assert.Equal("Masseinheiten", Text("labelUnits"));
+            }
+            finally
+            {
+                hmi.Ui(() => hmi.Form.UpdateLanguage("English"));
+                hmi.Call("pictureBoxResetLanguage_DoubleClick", null, EventArgs.Empty);
+                File.Delete(file);
+            }
         }
 
         [Fact]

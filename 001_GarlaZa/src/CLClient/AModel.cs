@@ -1622,9 +1622,6 @@ namespace CLClient
             {
                 Console.WriteLine("ClModel Error Action: " + ClModelErrorFlags.STOP_CUT.ToString());
                 torchDataArray[group].Links.Find(X => X.name.Equals("EngageStart")).ToHost = 0;
-                // Stop sends only while StartProhibited is false, so STOP_CUT must stay ahead of
-                // PROHIBIT_CUT and STOP_PURGE in this method. If either ran first, the stop frame
-                // for this group would be suppressed.
                 Stop(group);
             }
             if (flags.HasFlag(ClModelErrorFlags.PROHIBIT_CUT) && !DeveloperIgnoreErrorRequest.HasFlag(ClModelErrorFlags.PROHIBIT_CUT))
@@ -2607,9 +2604,9 @@ namespace CLClient
                     ilk = ENUM_ILK.CL_TU32_FRAME,
                     data = 0x00000000
                 };
-                // Stop is suppressed for a group whose start is prohibited, and also when it is
-                // not powered.
-                if (torchDataArray[group].Coos.RPR == PowerSupplyOnStates.ON && !torchDataArray[group].Coos.StartProhibited)
+                // Stop is suppressed for a group that is not powered. A prohibited start does not
+                // suppress it: a cut started before the prohibit still has to stop.
+                if (torchDataArray[group].Coos.RPR == PowerSupplyOnStates.ON)
                 {
                     ami.Send(data);
                     retVal = true;

@@ -153,7 +153,11 @@ namespace CLClient
 
             if (!vmMask.FLDO_RemoteIp.Equals("255.255.255.255"))
             {
-                if (message.Contains("property="))
+                if (!ep.Address.Equals(IPAddress.Parse(vmMask.FLDO_RemoteIp)))
+                {
+                    // Only the FL-DO station named by FLDO_RemoteIp may set properties or call methods.
+                }
+                else if (message.Contains("property="))
                 {
                     if (message.Contains("set="))
                     {

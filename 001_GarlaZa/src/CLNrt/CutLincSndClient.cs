@@ -9,6 +9,7 @@ using System.IO;
 using System.Net;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
 
 namespace CLNrt
@@ -92,6 +93,8 @@ namespace CLNrt
                                         if (remaining == 0)
                                         {
                                             ms.Seek(0, SeekOrigin.Begin);
+                                            // The server sends its NetworkDevices list through a BinaryFormatter.
+                                            SND = (List<CLDClientDefinition>)new BinaryFormatter().Deserialize(ms);
                                         }
                                     }
                                 }

@@ -126,6 +126,9 @@ namespace NamedPipes
         {
             read_thread = new BackgroundWorker();
             read_thread.WorkerSupportsCancellation = true;
+            // Without a ParseMessage handler each frame reaches PipeMessage, its bytes as hex text.
+            read_thread.WorkerReportsProgress = true;
+            read_thread.ProgressChanged += (s, e) => PipeMessage?.Invoke(BitConverter.ToString(((SyveNia.AcmEncapsulatedData)e.UserState).Frame));
             read_thread.DoWork += new DoWorkEventHandler(ReadMessage);
         }
 

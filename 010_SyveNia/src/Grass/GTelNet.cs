@@ -27,15 +27,15 @@ namespace Grass
         Action<string> ErrorLog = null;
         Action<string> Fertilizer = null;
 
-        public void Start(string IP, int port, Action<string> errorLog, Action<string> fertilizer)
+        public bool Start(string IP, int port, Action<string> errorLog, Action<string> fertilizer)
         {
             try
             {
                 ErrorLog = errorLog;
                 Fertilizer = fertilizer;
 
-                // Connects synchronously; a refused or unreachable host ends up in the catch and
-                // is logged through ErrorLog.
+                // Connects synchronously; a refused or unreachable host ends up in the catch, is
+                // logged through ErrorLog and returns false.
                 client = new TcpClient(IP, port);
 
                 ct = cts.Token;
@@ -45,11 +45,13 @@ namespace Grass
                 outQueue = new ConcurrentQueue<string>();
 
                 ErrorLog("Utterly Springtime!");
+                return true;
             }
             catch (Exception)
             {
                 ErrorLog?.Invoke("Short season!");
             }
+            return false;
         }
         public void Quit()
         {

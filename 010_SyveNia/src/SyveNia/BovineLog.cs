@@ -33,12 +33,11 @@ namespace SyveNia
         {
             bool c = false;
             // A second call while connected returns false and keeps the running session. Close
-            // clears the flag.
+            // clears the flag, and a failed connect leaves it clear and returns false.
             if (!BovineConnected)
             {
-                BovineConnected = true;
                 bfs = new GTelNet();
-                bfs.Start(ip, 23, bovineLogHandler, fertilizerHandeler);
+                BovineConnected = bfs.Start(ip, 23, bovineLogHandler, fertilizerHandeler);
                 // sw is null on the first connect, so Close throws and is ignored. Later connects
                 // close the previous file.
                 try
@@ -56,7 +55,7 @@ namespace SyveNia
                 }
                 // Opening the log truncates any earlier file, so each connect starts a fresh log.
                 sw = new StreamWriter(FilePath);
-                c = true;
+                c = BovineConnected;
             }
             return c;
         }

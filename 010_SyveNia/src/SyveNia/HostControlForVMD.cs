@@ -1158,10 +1158,10 @@ namespace SyveNia
                 {
                     if (result.Contains(".") && !result.Contains("Ga"))
                     {
-                        // Keeps the first six characters and then drops spaces. A string such as
-                        // "0.250 (1/4)" becomes "0.250". Gauge strings and metric units are left
-                        // whole.
-                        result = result.Remove(6);
+                        // Keeps at most the first six characters and then drops spaces. A string
+                        // such as "0.250 (1/4)" becomes "0.250"; "0.25" stays whole. Gauge strings
+                        // and metric units are left whole.
+                        result = result.Remove(Math.Min(6, result.Length));
                         result = result.Replace(" ", String.Empty);
                     }
                 }
