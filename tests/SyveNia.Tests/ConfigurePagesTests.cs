@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using Xunit;
@@ -76,8 +77,6 @@ namespace SyveNia.Tests
             Assert.Equal("Units", Text("labelUnits"));
         }
 
-        static IEnumerable<Control> All(Control c) { return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x))); }
-
         [Fact]
         public void ALanguageFilePickedInTheDialogIsRead()
         {
@@ -89,8 +88,9 @@ namespace SyveNia.Tests
             Assert.True(hmi.Until(() => (dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible)) != null));
             hmi.Ui(() =>
             {
-                All(dialog).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
-                All(dialog).OfType<Button>().First(b => b.Text == "Open").PerformClick();
+                var controls = (IEnumerable<Control>)typeof(Form1).GetMethod("GetAllControls", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(hmi.Form, new object[] { dialog });
+                controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+                controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
             });
             try
             {
